@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component, usable only as a marker on objects.
+/// </summary>
+public class DrgPlant : MonoBehaviour
+{
+
+}

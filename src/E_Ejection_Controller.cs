@@ -1,0 +1,172 @@
+using UnityEngine;
+
+/// <summary>
+/// Launcher that walks to a ground boundary, then plays its attack animation, which spawns child
+/// enemies at FirePoint.
+/// </summary>
+public class E_Ejection_Controller : EnemyBase
+{
+    public bool HasInitExt;
+    public GameObject _GroundBound;
+    public Transform LeftBound;
+    public bool CanFire;
+    public string ChildEnemyName;
+    public GameObject ChildEnemyPrefab;
+    public GameObject[] _EnemyRowManager;
+    public Transform FirePoint;
+    private void Start()
+    {
+        StartTime = Time.time;
+    }
+    private void FixedUpdate()
+    {
+        if (GameData._PlayerPause) return;
+        // Start is delayed by 0.2 s, longer than the ball and beetle delays.
+        if (Time.time - StartTime > 0.2f)
+        {
+            Init();
+            InitExt();
+            Action();
+            // ×ß×¼±¸·¢Éä
+            if (Enemy_State == ENEMY_STATE.WALK)
+            {
+                // Stops 0.2 units to the right of the boundary and switches to FIRE, so it never
+                // walks past it.
+                if (gameObject.transform.position.x > LeftBound.position.x + 0.2f)
+                {
+                    gameObject.transform.position += Vector3.left * MoveSpeed;
+                }
+                else
+                {
+                    Enemy_State = ENEMY_STATE.FIRE;
+                }
+            }
+        }
+        if (Time.time - StartTime > 3 * 0.1f)
+        {
+            ChangeToDead();
+        }
+        if (GameData.AllBoomFlag && health != null)
+        {
+            health.DoDamage(9999);
+        }
+        Action();
+    }
+    private void InitExt()
+    {
+        if (!HasInitExt)
+        {
+            HasInitExt = true;
+            // »ñÈ¡¹ÜÀíÆ÷
+            _EnemyManager = GameObject.Find("EnemyManager");
+            if (null != _EnemyManager)
+            {
+                _EnemyRowManager = _EnemyManager.GetComponent<EnemyController>().RowManager;
+            }
+            // ¶¨Î»µØÃæÔ¼Êø
+            LeftBound = GameObject.Find("/TransObj/GroundBound/Right").transform;
+            // ¶¨Î»ËùÓÐÊÇµÄÕÙ»½
+            if (ChildID != 0)
+            {
+                foreach (GlobalData.EnemyData _Enemy in GlobalData.gEnemyData)
+                {
+                    if (_Enemy.ID == ChildID)
+                    {
+                        ChildEnemyName = _Enemy.PrefabName;
+                    }
+                }
+            }
+            // Çý¶¯Ô¤ÖÆÌå
+            ChildEnemyPrefab = Resources.Load("Prefabs/Enemys/" + ChildEnemyName, typeof(GameObject)) as GameObject;
+            // »ñÈ¡Ôªµ
+            FirePoint = gameObject.transform.FindChild("FirePoint").transform;
+            // Ê§È¥ÒõÓ°
+            Destroy(shadow);
+        }
+    }
+    private void Action()
+    {
+        if (GameData._Win || GameData._Lost) return;
+        if (gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
+        {
+            Idle();
+            return;
+        }
+        switch (Enemy_State)
+        {
+            case ENEMY_STATE.CREATE_INTO_SCENE:
+                Init();
+                break;
+            case ENEMY_STATE.IDLE:
+                Idle();
+                break;
+            case ENEMY_STATE.WALK:
+                Walk();
+                break;
+            case ENEMY_STATE.FIRE:
+                Fire();
+                break;
+            case ENEMY_STATE.EAT:
+                Eat();
+                break;
+            case ENEMY_STATE.DIE01:
+                Die01();
+                break;
+            case ENEMY_STATE.DIE02:
+                Die02();
+                break;
+            case ENEMY_STATE.FREEZE:
+                Freeze();
+                break;
+            case ENEMY_STATE.DESTROY:
+                Destroy(gameObject);
+                break;
+            case ENEMY_STATE.POISONING:
+                Poisoning();
+                break;
+            default:
+                break;
+        }
+    }
+    /// <summary>
+    /// Only starts the animation; spawning and removal run from CreateEnemy and MyDestory, which no
+    /// code shown here calls.
+    /// </summary>
+    public void Fire()
+    {
+        if (StatusChange)
+        {
+            StatusChange = false;
+            animation.Play(PrefabName + "_attack");
+        }
+    }
+    private void CreateEnemy()
+    {
+        int ChangeRow = Row;
+        // _tPos is not used; the child spawns at FirePoint, not at the row anchor.
+        Vector3 _tPos = _EnemyRowManager[ChangeRow - 1].transform.position;
+        GameObject _t = Instantiate(ChildEnemyPrefab,
+                    FirePoint.position, Quaternion.identity)
+                    as GameObject;
+        // Èç¹ûµ±Ç°ÊÇÊ¾·¶
+        if (gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
+        {
+            _t.tag = "ShowEnemys";
+        }
+        else
+        {
+            _t.tag = "EnemyRow_" + ChangeRow;
+        }
+        // ´´½¨ÔÚ±³ºóµÄ¹Ö
+        _t.layer = 12;
+        SpriteInfo _tSpriteInfo = _t.GetComponent<SpriteInfo>();
+        _tSpriteInfo.Row = ChangeRow;
+        // The child takes the launcher's draw order so it sorts with it.
+        _tSpriteInfo.OrderInLayer = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
+        _tSpriteInfo.ID = ChildID;
+    }
+    private void MyDestory()
+    {
+        Destroy(gameObject);
+    }
+}

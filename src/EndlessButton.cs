@@ -1,0 +1,25 @@
+using UnityEngine;
+public class EndlessButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    /// <summary>
+    /// Opens a new ConstructBoard for "Construct_01" each click; the keys are set on its fields and
+    /// also passed to Init.
+    /// </summary>
+    void OnClick() {
+
+        GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/UI/ConstructBoard"));
+        go.GetComponent<ConstructBoard>().m_TittleKey = "Construct_01_name";
+        go.GetComponent<ConstructBoard>().m_TipsKey = "Construct_01_intro";
+        go.GetComponent<ConstructBoard>().Init("Construct_01_name", "Construct_01_intro");
+    }
+}

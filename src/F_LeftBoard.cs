@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Builds the vertical column of card slots from a template slot, one slot per card-slot strength
+/// level.
+/// </summary>
+public class F_LeftBoard : MonoBehaviour
+{
+    public List<GameObject> m_LeftGameObjList;
+
+    public GameObject m_BaseSlot;
+
+    public int m_InitNumSlot = 3;
+    public GameObject m_MoveTools;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void Awake()
+    {
+        F_LeftManager.getInstance().m_board = this;
+    }
+
+    /// <summary>
+    /// Call only once per show: each call makes a new list and new slot copies, and the old copies
+    /// stay in the scene.
+    /// </summary>
+    public void Init()
+    {
+        m_LeftGameObjList = new List<GameObject>();
+        // Slots are stacked downward by this local offset, so slot 2 sits 1.5 units below the
+        // template.
+        float distance = 0.75f;
+        int level = (int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT);
+        // A level of zero builds no slots and leaves the list empty.
+        int num = level;
+
+        for (int i = 0; i < num; ++i)
+        {
+          
+            GameObject emobj = Instantiate(m_BaseSlot) as GameObject;
+            // Copies share the template's parent so their local positions are in the same space.
+            emobj.transform.parent = m_BaseSlot.transform.parent;
+            emobj.transform.localPosition = new Vector3(m_BaseSlot.transform.localPosition.x,
+                                                        m_BaseSlot.transform.localPosition.y - distance * i,
+                                                        m_BaseSlot.transform.localPosition.z);
+
+            m_LeftGameObjList.Add(emobj);
+        }
+        //有几个计数
+        F_LeftManager.getInstance().m_SlotNum = num;
+        // The template is hidden after cloning so only the copies show.
+        m_BaseSlot.SetActive(false);
+    }
+}

@@ -1,0 +1,83 @@
+using UnityEngine;
+
+public class SenceButton : MonoBehaviour
+{
+    public tk2dSprite _Icon;
+
+    public GameObject _Lock;
+
+
+    void Awake()
+    {
+
+    }
+
+    void Start()
+    {
+
+    }
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// Map region buttons, matched by object name.
+    /// </summary>
+    void OnClick()
+    {
+        switch (transform.name)
+        {
+            case "IntoSenceOne":
+
+                MapManager.getInstance().OpenMapSence(MAP_SENCE_TYPE.MAP_SENCE_TYPE_ONE);
+                    
+                break;
+            case "IntoSenceTwo":
+
+                MapManager.getInstance().OpenMapSence(MAP_SENCE_TYPE.MAP_SENCE_TYPE_TWO);
+
+                break;
+            case "IntoSenceThree":
+
+                // The third region also opens an information board from Resources with its title
+                // and text keys before switching.
+                GameObject obj = Instantiate(Resources.Load("Prefabs/UI/ConstructBoard")) as GameObject;
+                obj.GetComponent<ConstructBoard>().m_TittleKey = "Construct_02_name";
+                obj.GetComponent<ConstructBoard>().m_TipsKey = "Construct_02_intro";
+                
+                MapManager.getInstance().OpenMapSence(MAP_SENCE_TYPE.MAP_SENCE_TYPE_THREE);
+
+                break;
+        }
+
+        // Click sound plays even if the name matches no case.
+        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        sc.Play_A_Sound(SoundController.m_Click);
+    }
+
+    /// <summary>
+    /// Locking tints the icon, disables the collider so clicks stop, and shows the lock mark;
+    /// unlocking reverses all three.
+    /// </summary>
+    public void SetLock(bool b)
+    {
+        if(b)
+        {
+            _Icon.color = UiStyle.MapLevelLockColor;
+
+            gameObject.GetComponent<BoxCollider>().enabled = false;
+        }
+        else
+        {
+            _Icon.color = Color.white;
+
+            gameObject.GetComponent<BoxCollider>().enabled = true;
+        }
+
+        _Lock.gameObject.SetActive(b);
+
+    }
+
+
+}

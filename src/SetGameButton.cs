@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SetGameButton : MonoBehaviour {
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// Close button: plays the click before hiding the panel.
+    /// </summary>
+    void OnClick()
+    {
+
+        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        sc.Play_A_Sound(SoundController.m_Click);
+
+        SetGameManager.getInstance().Show(false);
+    }
+}

@@ -1,0 +1,160 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Creates one WaveOne child per wave in the current level data, then enables them in order as the
+/// field is cleared.
+/// </summary>
+public class WaveContorller : MonoBehaviour {
+	
+	public bool[] WaveOneFinished;
+	
+	public GameObject[] Waves;
+	
+	public bool ChangeWave;
+	
+	LevelData ld;
+	
+	public int CurWaveID;
+	public int WaveCount;
+	
+	public bool StartWar;
+	
+	private bool RunOnce;
+	private bool RunOnce01;
+	private bool RunOnce02;
+
+	// Use this for initialization
+	void Start () {
+		ld = BuildLevelConfigurations.CurrentLevelData;
+		Waves = new GameObject[ld.WaveDList.Count];
+		WaveCount = Waves.Length;
+		
+		WaveOneFinished = new bool[ld.WaveDList.Count];
+		for(int i = 0; i < ld.WaveDList.Count; i++)
+		{
+			WaveOneFinished[i] = false;	
+		}
+		
+		for(int i = 0; i < ld.WaveDList.Count; i++)
+		{
+			//creat the prefab
+			GameObject myPrefab = Resources.Load("Prefabs/Wave/WaveOne", typeof(GameObject)) as GameObject;
+			GameObject myMonsterClone = (GameObject)Instantiate(myPrefab, Vector3.zero, Quaternion.identity);
+			Waves[i] = myMonsterClone;
+			
+			WaveOneController cWave = myMonsterClone.GetComponent<WaveOneController>();
+			// Kept disabled so the wave's OnEnable runs only when this controller starts it, after
+			// the fields below are set.
+			cWave.enabled = false;
+			cWave.transform.parent = gameObject.transform;
+			cWave.ID = ld.WaveDList[i].ID;
+			cWave.Name = ld.WaveDList[i].Name;
+			cWave.StartTime = ld.WaveDList[i].Time;
+			cWave.WaveManager = gameObject;
+		}
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate () {
+		if(true == GameData._PlayerPause)
+		{
+			return;
+		}
+		
+		// Before the battle only wave 0, the preview group, is running.
+		if(false == GameData._StartWar && CurWaveID == 0)
+		{
+			if(!RunOnce01)
+			{
+				RunOnce01 = true;
+				Waves[0].GetComponent<WaveOneController>().enabled = true;
+			}
+			return;
+		}
+		
+		// On the first tick after the battle starts, the preview enemies tagged "ShowEnemys" are
+		// removed.
+		if(!RunOnce02)
+		{
+			//Clear old enemys
+			RunOnce02 = true;
+            GameObject[] oldEnemys = GameObject.FindGameObjectsWithTag("ShowEnemys");
+            if(oldEnemys.Length > 0)
+            {
+				foreach(GameObject eb in oldEnemys)
+				{
+					Destroy(eb);
+				}
+            }
+			
+			ChangeWave = true;
+		}
+		
+		if(!RunOnce)
+		{
+			if(true == GameData._StartWar)
+			{
+				ChangeWave = true;
+				RunOnce = true;
+			}
+		}
+		int i;
+		
+		bool Finished = true;
+		for(i = 0; i < WaveOneFinished.Length; i++)
+		{
+			if(false == WaveOneFinished[i])
+			{
+				Finished = false;
+				break;
+			}
+		}
+
+		bool AllCleared = true;
+		// Rows are tagged EnemyRow_1 to EnemyRow_5. Enemies of type "Pupa" do not count against a
+		// clear field.
+		for(int j = 1; j < 6; j++)
+		{
+			GameObject[] eb = GameObject.FindGameObjectsWithTag("EnemyRow_" + j);
+			if(eb.Length > 0)
+			{
+				foreach(GameObject g in eb)
+				{
+					if(g.GetComponent<SpriteInfo>().EnemyType != "Pupa")
+					{
+						AllCleared = false;
+						break;
+					}
+				}
+				if(!AllCleared)
+					break;
+			}
+		}
+		
+		// A win needs every wave flagged finished and no non-Pupa enemy left in any row.
+		if(true == Finished && true == AllCleared)
+		{
+			GameData._Win = true;
+		}
+		
+		// The next wave starts only when the field is clear and a wave has raised ChangeWave.
+		if(true == AllCleared && true == ChangeWave && false == Finished && CurWaveID < WaveCount)
+		{
+			//wait 1 sec
+			StartCoroutine("WaitOneSecond");
+			CurWaveID++;
+		
+			//change the wave
+			Waves[CurWaveID].GetComponent<WaveOneController>().enabled = true;
+			F_UpManager.getInstance().ChangeWave();
+			ChangeWave = false;
+		}
+	}
+	
+	IEnumerator WaitOneSecond()
+    {
+        yield return new WaitForSeconds(1);
+    }
+}

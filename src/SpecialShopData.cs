@@ -1,5 +1,3 @@
-using SAEntity.GenericEntityExVO;
-using SAGameCommon;
 using UnityEngine;
 
 public class SpecialShopData

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public enum CURRENTSECLECT
 {
-        NONE,PLANT,WEAPON
+        CURRENTSECLECT_NONE,CURRENTSECLECT_PLANT,CURRENTSECLECT_SHOVEL,CURRENTSECLECT_SKILL
 }
 /// <summary>
 /// Scene entry: creating UIManager in Awake, before any Start, makes its constructor run first;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 public enum GameUiState
 {
-    GameUiState_Login,GameUiState_SECLECT,GameUiState_FIGHTE
+    GameUiState_Login,GameUiState_SECLECT,GameUiState_FIGHTE,GameUiState_MainBoard
 }
 
 /// <summary>

@@ -86,7 +86,7 @@ public class WeaponBase : MonoBehaviour {
 				int temp = fd.Force;
 				// Base force is scaled by the player's attack strength and truncated. 10 × 1.25
 				// gives 12.
-				Force = (int)(temp * PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(temp * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				UseGravity = fd.UseGravity;
 				Mass = fd.Mass;
 				Drag = fd.Drag;

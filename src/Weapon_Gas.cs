@@ -86,7 +86,7 @@ public class Weapon_Gas : MonoBehaviour {
 				
 				// Damage is the base force times the attack upgrade, truncated toward zero: base
 				// 15 with a multiplier of 1.3 gives 19, not 19.5.
-				Force = (int)(_force * PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(_force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				
 				UseGravity = weaponData.UseGravity;
 				Mass = weaponData.Mass;

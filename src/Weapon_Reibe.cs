@@ -71,7 +71,7 @@ public class Weapon_Reibe : MonoBehaviour {
 				
 				int _force = weaponData.Force;
 				
-				Force = (int)(_force * PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(_force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				
 				UseGravity = weaponData.UseGravity;
 				Mass = weaponData.Mass;

@@ -83,7 +83,7 @@ public class Weapon_Toast_Z : MonoBehaviour
             // Base force is scaled by the player's attack strength and truncated, e.g. 10 * 1.25
             // gives 12.
             Force = (int)((float)force *
-                          PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+                          (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
             UseGravity = data.UseGravity;
             Mass = data.Mass;
             Drag = data.Drag;

@@ -97,7 +97,7 @@ namespace UnityEngine
                 foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     var ft = f.FieldType;
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))) continue;
                     if ((Object)f.GetValue(c) != null) continue;
                     var child = c.go.tr.Child(f.Name)?.go ?? MakePlaceholder(f.Name, c.go.tr);
                     f.SetValue(c, ft == typeof(GameObject) ? child : Get(child, ft, child.placeholder));
@@ -174,17 +174,19 @@ namespace UnityEngine
             foreach (var g in made) if (g.activeInHierarchy) foreach (var c in g.comps.ToArray()) Wake(c);
             return (Object)map[o];
         }
-        // Public fields (every field of the stand-in's own components) are copied as Unity serializes them.
+        // Public fields (every field of the stand-in's own components) are copied as Unity serializes them: values,
+        // strings, object references, arrays and lists of those, and [Serializable] classes.
         static void CopyFields(Component s, Component d, Dictionary<object, object> map)
         {
             for (var t = s.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && (f.IsPublic || t.Assembly == typeof(Object).Assembly) && Serialized(f.FieldType))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || t.Assembly == typeof(Object).Assembly) && Serialized(f.FieldType))
                         f.SetValue(d, Remap(f.GetValue(s), map));
         }
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
-        static bool Serialized(Type t) => !typeof(Delegate).IsAssignableFrom(t) && (t.IsValueType || t == typeof(string) || t.IsArray
-            || IsList(t) || typeof(Object).IsAssignableFrom(t) || !(t.Namespace ?? "").StartsWith("System"));
+        static bool Serialized(Type t) => t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+            || (t.IsArray ? Serialized(t.GetElementType()) : IsList(t) ? Serialized(t.GetGenericArguments()[0])
+                : t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System"));
         static object Remap(object v, Dictionary<object, object> map)
         {
             switch (v)

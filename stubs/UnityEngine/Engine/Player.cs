@@ -32,19 +32,20 @@ namespace UnityEngine
             Engine.quit = false;
             try
             {
-                Engine.loaded = false;
-                Engine.Frame();
-                if (Engine.loaded) Engine.Frame();
+                Settle();
                 string line;
                 while (!Engine.quit && (line = input.ReadLine()) != null)
                 {
                     line = line.Trim();
-                    if (line.Length > 0 && !line.StartsWith("#")) Command(line);
+                    if (line.Length == 0 || line.StartsWith("#")) continue;
+                    try { Command(line); } catch (Exception e) { Say("bad command: " + line + " (" + e.Message + ")"); }
                 }
             }
             finally { output.Flush(); Out = old; }
         }
 
+        // One frame; when it loaded a scene, one more so the new scene's Start runs.
+        static void Settle() { Engine.loaded = false; Engine.Frame(); if (Engine.loaded) Engine.Frame(); }
         static void Say(string s) => (Out ?? Console.Out).WriteLine(s);
 
         static void Command(string line)
@@ -89,7 +90,7 @@ namespace UnityEngine
                     if (rest == "") foreach (var g in Engine.objects.Where(g => g.tr.par == null).ToArray()) Show(g, "");
                     else if (Find(rest) is GameObject g) Show(g, "");
                     break;
-                case "scene": Application.LoadLevel(int.Parse(rest, Inv)); Engine.Frame(); break;
+                case "scene": Application.LoadLevel(int.Parse(rest, Inv)); Settle(); break;
                 case "quit": Engine.quit = true; break;
                 default: Say("unknown command: " + line); break;
             }

@@ -177,8 +177,9 @@ namespace UnityEngine
         }
         public bool isDone => task.IsCompleted;
         public string text => isDone ? task.Result.text : "";
-        public string error => isDone ? task.Result.error : null;
-        internal bool Wait() { task.Wait(TimeSpan.FromSeconds(11)); return true; }
+        bool waited;
+        public string error => isDone ? task.Result.error : waited ? "Request timeout" : null;
+        internal bool Wait() { task.Wait(TimeSpan.FromSeconds(11)); return waited = true; }
         public void Dispose() { }
     }
 

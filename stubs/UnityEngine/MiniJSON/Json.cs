@@ -22,7 +22,7 @@ namespace MiniJSON
             JsonValueKind.Object => e.EnumerateObject().Aggregate(new Dictionary<string, object>(), (d, p) => { d[p.Name] = Value(p.Value); return d; }),
             JsonValueKind.Array => e.EnumerateArray().Select(Value).ToList(),
             JsonValueKind.String => e.GetString(),
-            JsonValueKind.Number => e.GetRawText().IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && e.TryGetInt64(out var l) ? l : e.GetDouble(),
+            JsonValueKind.Number => e.GetRawText().IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && e.TryGetInt64(out var l) ? (object)l : e.GetDouble(),
             JsonValueKind.True => true,
             JsonValueKind.False => false,
             _ => null

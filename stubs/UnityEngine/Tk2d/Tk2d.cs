@@ -59,6 +59,7 @@ public class tk2dUIProgressBar : MonoBehaviour
     public float Value { get => value; set => this.value = Math.Clamp(value, 0f, 1f); }
 }
 
+[Serializable]
 public class tk2dUILayoutItem
 {
     public tk2dUILayout layout;

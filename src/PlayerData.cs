@@ -402,8 +402,7 @@ public class PlayerData
                     }
                     return false;
                 case OPENLEVEL_CONDITIONTYPE.OPENLEVEL_CONDITIONTYPE_LEVELUP:
-                    // Compares m_Level, not m_LevelUp, against the required level.
-                    if (getInstance().m_Level >= data.m_OpenLevelUp)
+                    if (getInstance().m_LevelUp >= data.m_OpenLevelUp)
                     {
                         return true;
                     }

@@ -1,0 +1,46 @@
+using System.Globalization;
+using System.Xml;
+
+/// <summary>
+/// Fills StrengthData from Config/Strength. Each item has one Level element per level from 0 to
+/// m_MaxLevel: its Cost and Description are those shown at that level, and its Value (absent at
+/// the max level) the effect of the next level. GetStrengthValue returns the values boxed, so they
+/// are boxed as the type their callers unbox to: int for card slots, begin water, magic sugar and
+/// produce, float for attack, HP, crazy time and shovel.
+/// </summary>
+public class BuildStrengthConfigurations
+{
+    private static BuildStrengthConfigurations m_instance;
+
+    public static BuildStrengthConfigurations getInstance()
+    {
+        if (m_instance == null)
+        {
+            m_instance = new BuildStrengthConfigurations();
+        }
+        return m_instance;
+    }
+
+    public void GetStrengthConfigurations()
+    {
+        StrengthData.m_StringList.Clear();
+        foreach (XmlNode node in ConfigXml.Load("Config/Strength").SelectNodes("Strength"))
+        {
+            StrengObj obj = ConfigXml.Row<StrengObj>(node);
+            STRENGTH_TPYE t = obj.m_StrengthTpye;
+            bool isInt = t == STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT || t == STRENGTH_TPYE.STRENGTH_TPYE_BEGINWATER
+                || t == STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR || t == STRENGTH_TPYE.STRENGTH_TPYE_SYSPRODUCE;
+            foreach (XmlElement level in node.SelectNodes("Level"))
+            {
+                obj.m_CostList.Add(int.Parse(level.GetAttribute("Cost")));
+                obj.m_DescriptionList.Add(level.GetAttribute("Description"));
+                string value = level.GetAttribute("Value");
+                if (value != string.Empty)
+                {
+                    obj.m_LevelValueList.Add(isInt ? (object)int.Parse(value) : float.Parse(value, CultureInfo.InvariantCulture));
+                }
+            }
+            StrengthData.m_StringList.Add(obj);
+        }
+    }
+}

@@ -1,6 +1,13 @@
 // Stand-in for Unity's engine API (UnityEngine): the built-in components and assets the game uses (colliders,
 // Rigidbody, Animation, AudioSource, Camera, ParticleSystem, TextAsset, AudioClip, textures). They keep and record
 // what is set; clips, sounds and art are not here. Not Unity's code; written from the game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

@@ -1,6 +1,12 @@
 // Stand-in for Unity's engine API (UnityEngine): the runtime behind the objects — adding and finding components,
 // placeholders, messages, frames (Start/FixedUpdate/Update/OnGUI), invokes, coroutines, Destroy, Instantiate,
 // the overlap physics and scene loading. Not Unity's code; written from the game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using System.Collections;
 using System.Globalization;
 using System.Reflection;

@@ -1,6 +1,12 @@
 // Stand-in for Unity's engine API (UnityEngine): the static services (Time, Debug, PlayerPrefs, SystemInfo,
 // Application, Resources, Input, Screen, GUI), yield instructions, WWW/WWWForm over System.Net.Http, and the
 // Android bridge (billing is not here). Not Unity's code; written from the game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using System.Collections;
 using System.Globalization;
 using System.Security.Cryptography;

@@ -1,6 +1,12 @@
 // Stand-in for MiniJSON (namespace MiniJSON): Json.Deserialize/Serialize over System.Text.Json, giving
 // Dictionary<string,object>, List<object>, long, double, string, bool and null as MiniJSON does (null for text that
 // does not parse). Not MiniJSON's code; written from the game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using System.Collections;
 using System.Globalization;
 using System.Text;

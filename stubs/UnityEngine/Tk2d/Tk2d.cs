@@ -1,6 +1,12 @@
 // Stand-in for 2D Toolkit (tk2d, global namespace): sprites and text meshes keep what is set, tk2dUIItem raises its
 // events for the player's touch commands, layout containers and scroll areas keep their items in order.
 // Not 2D Toolkit's code; written from the game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class tk2dSpriteDefinition

@@ -1,6 +1,12 @@
 // Stand-in for iTween (global namespace): MoveTo and ShakePosition move the object over the given game time,
 // stepped each frame by an iTween component that removes itself when done. Not iTween's code; written from the
 // game's callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class iTween : MonoBehaviour

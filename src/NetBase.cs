@@ -22,7 +22,7 @@ public class NetBase
     private string m_address;
     private WWWForm m_form = new WWWForm();
 
-    // The coroutines run on a hidden object that lives across scene loads.
+    // The coroutines run on a helper object, made again when a scene load has destroyed it.
     private static NetRunner m_runner;
 
     public NetBase(string address)
@@ -39,10 +39,7 @@ public class NetBase
     {
         if (m_runner == null)
         {
-            GameObject go = new GameObject("NetRunner");
-            go.hideFlags = HideFlags.HideAndDontSave;
-            UnityEngine.Object.DontDestroyOnLoad(go);
-            m_runner = go.AddComponent<NetRunner>();
+            m_runner = new GameObject("NetRunner").AddComponent<NetRunner>();
         }
         m_runner.StartCoroutine(_send());
     }

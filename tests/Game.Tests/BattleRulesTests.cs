@@ -71,8 +71,12 @@ public class BattleRulesTests
         Assert.Equal(FighterBase.FIGHTER_STATE.IDLE, f.Fighter_State);
         Assert.Equal("BurShooter_idle", f.animation.playing);
 
-        Scenes.Create("Zergling", "EnemyRow_1").layer = 12;
-        Player.Run(new StringReader("wait 0.1"));
+        // It fights once FireRate (1.5 s) has passed since its last shot (none yet: game time 0).
+        GameObject enemy = Scenes.Create("Zergling", "EnemyRow_1");
+        enemy.layer = 12;
+        enemy.AddComponent<SpriteInfo>();
+        enemy.transform.position = new Vector3(3, 0, 0);
+        Player.Run(new StringReader("wait 1"));
         Assert.Equal(FighterBase.FIGHTER_STATE.FIGHT, f.Fighter_State);
         Assert.Equal("BurShooter_attack", f.animation.playing);
 

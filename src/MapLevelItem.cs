@@ -106,6 +106,11 @@ public class MapLevelItem : MonoBehaviour
         }
     }
 
+    void OnClick()
+    {
+        if (!_isLock) ReadyIntoLevelManager.getInstance().Show(true, m_ID);
+    }
+
     public void UnLockLevelEffect()
     {
         _isLock = false;

@@ -2,6 +2,8 @@
 // the scene is started directly). InitGame (the first script) loads the tables, the level and the
 // player; SceneManager runs the opening: the camera pans over the enemies, then the plant
 // selection board opens.
+using System;
+using System.Linq;
 using UnityEngine;
 
 static class BattleScene

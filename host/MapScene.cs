@@ -1,5 +1,7 @@
 // Scene 3: the map. InitMainBoard (the first script) loads the game data and opens the map region
 // of the next level; the boards register with their managers in Awake and hide until opened.
+using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using UnityEngine;
 

@@ -262,7 +262,12 @@ namespace UnityEngine
         }
 
         // ---- the frame ----
-        static List<MonoBehaviour> Behaviours() => objects.ToArray().SelectMany(g => g.comps.ToArray()).OfType<MonoBehaviour>().ToList();
+        static List<MonoBehaviour> Behaviours()
+        {
+            var list = new List<MonoBehaviour>();
+            foreach (var g in objects) foreach (var c in g.comps) if (c is MonoBehaviour b) list.Add(b);
+            return list;
+        }
         static bool Live(MonoBehaviour b) => !b.destroyed && b.awoken && b.enabled && b.go.activeInHierarchy;
         static void Begin(MonoBehaviour b) { b.started = true; if (Call(b, "Start") is IEnumerator e) Start(b, e); }
         internal static void Frame()

@@ -1,0 +1,133 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle of the first level (scene 4) as a player past the guide plays it: the waves, the fight, the drops,
+/// the frenzy, the cart and the end. Unit and enemy prefabs are not here: the test sets them up as their prefabs
+/// would be (a placed unit on its tile, the enemy prefab that the waves load), and sends the animation events of
+/// their clips with `send`.
+/// </summary>
+public class BattleFightTests
+{
+    const int FlyHP = 100;
+
+    // A player past the guide picks the first three cards and begins; 3.5 s later the war starts. The enemy prefab
+    // of the level (Fly) is set up as it would be: SpriteInfo naming its controller, Health, Damage, the controller,
+    // a collider.
+    static GameSession Battle()
+    {
+        GameSession game = new GameSession(4);
+        PlayerData.getInstance().m_GuideID = 23;
+        GameObject fly = Prefab("Prefabs/Enemys/Fly");
+        fly.AddComponent<SpriteInfo>().SpriteControllerName = "EnemyBase";
+        fly.AddComponent<E_Fly_Controller>().PlantCollider = null; // runtime state, empty in the prefab
+        fly.AddComponent<BoxCollider>();
+        fly.AddComponent<Animation>();
+        string card = "click SeclectPlantBoard/m_FrontParentObj/Basefrontobj(Clone)\n";
+        game.Run("wait 8\n" + card + card + card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        Assert.True(GameData._StartWar);
+        return game;
+    }
+
+    static GameObject Prefab(string path) => (GameObject)Resources.Load(path, typeof(GameObject));
+
+    // A unit that PlaceOnGround has put on tile (row, col): at the tile's x and the plant row's y, on its layer and
+    // row tag, held by the tile, with the ground cursor on the tile; setting the ID enables its controller.
+    static T Unit<T>(string name, int id, int row, int col) where T : MonoBehaviour
+    {
+        GroundController ground = GameObject.Find("GroundManager").GetComponent<GroundController>();
+        GameObject tile = ground.RowManager[row - 1].GetComponent<GroundRowController>().GroundRow[col - 1];
+        float y = GameObject.Find("PlantManager").GetComponent<PlantController>().RowManager[row - 1].transform.position.y;
+        GameObject unit = Scenes.Create(name, "PlantRow_" + row);
+        bool productor = typeof(PlantBase).IsAssignableFrom(typeof(T));
+        unit.layer = productor ? 9 : 10;
+        unit.transform.position = new Vector3(tile.transform.position.x, y, 0.1f);
+        Scenes.Create(productor ? "ProductPoint" : "FirePoint", null, unit.transform);
+        SpriteInfo info = unit.AddComponent<SpriteInfo>();
+        info.SpriteControllerName = productor ? "PlantBase" : "FighterBase";
+        unit.AddComponent<CrazyController>();
+        unit.AddComponent<Animation>();
+        unit.AddComponent<BoxCollider>();
+        T controller = unit.AddComponent<T>();
+        controller.enabled = false;
+        info.Row = row;
+        info.Col = col;
+        ground.CurRow = row;
+        ground.CurCol = col;
+        tile.GetComponent<GroundClipController>().PlantObj = unit;
+        info.ID = id;
+        return controller;
+    }
+
+    // An enemy of the level's prefab at x in a row, as a wave spawns it.
+    static GameObject Enemy(int row, float x)
+    {
+        Vector3 anchor = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[row - 1].transform.position;
+        GameObject e = (GameObject)UnityEngine.Object.Instantiate(Prefab("Prefabs/Enemys/Fly"), new Vector3(x, anchor.y, anchor.z), Quaternion.identity);
+        e.tag = "EnemyRow_" + row;
+        e.layer = 12;
+        e.GetComponent<SpriteInfo>().Row = row;
+        e.GetComponent<SpriteInfo>().ID = 1;
+        return e;
+    }
+
+    static GameObject[] InRow(int row) => GameObject.FindGameObjectsWithTag("EnemyRow_" + row);
+
+    [Fact]
+    public void WavesComeOnTimeInTheirRowsAndTheUnitsFight()
+    {
+        using GameSession game = Battle();
+        F_BurShooter_Controller shooter = Unit<F_BurShooter_Controller>("BurShooter", 11, 1, 3);
+        PlantBase pot = Unit<PlantBase>("WaterPot", 1, 2, 9);
+        Prefab("Prefabs/Energy/Energy").AddComponent<EnergyOneController>();
+        GameObject burger = Prefab("Prefabs/Weapons/W_Burger");
+        burger.tag = "UseGravityWeapon";
+        burger.layer = 11;
+        WeaponBase weapon = burger.AddComponent<WeaponBase>();
+        weapon.Target = null; // runtime state, empty in the prefab
+        weapon.CrazyTarget = null;
+        burger.AddComponent<BoxCollider>().isTrigger = true;
+        game.Run("wait 0.5\nsend BurShooter F_BurShooter_AfterPut\nsend WaterPot AfterPut");
+
+        // Wave 1 starts its groups 10 s after the war starts: one Fly in row 1 within its first 5 s.
+        game.Run("wait 9");
+        Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
+        game.Run("wait 6");
+        GameObject fly = Assert.Single(InRow(1));
+        Assert.Empty(Enumerable.Range(2, 4).SelectMany(InRow));
+        Assert.Equal(12, fly.layer);
+        Assert.Equal(1f, fly.transform.position.y, 3);
+        Assert.InRange(fly.transform.position.x, 4.5f, 6.99f);
+        Assert.Equal("Fly_walk", fly.animation.playing);
+
+        // The shooter attacks its row; its clip throws the burger at the Fly, which loses the burger's force.
+        Assert.Equal(FighterBase.FIGHTER_STATE.FIGHT, shooter.Fighter_State);
+        game.Run("send BurShooter F_BurShooter_Fire\nwait 1\nsend BurShooter F_BurShooter_AfterFire");
+        Assert.Equal(FlyHP - 20, fly.GetComponent<Health>().HealthPoint);
+        for (int i = 0; i < 4; i++) game.Run("wait 0.6\nsend BurShooter F_BurShooter_Fire\nwait 1\nsend BurShooter F_BurShooter_AfterFire");
+        EnemyBase enemy = fly.GetComponent<EnemyBase>();
+        Assert.Equal(EnemyBase.ENEMY_STATE.DIE01, enemy.Enemy_State);
+        Assert.Equal("Fly_die", fly.animation.playing);
+        Assert.Empty(InRow(1));
+        game.Run("send Fly(Clone) AfterDead\nwait 0.5");
+        Assert.True(fly == null);
+        Assert.Equal(FlyHP, GameData._GameLevelMarks);
+        Assert.NotNull(GameObject.Find("Money(Clone)"));
+
+        // The pot makes energy every 12 s: its product clip drops one.
+        Assert.Equal(PlantBase.PLANT_STATE.PRODUCT, pot.Plant_State);
+        game.Run("send WaterPot DoProduct\nsend WaterPot AfterProduct");
+        Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
+
+        // Row 2's first Fly comes 10 s into the wave, walks into the pot and bites it each second.
+        GameObject biter = Assert.Single(InRow(2));
+        game.Run("wait 3");
+        Assert.Equal(EnemyBase.ENEMY_STATE.EAT, biter.GetComponent<EnemyBase>().Enemy_State);
+        Assert.Same(pot.gameObject, biter.GetComponent<EnemyBase>().PlantCollider);
+        int hp = pot.health.HealthPoint;
+        Assert.True(hp < 300);
+        game.Run("wait 2");
+        Assert.Equal(hp - 20, pot.health.HealthPoint);
+    }
+}

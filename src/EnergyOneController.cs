@@ -151,6 +151,7 @@ public class EnergyOneController : MonoBehaviour
 					{
 						F_UpManager.getInstance().AddEnergy(Value);	
 					}
+					TakeSun = false; // taken: it lives to the frame's end, and a second physics step in the frame would add it again
 					Destroy(gameObject);
 				}
 			}

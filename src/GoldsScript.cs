@@ -64,6 +64,7 @@ public class GoldsScript : MonoBehaviour {
 			if(Mathf.Abs(xpos - destx) < 0.3f && Mathf.Abs(ypos - desty) < 0.3f)
 			{
 				F_UpManager.getInstance().AddMoney(Value);
+				TakeSun = false; // taken: it lives to the frame's end, and a second physics step in the frame would add it again
 				Destroy(gameObject);
 			}
         }

@@ -137,6 +137,7 @@ public class SceneOneEnergyController : MonoBehaviour
 				if(Mathf.Abs(xpos - destx) < 0.3f && Mathf.Abs(ypos - desty) < 0.3f)
 				{
 					F_UpManager.getInstance().AddEnergy(Value);
+					TakeSun = false; // taken: it lives to the frame's end, and a second physics step in the frame would add it again
 					Destroy(gameObject);
 				}
 			}

@@ -48,6 +48,7 @@ public class SugarScript : MonoBehaviour {
 			{
 				// Value is not used; each pickup adds one sugar.
 				SkillBarManager.getInstance().AddSugar();
+				TakeSun = false; // taken: it lives to the frame's end, and a second physics step in the frame would add it again
 				Destroy(gameObject);
 			}
         }

@@ -130,4 +130,47 @@ public class BattleFightTests
         game.Run("wait 2");
         Assert.Equal(hp - 20, pot.health.HealthPoint);
     }
+
+    [Fact]
+    public void SkyEnergyGoldAndSugarFlyToTheirBoxesOncePicked()
+    {
+        using GameSession game = Battle();
+        GameObject sugar = Prefab("Prefabs/Energy/Sugar");
+        sugar.AddComponent<SugarScript>();
+        sugar.AddComponent<Animation>();
+        sugar.AddComponent<BoxCollider>().enabled = false;
+        PlayerData pd = PlayerData.getInstance();
+        int energy = pd.m_Energy;
+
+        // Magic water falls from the sky 8 s into the war. A touch plays its "Energy2" clip, whose end event
+        // (GetSunLight) sends it to the box, where it adds its value.
+        game.Run("wait 8.5");
+        GameObject drop = GameObject.Find("_Energy(Clone)");
+        game.Run("tap _Energy(Clone)\nwait 1");
+        Assert.Equal("Energy2", drop.animation.playing);
+        Assert.Equal(energy, pd.m_Energy);
+        game.Run("send _Energy(Clone) GetSunLight\nwait 1");
+        Assert.True(drop == null);
+        Assert.Equal(energy + GlobalData.gEnergyData[0].Value, pd.m_Energy);
+        Assert.Equal(pd.m_Energy.ToString(), F_UpManager.getInstance().m_board.m_EnergyLabel.text);
+
+        // The first two Flies of wave 1 carry 10 gold each, the one in row 2 a sugar too. Shot down (the fight's own
+        // test follows the shots), their die clips end with AfterDead and the drops fall.
+        game.Run("wait 10");
+        GameObject[] flies = InRow(1).Concat(InRow(2)).ToArray();
+        Assert.Equal(2, flies.Length);
+        foreach (GameObject fly in flies) fly.GetComponent<Health>().DoDamage(FlyHP);
+        game.Run("wait 3\nsend Fly(Clone) AfterDead\nwait 0.5\nsend Fly(Clone) AfterDead\nwait 0.5");
+        Assert.Null(GameObject.Find("Fly(Clone)"));
+        int money = pd.m_Money;
+        game.Run("send Money(Clone) OpenCollider\ntap Money(Clone)\nwait 1\nsend Money(Clone) OpenCollider\ntap Money(Clone)\nwait 1");
+        Assert.Null(GameObject.Find("Money(Clone)"));
+        Assert.Equal(money + 20, pd.m_Money);
+        Assert.Equal(pd.m_Money.ToString(), F_UpManager.getInstance().m_board.m_MoneyLabel.text);
+
+        Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
+        game.Run("send Sugar(Clone) OpenCollider\ntap Sugar(Clone)\nwait 1");
+        Assert.Null(GameObject.Find("Sugar(Clone)"));
+        Assert.True(SkillBarManager.getInstance().CheckHaveSugar());
+    }
 }

@@ -335,10 +335,10 @@ namespace UnityEngine
         {
             float fdt = Time.fixedDeltaTime;
             var cols = new List<(Collider c, Vector3 p, Vector3 s)>();
-            foreach (var g in objects.ToArray())
+            foreach (var g in objects)
             {
                 if (!g.activeInHierarchy) continue;
-                foreach (var c in g.comps.ToArray())
+                foreach (var c in g.comps)
                     if (c is Rigidbody rb && !rb.isKinematic)
                     {
                         if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f * fdt, 0);

@@ -173,4 +173,60 @@ public class BattleFightTests
         Assert.Null(GameObject.Find("Sugar(Clone)"));
         Assert.True(SkillBarManager.getInstance().CheckHaveSugar());
     }
+
+    [Fact]
+    public void ClearingTheLastWaveWinsWithStarsAndRewards()
+    {
+        using GameSession game = Battle();
+        // The level was entered from the map: its map id and the map's table of levels.
+        BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();
+        ReadyIntoLevelManager.getInstance().m_CurrentID = 101;
+        PlayerData pd = PlayerData.getInstance();
+        int money = pd.m_Money, diamonds = pd.m_Diamond;
+
+        // Each enemy that comes is shot down (the fight's test follows the shots); its die clip ends with AfterDead.
+        WaveContorller waves = GameObject.Find("WaveManager").GetComponent<WaveContorller>();
+        for (int i = 0; i < 90 && !GameData._Win; i++)
+        {
+            game.Run("wait 1");
+            foreach (GameObject fly in Enumerable.Range(1, 5).SelectMany(InRow)) fly.GetComponent<Health>().DoDamage(FlyHP);
+            foreach (GameObject dying in GameObject.FindGameObjectsWithTag("Enemy_No_Row")) dying.SendMessage("AfterDead");
+            Assert.False(GameData._Win && waves.CurWaveID < waves.WaveCount - 1);
+        }
+        Assert.True(GameData._Win);
+        Assert.All(waves.WaveOneFinished, Assert.True);
+
+        // No enemy got through, no cart was bought: the two-star tier. The board shows after 5 s; a level won
+        // for the first time records one star and pays its one-star reward; the next level opens.
+        game.Run("wait 0.5");
+        Assert.Equal(2, GameData._Stars);
+        Assert.False(ResultManager.getInstance().m_Board.gameObject.activeSelf);
+        game.Run("wait 5");
+        ResultBoard board = ResultManager.getInstance().m_Board;
+        Assert.True(board.m_WinBoard.activeInHierarchy);
+        Assert.Equal(1, pd.m_CrossLevelDic[101]);
+        Assert.Equal(0, pd.m_CrossLevelDic[102]);
+        Assert.Equal(money + 200, pd.m_Money);
+        Assert.Equal(diamonds + 5, pd.m_Diamond);
+        Assert.Equal("100", board.m_itemNumLabel1.text);
+        Assert.Equal(102, MapManager.getInstance().m_NextLevelID);
+        Assert.True(MapManager.getInstance().m_WillOpenMapLevelIDList.Contains(102));
+        Assert.Contains("102", PlayerPrefs.GetString("m_CrossLevelDic"));
+    }
+
+    [Fact]
+    public void FourEnemiesThroughTheDoorLoseTheLevel()
+    {
+        using GameSession game = Battle();
+        for (int row = 1; row <= 4; row++) Enemy(row, -2f);
+        game.Run("wait 3.5");
+        Assert.Equal(4, GameData.EnemyWinCount);
+        Assert.Equal(0f, F_UpManager.getInstance().m_board.m_LifeBar.scale.x, 3);
+        Assert.True(GameData._Lost);
+        Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
+        game.Run("wait 5.5");
+        ResultBoard board = ResultManager.getInstance().m_Board;
+        Assert.True(board.m_LoseBoard.activeInHierarchy);
+        Assert.False(board.m_WinBoard.activeSelf);
+    }
 }

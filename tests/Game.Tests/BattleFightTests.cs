@@ -229,4 +229,68 @@ public class BattleFightTests
         Assert.True(board.m_LoseBoard.activeInHierarchy);
         Assert.False(board.m_WinBoard.activeSelf);
     }
+
+    [Fact]
+    public void MagicSugarSendsAUnitIntoFrenzyUntilItsEffectEnds()
+    {
+        using GameSession game = Battle();
+        PlantBase pot = Unit<PlantBase>("WaterPot", 1, 3, 2);
+        Prefab("Prefabs/Energy/Energy").tag = "Energy";
+        game.Run("wait 0.5\nsend WaterPot AfterPut");
+        SkillBarManager.getInstance().AddSugar(); // a charge picked up (the drops' test follows a pick-up)
+
+        // The sugar icon dragged onto the pot sends it into frenzy: the frenzy effect appears on it.
+        game.Run("down F_BottonBoard/SkillBoard/moveicon\nup WaterPot\nrelease F_BottonBoard/SkillBoard/moveicon\nwait 0.5");
+        Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
+        Assert.Equal(PlantBase.PLANT_STATE.CRAZY, pot.Plant_State);
+        GameObject effect = GameObject.Find("CrazyEffects(Clone)");
+        Assert.Equal("CrazyEffects_1", effect.animation.playing);
+
+        // The effect's first clip ends with DoCrazy: the pot plays its frenzy clip, whose events make energy, for its
+        // CrazyTime; then the effect plays its last clip, which ends with FinishCrazy.
+        game.Run("send CrazyEffects(Clone) DoCrazy");
+        Assert.Equal("WaterPot_crazy", pot.animation.playing);
+        Assert.Equal("CrazyEffects_2", effect.animation.playing);
+        game.Run("send WaterPot Crazying\nwait 1\nsend WaterPot Crazying\nwait 4.5");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Energy").Length);
+        Assert.Equal(ARTOR_STATUS.CRAZY, pot.GetComponent<SpriteInfo>().Artor_Status);
+        game.Run("wait 1");
+        Assert.Equal("WaterPot_idle", pot.animation.playing);
+        Assert.Equal("CrazyEffects_3", effect.animation.playing);
+        game.Run("send CrazyEffects(Clone) FinishCrazy\nwait 0.5");
+        Assert.True(effect == null);
+        Assert.Equal(ARTOR_STATUS.IDLE, pot.GetComponent<SpriteInfo>().Artor_Status);
+        Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
+    }
+
+    [Fact]
+    public void TheCartRunsDownItsRowKillingItsEnemies()
+    {
+        using GameSession game = Battle();
+        GameObject cleaner = Prefab("Prefabs/Fighters/Cleaner");
+        cleaner.AddComponent<Cart_Controller>();
+        cleaner.AddComponent<BoxCollider>().isTrigger = true;
+        cleaner.AddComponent<Animation>();
+        GameObject.Find("CartManager").GetComponent<CartManager>().PlaceCleaner(1); // bought for row 1 (buying has its own test)
+        GameObject cart = CartManager.Carts[0];
+        game.Run("wait 0.5\nsend Cleaner(Clone) AfterPut");
+        Assert.Equal("Cleaner_idle", cart.animation.playing);
+
+        // The first Fly of row 1 that touches the cart starts it; it drives right and kills every Fly of its row.
+        GameObject near = Enemy(1, -2.5f), far = Enemy(1, 3f), other = Enemy(2, 0f);
+        game.Run("wait 1.5");
+        Assert.True(cart.GetComponent<Cart_Controller>().AttackFlag);
+        Assert.Equal("Cleaner_attack", cart.animation.playing);
+        Assert.True(near.GetComponent<Health>().Dead);
+        game.Run("wait 1.5");
+        Assert.True(far.GetComponent<Health>().Dead);
+        Assert.False(other.GetComponent<Health>().Dead);
+        Assert.InRange(cart.transform.position.x, 0f, 10f);
+
+        // Off the field its row has no cart any more.
+        game.Run("wait 2");
+        Assert.True(cart == null);
+        Assert.Null(CartManager.Carts[0]);
+        Assert.Equal(1, GameData._LoseCart);
+    }
 }

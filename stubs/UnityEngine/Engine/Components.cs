@@ -3,9 +3,7 @@
 // what is set; clips, sounds and art are not here. Not Unity's code; written from the game's callers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 
 namespace UnityEngine

@@ -3,9 +3,7 @@
 // the overlap physics and scene loading. Not Unity's code; written from the game's callers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using System.Collections;
 using System.Globalization;

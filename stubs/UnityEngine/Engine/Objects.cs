@@ -1,11 +1,8 @@
 // Stand-in for Unity's engine API (UnityEngine): Object, GameObject, Component, Behaviour, MonoBehaviour and
 // Transform with Unity's rules (destroyed objects == null, Destroy at end of frame, activation, lookups).
 // Not Unity's code; written from the game's callers.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using System.Collections;
 

@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine API (UnityEngine): value types (Vector2/3, Quaternion, Color, Color32, Rect, LayerMask),
 // Mathf, Random and the enums the game names. Not Unity's code; written from the game's callers.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;

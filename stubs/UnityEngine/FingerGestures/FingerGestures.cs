@@ -1,7 +1,6 @@
 // Stand-in for FingerGestures (global namespace): the gesture and finger event classes the game receives by message
 // (the player's tap/swipe/hover/up commands send them), and the detector/recognizer/raycaster components, which only
 // hold enabled. Not FingerGestures' code; written from the game's callers.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,7 +1,6 @@
 // Stand-in for Mad Level Manager (namespace MadLevelManager): sprites and texts keep what is set, and
 // MadFreeDraggable.MoveToLocal moves its object to the local position over the given time.
 // Not Mad Level Manager's code; written from the game's callers.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -3,9 +3,7 @@
 // does not parse). Not MiniJSON's code; written from the game's callers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using System.Collections;
 using System.Globalization;

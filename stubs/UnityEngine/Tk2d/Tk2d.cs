@@ -3,7 +3,6 @@
 // Not 2D Toolkit's code; written from the game's callers.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;

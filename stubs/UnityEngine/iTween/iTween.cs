@@ -2,10 +2,8 @@
 // stepped each frame by an iTween component that removes itself when done. Not iTween's code; written from the
 // game's callers.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine;
 

@@ -78,7 +78,8 @@ static class MapScene
 
         Scene.S<ReadyIntoLevelBoard>("ReadyIntoLevelBoard");
         Buttons<ReadyIntoLevelButton>("ReadyIntoLevelBoard/", "BeginButton", "CloseButton");
-        Buttons<ReadyIntoLevelItemButton>("ReadyIntoLevelBoard/RewardList/", "item1", "item2", "item3", "item4");
+        foreach (string name in new[] { "item1", "item2", "item3", "item4" })
+            Scene.S<ReadyIntoLevelItemButton>("ReadyIntoLevelBoard/RewardList/" + name).m_TipsObj.SetActive(false);
 
         Scene.S<NetErrorBoard>("NetErrorBoard");
         Scene.S<NetErrorButton>("NetErrorBoard/OKButton");

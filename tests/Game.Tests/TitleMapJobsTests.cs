@@ -7,12 +7,18 @@ using Xunit;
 public class TitleMapJobsTests
 {
     // The map as a player with this saved progress enters it from the title; the intro has loaded the texts.
-    static GameSession Map(Dictionary<int, int> crossed)
+    // WON: the next level of a level just won (the win queues it to unlock on the map).
+    static GameSession Map(Dictionary<int, int> crossed, int won = 0)
     {
         GameSession game = new GameSession(2);
         BuildUiProperties.getInstance().GetUiProperties();
         PlayerData.getInstance().m_CrossLevelDic = crossed;
         PlayerData.getInstance().SaveData();
+        if (won != 0)
+        {
+            MapManager.getInstance().m_NextLevelID = won;
+            MapManager.getInstance().m_WillOpenMapLevelIDList.Add(won);
+        }
         game.Run("click LevelGameButton\nwait 1");
         return game;
     }
@@ -75,9 +81,13 @@ public class TitleMapJobsTests
     }
 
     [Fact]
-    public void MapRegionsUnlockByCrossedLevelsAndLevelsShowTheirStars()
+    public void MapOpensTheNextLevelsRegionWithItsUnlockAndLevelsShowTheirStars()
     {
-        using GameSession game = Map(new Dictionary<int, int> { { 101, 3 }, { 102, 1 }, { 201, 0 } });
+        // Level 103 has just been won: its next level 201 is crossed with 0 stars and queued to unlock.
+        using GameSession game = Map(new Dictionary<int, int> { { 101, 3 }, { 102, 1 }, { 103, 1 }, { 201, 0 } }, 201);
+        MapBoard map = MapManager.getInstance().m_board;
+        Assert.True(map.m_TwoSence.activeSelf);
+        Assert.False(map.m_OneSence.activeSelf);
         Dictionary<int, MapLevelItem> levels = MapManager.getInstance().m_MapLevelDic;
         Assert.True(Child(levels[101].gameObject, "Star3/Star").activeSelf);
         Assert.True(Child(levels[102].gameObject, "Star1/Star").activeSelf);
@@ -86,14 +96,15 @@ public class TitleMapJobsTests
         Assert.Equal(0, PlayerData.getInstance().m_CrossLevelDic[104]);
         Assert.True(levels[105]._isLock);    // needs player level 3
         Assert.True(levels[202]._isLock);
+        game.Run("wait 1.5");
+        Assert.Empty(MapManager.getInstance().m_WillOpenMapLevelIDList);
 
         string printed = game.Run("click IntoSenceThree");   // 301 not crossed: locked
         Assert.Contains("button disabled", printed);
-        MapBoard map = MapManager.getInstance().m_board;
-        Assert.True(map.m_OneSence.activeSelf);
-        game.Run("click IntoSenceTwo");
         Assert.True(map.m_TwoSence.activeSelf);
-        Assert.False(map.m_OneSence.activeSelf);
+        game.Run("click IntoSenceOne");
+        Assert.True(map.m_OneSence.activeSelf);
+        Assert.False(map.m_TwoSence.activeSelf);
     }
 
     [Fact]

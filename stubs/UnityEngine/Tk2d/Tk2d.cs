@@ -51,11 +51,15 @@ public class tk2dUIBaseDemoController : MonoBehaviour { }
 public class tk2dUIItem : MonoBehaviour
 {
     public event Action OnDown, OnRelease, OnClick;
+    // The message target that a scene sets on a button: a click sends SendMessageOnClickMethodName to it.
+    public GameObject sendMessageTarget;
+    public string SendMessageOnClickMethodName = "";
     // Raises one event (for the player's down/release/click); a handler's exception is printed like Unity's console.
     internal void Raise(string which)
     {
         var e = which == "OnDown" ? OnDown : which == "OnRelease" ? OnRelease : OnClick;
         try { e?.Invoke(); } catch (Exception x) { Engine.Report(x, "tk2dUIItem." + which); }
+        if (which == "OnClick" && sendMessageTarget != null && SendMessageOnClickMethodName != "") sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
     }
 }
 

@@ -122,7 +122,8 @@ namespace UnityEngine
         {
             if (Find(path) is not GameObject go) return;
             var item = (tk2dUIItem)Engine.Get(go, typeof(tk2dUIItem), false);
-            if (item != null && !item.enabled) Say("button disabled: " + path);
+            var box = (Collider)Engine.Get(go, typeof(Collider), false);  // a touch reaches a button through its collider
+            if (item != null && !item.enabled || box != null && !box.enabled) Say("button disabled: " + path);
             else
                 foreach (var m in cmd == "click" ? new[] { "OnDown", "OnRelease", "OnClick" } : new[] { cmd == "down" ? "OnDown" : "OnRelease" })
                 {

@@ -81,7 +81,8 @@ static class BattleScene
         Scene.S<F_GroudBoard>("F_GroudBoard");
         Scene.S<CleanBoard>("F_GroudBoard/CleanBoard", b => b.m_ClearList = Scene.Objects(Scene.Row<CleanButton>("F_GroudBoard/CleanBoard/Clean", 5)));
 
-        Scene.S<PauseBoard>("PauseBoard");
+        PauseBoard pause = Scene.S<PauseBoard>("PauseBoard");
+        MapScene.Toggles(pause.m_MusicButton, pause.m_SoundButton, pause.m_LefeButton, pause.m_EffectButton);
         foreach (string name in new[] { "ContinueButton", "QuitButton", "RebeginButton" })
             Scene.S<PauseButton>("PauseBoard/" + name);
 

@@ -68,12 +68,17 @@ static class MapScene
 
         Gamble();
 
-        Scene.S<SetGameBoard>("SetGameBoard");
+        SetGameBoard set = Scene.S<SetGameBoard>("SetGameBoard");
+        Toggles(set.m_MusieButton.gameObject, set.m_SoundButton.gameObject, set.m_LifeButton.gameObject, set.m_EffectButton.gameObject);
         Scene.S<SetGameButton>("SetGameBoard/CloseButton");
 
         Scene.S<ReminderBoard>("ReminderBoard");
-        Scene.S<ReminderMonsterItem>("ReminderBoard/MonsterPart/MonsterItem");
-        Scene.S<ReminderPlantItem>("ReminderBoard/ProtecterPart/PlantItem");
+        // One highlight a list, shared by its items (the templates point outside themselves).
+        ReminderMonsterItem monster = Scene.S<ReminderMonsterItem>("ReminderBoard/MonsterPart/MonsterItem");
+        monster.m_Halo = Scene.Use(monster.m_Halo, Scene.P("ReminderBoard/MonsterPart/Halo"));
+        ReminderPlantItem row = Scene.S<ReminderPlantItem>("ReminderBoard/ProtecterPart/PlantItem");
+        foreach (ReminderPlant plant in new[] { row.m_Plant1, row.m_Plant2, row.m_Plant3 })
+            plant.m_PlantHalo = Scene.Use(plant.m_PlantHalo, Scene.P("ReminderBoard/ProtecterPart/Halo"));
         Buttons<ReminderButton>("ReminderBoard/", "IntoHelpButton", "IntoMonsterButton", "IntoProtecterButton", "CloseButton");
 
         Scene.S<ReadyIntoLevelBoard>("ReadyIntoLevelBoard");
@@ -96,6 +101,12 @@ static class MapScene
         foreach (string name in names) Scene.S<T>(prefix + name);
     }
 
+    /// <summary>The four setting toggles (settings and pause boards): music, sound, life bar, effects.</summary>
+    public static void Toggles(params GameObject[] boxes)
+    {
+        for (int i = 0; i < boxes.Length; i++) boxes[i].GetComponent<ClickBoxComponent>().m_Type = (ClickBoxComponent.CLICKBOX_TYPE)i;
+    }
+
     /// <summary>The guide board with its steps, in list order.</summary>
     public static void Guide(params int[] steps)
     {
@@ -113,6 +124,13 @@ static class MapScene
         Scene.S<ShopNormalItem>("ShopBoard/GoldItem");
         Scene.S<ShopNormalItem>("ShopBoard/DiamondItem");
         Scene.S<ShopRoleItem>("ShopBoard/RoleItem");
+        // Each template's buy button sends BuySelf to its item (the button's message target).
+        foreach (string item in new[] { "GoldItem", "DiamondItem", "RoleItem" })
+        {
+            tk2dUIItem buy = Scene.S<tk2dUIItem>("ShopBoard/" + item + "/BugButton");
+            buy.sendMessageTarget = Scene.Use(buy.sendMessageTarget, Scene.P("ShopBoard/" + item));
+            buy.SendMessageOnClickMethodName = "BuySelf";
+        }
         ShopBoard shop = Scene.S<ShopBoard>("ShopBoard");
         Scene.Name(shop.m_BuySuc, "BuySucBoard").SetActive(false);
         Scene.S<BuySucBoard>(shop.m_BuySuc);

@@ -27,7 +27,9 @@ public class Server
         new[] { "公告", "欢迎来到游戏，祝您游戏愉快！" },
         new[] { "活动", "每日登录可领取奖励，连续登录奖励更多。" },
     };
-    private static readonly int[] GambleOdds = { 5, 10, 15, 20, 2, 3, 4, 40 };   // items 1..8, the bet slots int1..int8
+    private static readonly int[] GambleOdds = { 5, 10, 10, 15, 20, 30, 40, 100 };   // items 1..8, the bet slots int1..int8, as Gamble.xml shows them
+    private const int GmGift = 10;                                                                 // gems a GM granted every player
+    private readonly HashSet<string> m_gmGifted = new HashSet<string>();                          // users handed the GM gift
     private const int LoginRewardDays = 7;
 
     public static Server Start(int port)
@@ -119,7 +121,8 @@ public class Server
                 m_loginDays[user] = m_loginDays.GetValueOrDefault(user) % LoginRewardDays + 1;
                 return "{\"cumulative\":" + m_loginDays[user] + "}";
             case "login/gm":
-                return known ? "{}" : "-1";
+                if (!known) return "-1";
+                return m_gmGifted.Add(user) ? "{\"gemIncrement\":" + GmGift + "}" : "{}";
             case "card/code":
                 if (!known) return "-1:用户不存在";
                 if (Array.IndexOf(GiftCodes, form["code"]) < 0) return "-1:兑换码无效";

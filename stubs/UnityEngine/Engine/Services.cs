@@ -183,9 +183,11 @@ namespace UnityEngine
         }
         public bool isDone => task.IsCompleted;
         public string text => isDone ? task.Result.text : "";
+        // A coroutine's first look waits up to 2 s of real time for the reply (a local server has answered by then);
+        // after that frames go on, as in Unity, and it resumes once the reply is in.
         bool waited;
-        public string error => isDone ? task.Result.error : waited ? "Request timeout" : null;
-        internal bool Wait() { task.Wait(TimeSpan.FromSeconds(11)); return waited = true; }
+        public string error => isDone ? task.Result.error : null;
+        internal bool Wait() { if (!waited) task.Wait(TimeSpan.FromSeconds(2)); waited = true; return isDone; }
         public void Dispose() { }
     }
 

@@ -45,6 +45,9 @@ public class MoveTools : MonoBehaviour
             {
                 m.m_obj.transform.localPosition = m.m_target;
                 m_MoveObjList.RemoveAt(i);
+                // A card that arrived in its slot takes clicks again (SeclectPlantItem.m_move).
+                SeclectPlantItem card = m.m_obj.GetComponent<SeclectPlantItem>();
+                if (card != null) card.m_move = false;
             }
             else
             {

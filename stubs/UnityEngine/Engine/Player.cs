@@ -104,16 +104,32 @@ namespace UnityEngine
 
         static GameObject Find(string path)
         {
-            var g = GameObject.Find(path);
+            var g = Lookup(path);
             if (g == null) Say("not found: " + path);
             return g;
+        }
+        // A part of PATH may end in #K: the K-th (from 1) active object of that name there, for objects that share a
+        // name (a touch reaches any of them). Without #, a path is found as GameObject.Find finds it.
+        static GameObject Lookup(string path)
+        {
+            if (!path.Contains('#')) return GameObject.Find(path);
+            IEnumerable<Transform> at = Engine.objects.Where(g => !path.StartsWith("/") || g.tr.par == null).Select(g => g.tr);
+            Transform t = null;
+            foreach (var part in path.Trim('/').Split('/'))
+            {
+                int h = part.LastIndexOf('#'), k = h < 0 ? 1 : int.Parse(part[(h + 1)..], Inv);
+                var same = at.Where(x => x.go.name == (h < 0 ? part : part[..h]) && x.go.activeInHierarchy).ToList();
+                if (same.Count < k) return null;
+                at = (t = same[k - 1]).kids;
+            }
+            return t.go;
         }
         // PATH may hold spaces: the longest leading run of words naming an active object is the path.
         static (GameObject, string[]) Split(string rest, int min)
         {
             var w = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             for (int k = w.Length - min; k > 0; k--)
-                if (GameObject.Find(string.Join(" ", w.Take(k))) is GameObject g && g) return (g, w.Skip(k).ToArray());
+                if (Lookup(string.Join(" ", w.Take(k))) is GameObject g && g) return (g, w.Skip(k).ToArray());
             Say("not found: " + rest);
             return (null, null);
         }

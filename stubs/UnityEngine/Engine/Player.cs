@@ -138,7 +138,9 @@ namespace UnityEngine
         {
             if (Find(path) is not GameObject go) return;
             var item = (tk2dUIItem)Engine.Get(go, typeof(tk2dUIItem), false);
-            if (item != null && !item.enabled) Say("button disabled: " + path);
+            // A touch begins only on an enabled collider (tk2d finds buttons by raycast); the release goes to the pressed item.
+            var box = (Collider)Engine.Get(go, typeof(Collider), false);
+            if ((item != null && !item.enabled) || (cmd != "release" && box != null && !box.enabled)) Say("button disabled: " + path);
             else
                 foreach (var m in cmd == "click" ? new[] { "OnDown", "OnRelease", "OnClick" } : new[] { cmd == "down" ? "OnDown" : "OnRelease" })
                 {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player (UnityEngine): the frame loop driven by typed commands (Player), and the scene
 // registry the host fills (Scenes). Not Unity's code; written for the game's host and tests.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;

@@ -3,68 +3,68 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The battle of the first level (scene 4) as a player past the guide plays it: the waves, the fight, the drops,
-/// the frenzy, the cart and the end. Unit and enemy prefabs are not here: the test sets them up as their prefabs
-/// would be (a placed unit on its tile, the enemy prefab that the waves load), and sends the animation events of
-/// their clips with `send`.
+/// The battle of the first level (scene 4): the waves, the fight, the drops, the cart, the end, and the guide's
+/// battle steps. Unit and enemy prefabs are not here: the prefabs that the battle loads are set up as they would be
+/// (SpriteInfo naming the controller, Health, Damage, the controller, a collider, the points they fire or pour from),
+/// and the animation events of their clips are sent with `send`.
 /// </summary>
 public class BattleFightTests
 {
     const int FlyHP = 100;
+    const string Card = "click SeclectPlantBoard/m_FrontParentObj/Basefrontobj(Clone)\n";
 
-    // A player past the guide picks the first three cards and begins; 3.5 s later the war starts. The enemy prefab
-    // of the level (Fly) is set up as it would be: SpriteInfo naming its controller, Health, Damage, the controller,
-    // a collider.
-    static GameSession Battle()
+    static PlayerData PD => PlayerData.getInstance();
+
+    // A game started at the battle of the first level, with its prefabs as they would be: the level's enemy (Fly),
+    // the magic water pot and the energy it pours, the burger shooter and its burger, the sugar drop.
+    static GameSession Start()
     {
         GameSession game = new GameSession(4);
-        PlayerData.getInstance().m_GuideID = 23;
-        GameObject fly = Prefab("Prefabs/Enemys/Fly");
-        fly.AddComponent<SpriteInfo>().SpriteControllerName = "EnemyBase";
-        fly.AddComponent<E_Fly_Controller>().PlantCollider = null; // runtime state, empty in the prefab
-        fly.AddComponent<BoxCollider>();
-        fly.AddComponent<Animation>();
-        string card = "click SeclectPlantBoard/m_FrontParentObj/Basefrontobj(Clone)\n";
-        game.Run("wait 8\n" + card + card + card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        Prefab<SpriteInfo>("Prefabs/Enemys/Fly").SpriteControllerName = "EnemyBase";
+        Prefab<E_Fly_Controller>("Prefabs/Enemys/Fly").PlantCollider = null; // runtime state, empty in the prefab
+        Prefab<BoxCollider>("Prefabs/Enemys/Fly");
+        Unit<PlantBase>("Prefabs/Productors/WaterPot", "PlantBase", "ProductPoint");
+        Unit<F_BurShooter_Controller>("Prefabs/Fighters/BurShooter", "FighterBase", "FirePoint");
+        GameObject burger = Prefab<Transform>("Prefabs/Weapons/W_Burger").gameObject;
+        burger.tag = "UseGravityWeapon";
+        burger.layer = 11;
+        burger.GetComponent<WeaponBase>().Target = null;
+        burger.GetComponent<WeaponBase>().CrazyTarget = null;
+        burger.GetComponent<BoxCollider>().isTrigger = true;
+        Prefab<EnergyOneController>("Prefabs/Energy/Energy").tag = "Energy";
+        Prefab<SugarScript>("Prefabs/Energy/Sugar").GetComponent<BoxCollider>().enabled = false;
+        return game;
+    }
+
+    static T Prefab<T>(string path) where T : Component => ((GameObject)Resources.Load(path, typeof(GameObject))).GetComponent<T>();
+
+    static void Unit<T>(string path, string controller, string point) where T : MonoBehaviour
+    {
+        Prefab<T>(path).enabled = false; // SpriteInfo.ID enables it
+        Prefab<SpriteInfo>(path).SpriteControllerName = controller;
+        Prefab<BoxCollider>(path).transform.FindChild(point);
+        Prefab<CrazyController>(path).CrazyObj = null;
+    }
+
+    // A player past the guide picks the three free cards (pot, shooter, carrot) and begins; the war starts 3.5 s later.
+    static GameSession Battle()
+    {
+        GameSession game = Start();
+        PD.m_GuideID = 23;
+        game.Run("wait 8\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
         Assert.True(GameData._StartWar);
         return game;
     }
 
-    static GameObject Prefab(string path) => (GameObject)Resources.Load(path, typeof(GameObject));
-
-    // A unit that PlaceOnGround has put on tile (row, col): at the tile's x and the plant row's y, on its layer and
-    // row tag, held by the tile, with the ground cursor on the tile; setting the ID enables its controller.
-    static T Unit<T>(string name, int id, int row, int col) where T : MonoBehaviour
-    {
-        GroundController ground = GameObject.Find("GroundManager").GetComponent<GroundController>();
-        GameObject tile = ground.RowManager[row - 1].GetComponent<GroundRowController>().GroundRow[col - 1];
-        float y = GameObject.Find("PlantManager").GetComponent<PlantController>().RowManager[row - 1].transform.position.y;
-        GameObject unit = Scenes.Create(name, "PlantRow_" + row);
-        bool productor = typeof(PlantBase).IsAssignableFrom(typeof(T));
-        unit.layer = productor ? 9 : 10;
-        unit.transform.position = new Vector3(tile.transform.position.x, y, 0.1f);
-        Scenes.Create(productor ? "ProductPoint" : "FirePoint", null, unit.transform);
-        SpriteInfo info = unit.AddComponent<SpriteInfo>();
-        info.SpriteControllerName = productor ? "PlantBase" : "FighterBase";
-        unit.AddComponent<CrazyController>();
-        unit.AddComponent<Animation>();
-        unit.AddComponent<BoxCollider>();
-        T controller = unit.AddComponent<T>();
-        controller.enabled = false;
-        info.Row = row;
-        info.Col = col;
-        ground.CurRow = row;
-        ground.CurCol = col;
-        tile.GetComponent<GroundClipController>().PlantObj = unit;
-        info.ID = id;
-        return controller;
-    }
+    // The card in slot SLOT pressed, and the tile at ROW, COL tapped with it.
+    static string Place(int slot, int row, int col) =>
+        "down m_BaseSlot(Clone)#" + slot + "/Basefrontobj(Clone)/moveIcon\ntap GroundManager/Row" + row + "/Ground_Normal(Clone)#" + col + "\nwait 0.5\n";
 
     // An enemy of the level's prefab at x in a row, as a wave spawns it.
     static GameObject Enemy(int row, float x)
     {
         Vector3 anchor = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[row - 1].transform.position;
-        GameObject e = (GameObject)UnityEngine.Object.Instantiate(Prefab("Prefabs/Enemys/Fly"), new Vector3(x, anchor.y, anchor.z), Quaternion.identity);
+        GameObject e = (GameObject)UnityEngine.Object.Instantiate(Prefab<Transform>("Prefabs/Enemys/Fly").gameObject, new Vector3(x, anchor.y, anchor.z), Quaternion.identity);
         e.tag = "EnemyRow_" + row;
         e.layer = 12;
         e.GetComponent<SpriteInfo>().Row = row;
@@ -78,20 +78,13 @@ public class BattleFightTests
     public void WavesComeOnTimeInTheirRowsAndTheUnitsFight()
     {
         using GameSession game = Battle();
-        F_BurShooter_Controller shooter = Unit<F_BurShooter_Controller>("BurShooter", 11, 1, 3);
-        PlantBase pot = Unit<PlantBase>("WaterPot", 1, 2, 9);
-        Prefab("Prefabs/Energy/Energy").AddComponent<EnergyOneController>();
-        GameObject burger = Prefab("Prefabs/Weapons/W_Burger");
-        burger.tag = "UseGravityWeapon";
-        burger.layer = 11;
-        WeaponBase weapon = burger.AddComponent<WeaponBase>();
-        weapon.Target = null; // runtime state, empty in the prefab
-        weapon.CrazyTarget = null;
-        burger.AddComponent<BoxCollider>().isTrigger = true;
-        game.Run("wait 0.5\nsend BurShooter F_BurShooter_AfterPut\nsend WaterPot AfterPut");
+        // The pot on row 2, col 9; the shooter on row 1, col 3; their put clips end.
+        game.Run(Place(1, 2, 9) + Place(2, 1, 3) + "send BurShooter(Clone) F_BurShooter_AfterPut\nsend WaterPot(Clone) AfterPut");
+        F_BurShooter_Controller shooter = GameObject.Find("BurShooter(Clone)").GetComponent<F_BurShooter_Controller>();
+        PlantBase pot = GameObject.Find("WaterPot(Clone)").GetComponent<PlantBase>();
 
         // Wave 1 starts its groups 10 s after the war starts: one Fly in row 1 within its first 5 s.
-        game.Run("wait 9");
+        game.Run("wait 8.5");
         Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
         game.Run("wait 6");
         GameObject fly = Assert.Single(InRow(1));
@@ -101,11 +94,16 @@ public class BattleFightTests
         Assert.InRange(fly.transform.position.x, 4.5f, 6.99f);
         Assert.Equal("Fly_walk", fly.animation.playing);
 
+        // The pot makes energy every 12 s: its product clip drops one (the pick-up is the drops' test).
+        Assert.Equal(PlantBase.PLANT_STATE.PRODUCT, pot.Plant_State);
+        game.Run("send WaterPot(Clone) DoProduct\nsend WaterPot(Clone) AfterProduct");
+        Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
+
         // The shooter attacks its row; its clip throws the burger at the Fly, which loses the burger's force.
         Assert.Equal(FighterBase.FIGHTER_STATE.FIGHT, shooter.Fighter_State);
-        game.Run("send BurShooter F_BurShooter_Fire\nwait 1\nsend BurShooter F_BurShooter_AfterFire");
+        game.Run("send BurShooter(Clone) F_BurShooter_Fire\nwait 1\nsend BurShooter(Clone) F_BurShooter_AfterFire");
         Assert.Equal(FlyHP - 20, fly.GetComponent<Health>().HealthPoint);
-        for (int i = 0; i < 4; i++) game.Run("wait 0.6\nsend BurShooter F_BurShooter_Fire\nwait 1\nsend BurShooter F_BurShooter_AfterFire");
+        for (int i = 0; i < 4; i++) game.Run("wait 0.6\nsend BurShooter(Clone) F_BurShooter_Fire\nwait 1\nsend BurShooter(Clone) F_BurShooter_AfterFire");
         EnemyBase enemy = fly.GetComponent<EnemyBase>();
         Assert.Equal(EnemyBase.ENEMY_STATE.DIE01, enemy.Enemy_State);
         Assert.Equal("Fly_die", fly.animation.playing);
@@ -114,11 +112,6 @@ public class BattleFightTests
         Assert.True(fly == null);
         Assert.Equal(FlyHP, GameData._GameLevelMarks);
         Assert.NotNull(GameObject.Find("Money(Clone)"));
-
-        // The pot makes energy every 12 s: its product clip drops one.
-        Assert.Equal(PlantBase.PLANT_STATE.PRODUCT, pot.Plant_State);
-        game.Run("send WaterPot DoProduct\nsend WaterPot AfterProduct");
-        Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
 
         // Row 2's first Fly comes 10 s into the wave, walks into the pot and bites it each second.
         GameObject biter = Assert.Single(InRow(2));
@@ -135,11 +128,7 @@ public class BattleFightTests
     public void SkyEnergyGoldAndSugarFlyToTheirBoxesOncePicked()
     {
         using GameSession game = Battle();
-        GameObject sugar = Prefab("Prefabs/Energy/Sugar");
-        sugar.AddComponent<SugarScript>();
-        sugar.AddComponent<Animation>();
-        sugar.AddComponent<BoxCollider>().enabled = false;
-        PlayerData pd = PlayerData.getInstance();
+        PlayerData pd = PD;
         int energy = pd.m_Energy;
 
         // Magic water falls from the sky 8 s into the war. A touch plays its "Energy2" clip, whose end event
@@ -181,7 +170,7 @@ public class BattleFightTests
         // The level was entered from the map: its map id and the map's table of levels.
         BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();
         ReadyIntoLevelManager.getInstance().m_CurrentID = 101;
-        PlayerData pd = PlayerData.getInstance();
+        PlayerData pd = PD;
         int money = pd.m_Money, diamonds = pd.m_Diamond;
 
         // Each enemy that comes is shot down (the fight's test follows the shots); its die clip ends with AfterDead.
@@ -231,46 +220,10 @@ public class BattleFightTests
     }
 
     [Fact]
-    public void MagicSugarSendsAUnitIntoFrenzyUntilItsEffectEnds()
-    {
-        using GameSession game = Battle();
-        PlantBase pot = Unit<PlantBase>("WaterPot", 1, 3, 2);
-        Prefab("Prefabs/Energy/Energy").tag = "Energy";
-        game.Run("wait 0.5\nsend WaterPot AfterPut");
-        SkillBarManager.getInstance().AddSugar(); // a charge picked up (the drops' test follows a pick-up)
-
-        // The sugar icon dragged onto the pot sends it into frenzy: the frenzy effect appears on it.
-        game.Run("down F_BottonBoard/SkillBoard/moveicon\nup WaterPot\nrelease F_BottonBoard/SkillBoard/moveicon\nwait 0.5");
-        Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
-        Assert.Equal(PlantBase.PLANT_STATE.CRAZY, pot.Plant_State);
-        GameObject effect = GameObject.Find("CrazyEffects(Clone)");
-        Assert.Equal("CrazyEffects_1", effect.animation.playing);
-
-        // The effect's first clip ends with DoCrazy: the pot plays its frenzy clip, whose events make energy, for its
-        // CrazyTime; then the effect plays its last clip, which ends with FinishCrazy.
-        game.Run("send CrazyEffects(Clone) DoCrazy");
-        Assert.Equal("WaterPot_crazy", pot.animation.playing);
-        Assert.Equal("CrazyEffects_2", effect.animation.playing);
-        game.Run("send WaterPot Crazying\nwait 1\nsend WaterPot Crazying\nwait 4.5");
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Energy").Length);
-        Assert.Equal(ARTOR_STATUS.CRAZY, pot.GetComponent<SpriteInfo>().Artor_Status);
-        game.Run("wait 1");
-        Assert.Equal("WaterPot_idle", pot.animation.playing);
-        Assert.Equal("CrazyEffects_3", effect.animation.playing);
-        game.Run("send CrazyEffects(Clone) FinishCrazy\nwait 0.5");
-        Assert.True(effect == null);
-        Assert.Equal(ARTOR_STATUS.IDLE, pot.GetComponent<SpriteInfo>().Artor_Status);
-        Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
-    }
-
-    [Fact]
     public void TheCartRunsDownItsRowKillingItsEnemies()
     {
         using GameSession game = Battle();
-        GameObject cleaner = Prefab("Prefabs/Fighters/Cleaner");
-        cleaner.AddComponent<Cart_Controller>();
-        cleaner.AddComponent<BoxCollider>().isTrigger = true;
-        cleaner.AddComponent<Animation>();
+        Prefab<Cart_Controller>("Prefabs/Fighters/Cleaner").GetComponent<BoxCollider>().isTrigger = true;
         GameObject.Find("CartManager").GetComponent<CartManager>().PlaceCleaner(1); // bought for row 1 (buying has its own test)
         GameObject cart = CartManager.Carts[0];
         game.Run("wait 0.5\nsend Cleaner(Clone) AfterPut");

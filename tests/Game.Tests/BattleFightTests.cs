@@ -246,4 +246,86 @@ public class BattleFightTests
         Assert.Null(CartManager.Carts[0]);
         Assert.Equal(1, GameData._LoseCart);
     }
+
+    // Runs the battle in half seconds until DONE holds (at most a minute).
+    static void Until(GameSession game, System.Func<bool> done)
+    {
+        for (int i = 0; i < 120 && !done(); i++) game.Run("wait 0.5");
+        Assert.True(done());
+    }
+
+    static bool Shown(int step) => GuideManger.getInstance().m_board.m_GuideObjList[step].activeSelf;
+
+    static GameObject On(int row, int col) =>
+        GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[row - 1].GetComponent<GroundRowController>().GroundRow[col - 1].GetComponent<GroundClipController>().PlantObj;
+
+    [Fact]
+    public void TheGuideTakesANewPlayerThroughTheFirstBattle()
+    {
+        using GameSession game = Start();
+        // The selection opens with prompt 0 over a paused battle. Prompts 0 to 3 pick the three free cards and begin;
+        // prompt 4 comes 3.5 s later.
+        game.Run("wait 8");
+        Assert.True(Shown(0));
+        Assert.True(GameData._PlayerPause);
+        game.Run("click GuideBoard/Guide0\nclick GuideBoard/Guide1\nclick GuideBoard/Guide2\nclick GuideBoard/Guide3\nwait 4");
+        Assert.Equal(GameUiState.GameUiState_FIGHTE, UIManager.getInstance().m_CurrentUiState);
+        Assert.True(Shown(4));
+
+        // Prompt 4 presses the pot's card; with the finger lifted on row 1, col 1, prompt 5 puts it there.
+        game.Run("click GuideBoard/Guide4\nup GroundManager/Row1/Ground_Normal(Clone)#1\nclick GuideBoard/Guide5");
+        Assert.Equal("WaterPot(Clone)", On(1, 1).name);
+        Assert.Equal(6, PD.m_GuideID);
+        Assert.False(GameData._PlayerPause);
+
+        // 8.5 s later prompt 6 points at the magic water from the sky; touched, it moves the guide on, and once
+        // taken (the end of its Energy2 clip) the energy for the next card shows prompt 7.
+        game.Run("wait 8.5");
+        Assert.True(Shown(6));
+        game.Run("tap _Energy(Clone)\nclick GuideBoard/Guide6\nsend _Energy(Clone) GetSunLight\nwait 1");
+        Assert.True(Shown(7));
+
+        // Prompts 7 and 8 put the shooter on row 2, col 2; prompt 9 waits for the carrot's energy (the next water).
+        game.Run("click GuideBoard/Guide7\nup GroundManager/Row2/Ground_Normal(Clone)#2\nclick GuideBoard/Guide8");
+        Assert.Equal("BurShooter(Clone)", On(2, 2).name);
+        Assert.Equal(9, PD.m_GuideID);
+        Until(game, () => GameObject.Find("_Energy(Clone)") != null);
+        Assert.False(Shown(9));
+        game.Run("tap _Energy(Clone)\nsend _Energy(Clone) GetSunLight\nwait 1");
+        Assert.True(Shown(9));
+        game.Run("click GuideBoard/Guide9\nup GroundManager/Row1/Ground_Normal(Clone)#5\nclick GuideBoard/Guide10");
+        Assert.Equal("Carrot(Clone)", On(1, 5).name);
+        Assert.Equal(11, PD.m_GuideID);
+
+        // Prompt 11 comes with the first sugar, which wave 1's first Fly of row 2 carries; the shooter brings it down
+        // (its shots are the fight's test) and its die clip ends with AfterDead.
+        Until(game, () => InRow(2).Length > 0);
+        InRow(2)[0].GetComponent<Health>().DoDamage(FlyHP);
+        game.Run("wait 3\nsend Fly(Clone)#2 AfterDead\nwait 0.5");
+        Assert.True(Shown(11));
+        Assert.True(GameData._PlayerPause);
+        // The sugar taken shows prompt 12, then 13; prompt 13 ends the guide's battle part: the shooter on row 2,
+        // col 2 goes into frenzy with the sugar.
+        game.Run("send Sugar(Clone) OpenCollider\ntap Sugar(Clone)\nwait 1");
+        Assert.True(Shown(12));
+        game.Run("click GuideBoard/Guide12\nclick GuideBoard/Guide13\nwait 0.5");
+        Assert.Equal(14, PD.m_GuideID);
+        Assert.False(GameData._PlayerPause);
+        Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
+        F_BurShooter_Controller shooter = On(2, 2).GetComponent<F_BurShooter_Controller>();
+        Assert.Equal(FighterBase.FIGHTER_STATE.CRAZY, shooter.Fighter_State);
+
+        // The frenzy effect's clips: the first ends with DoCrazy (the shooter's frenzy clip for its CrazyTime), the
+        // last with FinishCrazy, which ends the frenzy and the training.
+        GameObject effect = GameObject.Find("CrazyEffects(Clone)");
+        game.Run("send CrazyEffects(Clone) DoCrazy");
+        Assert.Equal("BurShooter_crazy", shooter.animation.playing);
+        game.Run("wait 5.5");
+        Assert.Equal("CrazyEffects_3", effect.animation.playing);
+        game.Run("send CrazyEffects(Clone) FinishCrazy\nwait 0.5");
+        Assert.True(effect == null);
+        Assert.Equal(ARTOR_STATUS.IDLE, shooter.GetComponent<SpriteInfo>().Artor_Status);
+        Assert.NotEqual(FighterBase.FIGHTER_STATE.CRAZY, shooter.Fighter_State);
+        Assert.False(GameData._Trainning);
+    }
 }

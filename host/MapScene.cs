@@ -132,6 +132,8 @@ static class MapScene
             buy.sendMessageTarget = Scene.Use(buy.sendMessageTarget, Scene.P("ShopBoard/" + item));
             buy.SendMessageOnClickMethodName = "BuySelf";
         }
+        // The role list's content object, by the name the guide's step 15 finds the first role item under.
+        Scene.Name(Scene.S<tk2dUIScrollableArea>("ShopBoard/RoleShop/RoleShopScrollableArea").ContentLayoutContainer, "Contect");
         ShopBoard shop = Scene.S<ShopBoard>("ShopBoard");
         Scene.Name(shop.m_BuySuc, "BuySucBoard").SetActive(false);
         Scene.S<BuySucBoard>(shop.m_BuySuc);

@@ -328,4 +328,52 @@ public class BattleFightTests
         Assert.NotEqual(FighterBase.FIGHTER_STATE.CRAZY, shooter.Fighter_State);
         Assert.False(GameData._Trainning);
     }
+
+    [Fact]
+    public void TheGuideTakesThePlayerThroughTheShopTheStrengthenAndTheNextLevel()
+    {
+        using GameSession game = new GameSession(3);
+        // The saved game after the guide's first battle: step 14, level 101 won with one star (200 gold, 5 diamonds).
+        PD.m_GuideID = 14;
+        PD.m_Money = 200;
+        PD.m_Diamond = 5;
+        PD.m_CrossLevelDic[101] = 1;
+        PD.m_CrossLevelDic[102] = 0;
+        PD.SaveData();
+        PD.SaveGuide();
+        game.Run("scene 3\nwait 1");
+        Assert.True(Shown(0)); // the map's prompts 14 to 21 are the list's first eight
+
+        // Prompt 14 opens the shop, 15 buys the role shop's first unit (the ice cube, open once level 101 is crossed),
+        // 16 closes the shop, 17 opens the strengthen board, 18 picks its first item (the card slots), 19 learns it.
+        game.Run("click GuideBoard/Guide14\nclick GuideBoard/Guide15");
+        Assert.True(ShopManager.getInstance().m_board.gameObject.activeSelf);
+        Assert.Contains(13, PD.m_PlantItemList);
+        Assert.Equal(100, PD.m_Money);
+        game.Run("click GuideBoard/Guide16\nclick GuideBoard/Guide17\nclick GuideBoard/Guide18\nclick GuideBoard/Guide19");
+        Assert.False(ShopManager.getInstance().m_board.gameObject.activeSelf);
+        Assert.False(StrengthenManager.getInstance().m_board.gameObject.activeSelf);
+        Assert.Equal(1, PD.GetStrengthLevel(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT));
+        Assert.Equal(0, PD.m_Money);
+        Assert.Equal(20, PlayerPrefs.GetInt("m_GuideID"));
+
+        // Prompt 20 opens level 102's board; 21 starts the level.
+        game.Run("click GuideBoard/Guide20");
+        Assert.True(ReadyIntoLevelManager.getInstance().m_board.gameObject.activeSelf);
+        Assert.Equal(102, ReadyIntoLevelManager.getInstance().m_CurrentID);
+        game.Run("click GuideBoard/Guide21\nwait 8");
+        Assert.Equal(4, Application.loadedLevel);
+        Assert.Equal("Level_102", BuildLevelConfigurations.CurrentLevelData.CurrentLevelName);
+        Assert.Equal(22, PlayerPrefs.GetInt("m_GuideID"));
+
+        // Four cards for the four slots, Begin; 18 s later prompt 22 fires the bomb for the player's 5 diamonds, and the
+        // guide is done.
+        game.Run(Card + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 18.5");
+        Assert.True(Shown(14));
+        game.Run("click GuideBoard/Guide22\nwait 2.1");
+        Assert.True(GameData.AllBoomFlag);
+        Assert.Equal(0, PD.m_Diamond);
+        Assert.True(PlayerPrefs.GetInt("m_GuideID") >= 23);
+        Assert.False(GameData._PlayerPause);
+    }
 }

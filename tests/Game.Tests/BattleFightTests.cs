@@ -38,9 +38,11 @@ public class BattleFightTests
 
     static T Prefab<T>(string path) where T : Component => ((GameObject)Resources.Load(path, typeof(GameObject))).GetComponent<T>();
 
+    // A unit's prefab: its controller (which SpriteInfo.ID enables), SpriteInfo naming it, a collider, the point it
+    // fires or pours from, and no frenzy effect yet.
     static void Unit<T>(string path, string controller, string point) where T : MonoBehaviour
     {
-        Prefab<T>(path).enabled = false; // SpriteInfo.ID enables it
+        Prefab<T>(path).enabled = false;
         Prefab<SpriteInfo>(path).SpriteControllerName = controller;
         Prefab<BoxCollider>(path).transform.FindChild(point);
         Prefab<CrazyController>(path).CrazyObj = null;
@@ -73,6 +75,18 @@ public class BattleFightTests
     }
 
     static GameObject[] InRow(int row) => GameObject.FindGameObjectsWithTag("EnemyRow_" + row);
+
+    // Runs the battle in half seconds until DONE holds (at most a minute).
+    static void Until(GameSession game, System.Func<bool> done)
+    {
+        for (int i = 0; i < 120 && !done(); i++) game.Run("wait 0.5");
+        Assert.True(done());
+    }
+
+    static bool Shown(int step) => GuideManger.getInstance().m_board.m_GuideObjList[step].activeSelf;
+
+    static GameObject On(int row, int col) =>
+        GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[row - 1].GetComponent<GroundRowController>().GroundRow[col - 1].GetComponent<GroundClipController>().PlantObj;
 
     [Fact]
     public void WavesComeOnTimeInTheirRowsAndTheUnitsFight()
@@ -224,9 +238,9 @@ public class BattleFightTests
     {
         using GameSession game = Battle();
         Prefab<Cart_Controller>("Prefabs/Fighters/Cleaner").GetComponent<BoxCollider>().isTrigger = true;
-        GameObject.Find("CartManager").GetComponent<CartManager>().PlaceCleaner(1); // bought for row 1 (buying has its own test)
+        PD.m_Diamond = StoreData.m_SpecialShopDataList[0].Diamons;
+        game.Run("wait 1.5\nclick F_GroudBoard/CleanBoard/Clean1\nwait 0.5\nsend Cleaner(Clone) AfterPut"); // the end of Cleaner_put
         GameObject cart = CartManager.Carts[0];
-        game.Run("wait 0.5\nsend Cleaner(Clone) AfterPut");
         Assert.Equal("Cleaner_idle", cart.animation.playing);
 
         // The first Fly of row 1 that touches the cart starts it; it drives right and kills every Fly of its row.
@@ -246,18 +260,6 @@ public class BattleFightTests
         Assert.Null(CartManager.Carts[0]);
         Assert.Equal(1, GameData._LoseCart);
     }
-
-    // Runs the battle in half seconds until DONE holds (at most a minute).
-    static void Until(GameSession game, System.Func<bool> done)
-    {
-        for (int i = 0; i < 120 && !done(); i++) game.Run("wait 0.5");
-        Assert.True(done());
-    }
-
-    static bool Shown(int step) => GuideManger.getInstance().m_board.m_GuideObjList[step].activeSelf;
-
-    static GameObject On(int row, int col) =>
-        GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[row - 1].GetComponent<GroundRowController>().GroundRow[col - 1].GetComponent<GroundClipController>().PlantObj;
 
     [Fact]
     public void TheGuideTakesANewPlayerThroughTheFirstBattle()

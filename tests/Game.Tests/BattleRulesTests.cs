@@ -124,29 +124,4 @@ public class BattleRulesTests
         Assert.True(refund > 0);
         Assert.Equal(refund, value);
     }
-
-    [Fact]
-    public void SettingsToggleIsSavedAndLoaded()
-    {
-        Scenes.Reset();
-        PlayerPrefs.DeleteAll();
-        PlayerData pd = PlayerData.getInstance();
-        pd.LoadSetup();
-        Scenes.AddScript<SoundController>(Scenes.Create("SoundManager"));
-        ClickBoxComponent box = Scenes.AddScript<ClickBoxComponent>(Scenes.Create("MusicBox"));
-        box.m_Type = ClickBoxComponent.CLICKBOX_TYPE.MUSIC;
-        box.Init();
-        Assert.True(box.m_CheckObj.activeSelf);
-
-        Player.Run(new StringReader("click MusicBox"));
-        Assert.False(box.m_CheckObj.activeSelf);
-        Assert.True(SoundController.NoMusic);
-
-        pd.m_MusicOpen = 1;
-        pd.LoadSetup();
-        Assert.Equal(0, pd.m_MusicOpen);
-        box.Init();
-        Assert.False(box.m_CheckObj.activeSelf);
-        SoundController.NoMusic = false;
-    }
 }

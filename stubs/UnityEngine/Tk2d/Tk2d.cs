@@ -38,8 +38,7 @@ public class tk2dTextMesh : MonoBehaviour
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-    public bool Playing { get; private set; }
-    public void Play() => Playing = true;
+    public void Play() { }
 }
 
 public class tk2dCamera : MonoBehaviour { }

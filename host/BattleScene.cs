@@ -99,7 +99,7 @@ static class BattleScene
         foreach (GameObject star in new[] { result.m_Star1, result.m_Star2, result.m_Star3 })
             Scene.S<ResultStar>(star);
         foreach (tk2dSprite item in new[] { result.m_item1, result.m_item2, result.m_item3, result.m_item4 })
-            Scene.S<ResultItemButton>(item.gameObject);
+            Scene.SendsOnRealse(Scene.S<ResultItemButton>(item.gameObject).gameObject);
         Scene.S<ResultButton>("ResultBoard/ReturnMapButton");
         Scene.S<ResultButton>("ResultBoard/ReBeginButton");
 

@@ -84,7 +84,11 @@ static class MapScene
         Scene.S<ReadyIntoLevelBoard>("ReadyIntoLevelBoard");
         Buttons<ReadyIntoLevelButton>("ReadyIntoLevelBoard/", "BeginButton", "CloseButton");
         foreach (string name in new[] { "item1", "item2", "item3", "item4" })
-            Scene.S<ReadyIntoLevelItemButton>("ReadyIntoLevelBoard/RewardList/" + name).m_TipsObj.SetActive(false);
+        {
+            ReadyIntoLevelItemButton item = Scene.S<ReadyIntoLevelItemButton>("ReadyIntoLevelBoard/RewardList/" + name);
+            item.m_TipsObj.SetActive(false);
+            Scene.SendsOnRealse(item.gameObject);
+        }
 
         Scene.S<NetErrorBoard>("NetErrorBoard");
         Scene.S<NetErrorButton>("NetErrorBoard/OKButton");

@@ -71,6 +71,14 @@ static class Scene
 
     /// <summary>A script the scene holds on the object at PATH. SET fills in, before the script
     /// wakes, what the scene sets on it.</summary>
+    /// <summary>A tooltip button of the scene: its tk2dUIItem sends the release message, spelt OnRealse, to itself.</summary>
+    public static void SendsOnRealse(GameObject button)
+    {
+        tk2dUIItem touch = Scenes.AddScript<tk2dUIItem>(button);
+        touch.sendMessageTarget = button;
+        touch.SendMessageOnReleaseMethodName = "OnRealse";
+    }
+
     public static T S<T>(string path, Action<T> set = null) where T : Component => S(P(path), set);
     public static T S<T>(GameObject g, Action<T> set = null) where T : Component
     {

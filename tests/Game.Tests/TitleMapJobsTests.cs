@@ -129,8 +129,7 @@ public class TitleMapJobsTests
         Assert.True(chip.m_TipsObj.activeSelf);
         Assert.Equal(UiProperties.UiPropertieDict["Chip_Intro_15"], chip.m_label.text);
 
-        // The release message the scene's button sends is spelled OnRealse.
-        game.Run("send ReadyIntoLevelBoard/RewardList/item3 OnRealse\nclick ReadyIntoLevelBoard/CloseButton");
+        game.Run("release ReadyIntoLevelBoard/RewardList/item3\nclick ReadyIntoLevelBoard/CloseButton");
         Assert.False(chip.m_TipsObj.activeSelf);
         Assert.False(board.gameObject.activeSelf);
         Assert.False(UIManager.getInstance().m_LockMap);

@@ -49,15 +49,17 @@ public class tk2dUIBaseDemoController : MonoBehaviour { }
 public class tk2dUIItem : MonoBehaviour
 {
     public event Action OnDown, OnRelease, OnClick;
-    // The message target that a scene sets on a button: a click sends SendMessageOnClickMethodName to it.
+    // The message target that a scene sets on a button: a click (a release) sends SendMessageOnClickMethodName
+    // (SendMessageOnReleaseMethodName) to it.
     public GameObject sendMessageTarget;
-    public string SendMessageOnClickMethodName = "";
+    public string SendMessageOnClickMethodName = "", SendMessageOnReleaseMethodName = "";
     // Raises one event (for the player's down/release/click); a handler's exception is printed like Unity's console.
     internal void Raise(string which)
     {
         var e = which == "OnDown" ? OnDown : which == "OnRelease" ? OnRelease : OnClick;
         try { e?.Invoke(); } catch (Exception x) { Engine.Report(x, "tk2dUIItem." + which); }
-        if (which == "OnClick" && sendMessageTarget != null && SendMessageOnClickMethodName != "") sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
+        string message = which == "OnClick" ? SendMessageOnClickMethodName : which == "OnRelease" ? SendMessageOnReleaseMethodName : "";
+        if (sendMessageTarget != null && message != "") sendMessageTarget.SendMessage(message);
     }
 }
 

@@ -163,8 +163,7 @@ public class OnlineJobsTests
     {
         using GameSession game = new GameSession(3);
         PD.m_Diamond = 10;
-        game.Run("click M_Board/IntoShopButton\nclick ShopBoard/IntoGoldShopButton\n"
-            + "send ShopBoard/GoldShop/GoldShopScrollableArea/ContentLayoutContainer/GoldItem(Clone) BuySelf");
+        game.Run("click M_Board/IntoShopButton\nclick ShopBoard/IntoGoldShopButton\nclick GoldItem(Clone)/BugButton");
         List<PlayerLogData> log = LogMananger.getInstance().m_LogDataList;
         Assert.Equal(1000, PD.m_Money);
         Assert.Equal(1, Assert.Single(log).m_GoodsID);

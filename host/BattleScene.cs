@@ -11,15 +11,15 @@ static class BattleScene
     public static void Build()
     {
         Scene.Common();
-        // Started directly, not from the map: the store table (special items) that the map loads.
+        // Started directly, not from the map: the store table (special items) and the table of levels that the map
+        // loads, and the map id of the first level, which the map's level board sets.
         if (StoreData.m_SpecialShopDataList.Count == 0) BuildStoreConfiguiations.getInstance().GetStoreConfigurations();
-        Scene.S<InitGame>(Scene.Plain("InitGame"));
-        // The ground tiles' prefabs: a tile holds no plant and no enemy until the game puts one on it.
-        foreach (GlobalData.GroundData ground in GlobalData.gGroundData)
+        if (MapLevelData.m_MapLevelDataDic.Count == 0)
         {
-            GroundClipController tile = ((GameObject)Resources.Load("Prefabs/Grounds/" + ground.PrefabName, typeof(GameObject))).GetComponent<GroundClipController>();
-            tile.PlantObj = tile.EnemyObj = null;
+            BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();
+            ReadyIntoLevelManager.getInstance().m_CurrentID = 101;
         }
+        Scene.S<InitGame>(Scene.Plain("InitGame"));
         Scene.S<AppQuit>(Scene.Plain("AppQuit"));
 
         // The field: the five rows of ground, plants and enemies, numbered from 1.

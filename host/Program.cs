@@ -15,6 +15,7 @@ public static class GameHost
         Scenes.Register(2, TitleScene.Build);
         Scenes.Register(3, MapScene.Build);
         Scenes.Register(4, BattleScene.Build);
+        Prefabs.Register();
     }
 
     /// <summary>Registers the scenes, loads scene N and runs its first frame.</summary>
@@ -132,5 +133,8 @@ static class Scene
         S<Camera>(cam);
         if (sound) S<SoundController>(Plain("SoundManager"));
         S<LoadingBoard>("LoadingBoard");
+        // Started directly, not after the intro: the UI texts and the gamble table that the intro loads.
+        if (UiProperties.UiPropertieDict.Count == 0) BuildUiProperties.getInstance().GetUiProperties();
+        if (GambleData.GambleItemDataList.Count == 0) BuildGambleConfigurations.getInstance().GetGambleConfigurations();
     }
 }

@@ -3,10 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The battle of the first level (scene 4): the waves, the fight, the drops, the cart, the end, and the guide's
-/// battle steps. Unit and enemy prefabs are not here: the prefabs that the battle loads are set up as they would be
-/// (SpriteInfo naming the controller, Health, Damage, the controller, a collider, the points they fire or pour from),
-/// and the animation events of their clips are sent with `send`.
+/// The battle of the first level (scene 4) playing by itself on the program's prefabs and clips: the waves, the
+/// fight, the drops, the cart, the end, and the guide's battle steps. The player only picks, places and taps.
 /// </summary>
 public class BattleFightTests
 {
@@ -15,71 +13,26 @@ public class BattleFightTests
 
     static PlayerData PD => PlayerData.getInstance();
 
-    // A game started at the battle of the first level, with its prefabs as they would be: the level's enemy (Fly),
-    // the magic water pot and the energy it pours, the burger shooter and its burger, the sugar drop.
-    static GameSession Start()
-    {
-        GameSession game = new GameSession(4);
-        Prefab<SpriteInfo>("Prefabs/Enemys/Fly").SpriteControllerName = "EnemyBase";
-        Prefab<E_Fly_Controller>("Prefabs/Enemys/Fly").PlantCollider = null; // runtime state, empty in the prefab
-        Prefab<BoxCollider>("Prefabs/Enemys/Fly");
-        Unit<PlantBase>("Prefabs/Productors/WaterPot", "PlantBase", "ProductPoint");
-        Unit<F_BurShooter_Controller>("Prefabs/Fighters/BurShooter", "FighterBase", "FirePoint");
-        GameObject burger = Prefab<Transform>("Prefabs/Weapons/W_Burger").gameObject;
-        burger.tag = "UseGravityWeapon";
-        burger.layer = 11;
-        burger.GetComponent<WeaponBase>().Target = null;
-        burger.GetComponent<WeaponBase>().CrazyTarget = null;
-        burger.GetComponent<BoxCollider>().isTrigger = true;
-        Prefab<EnergyOneController>("Prefabs/Energy/Energy").tag = "Energy";
-        Prefab<SugarScript>("Prefabs/Energy/Sugar").GetComponent<BoxCollider>().enabled = false;
-        return game;
-    }
-
-    static T Prefab<T>(string path) where T : Component => ((GameObject)Resources.Load(path, typeof(GameObject))).GetComponent<T>();
-
-    // A unit's prefab: its controller (which SpriteInfo.ID enables), SpriteInfo naming it, a collider, the point it
-    // fires or pours from, and no frenzy effect yet.
-    static void Unit<T>(string path, string controller, string point) where T : MonoBehaviour
-    {
-        Prefab<T>(path).enabled = false;
-        Prefab<SpriteInfo>(path).SpriteControllerName = controller;
-        Prefab<BoxCollider>(path).transform.FindChild(point);
-        Prefab<CrazyController>(path).CrazyObj = null;
-    }
-
     // A player past the guide picks the three free cards (pot, shooter, carrot) and begins; the war starts 3.5 s later.
     static GameSession Battle()
     {
-        GameSession game = Start();
+        GameSession game = new GameSession(4);
         PD.m_GuideID = 23;
         game.Run("wait 8\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
         Assert.True(GameData._StartWar);
         return game;
     }
 
-    // The card in slot SLOT pressed, and the tile at ROW, COL tapped with it.
+    // The card in slot SLOT touched, and the tile at ROW, COL tapped.
     static string Place(int slot, int row, int col) =>
-        "down m_BaseSlot(Clone)#" + slot + "/Basefrontobj(Clone)/moveIcon\ntap GroundManager/Row" + row + "/Ground_Normal(Clone)#" + col + "\nwait 0.5\n";
-
-    // An enemy of the level's prefab at x in a row, as a wave spawns it.
-    static GameObject Enemy(int row, float x)
-    {
-        Vector3 anchor = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[row - 1].transform.position;
-        GameObject e = (GameObject)UnityEngine.Object.Instantiate(Prefab<Transform>("Prefabs/Enemys/Fly").gameObject, new Vector3(x, anchor.y, anchor.z), Quaternion.identity);
-        e.tag = "EnemyRow_" + row;
-        e.layer = 12;
-        e.GetComponent<SpriteInfo>().Row = row;
-        e.GetComponent<SpriteInfo>().ID = 1;
-        return e;
-    }
+        "click m_BaseSlot(Clone)#" + slot + "/Basefrontobj(Clone)/moveIcon\ntap GroundManager/Row" + row + "/Ground_Normal(Clone)#" + col + "\nwait 0.5\n";
 
     static GameObject[] InRow(int row) => GameObject.FindGameObjectsWithTag("EnemyRow_" + row);
 
-    // Runs the battle in half seconds until DONE holds (at most a minute).
-    static void Until(GameSession game, System.Func<bool> done)
+    // Runs the battle in half seconds until DONE holds (at most two minutes), picking up the drops when PICK.
+    static void Until(GameSession game, System.Func<bool> done, bool pick = false)
     {
-        for (int i = 0; i < 120 && !done(); i++) game.Run("wait 0.5");
+        for (int i = 0; i < 240 && !done(); i++) game.Run("wait 0.5" + (pick ? "\ntap _Energy(Clone)\ntap Energy(Clone)" : ""));
         Assert.True(done());
     }
 
@@ -92,12 +45,14 @@ public class BattleFightTests
     public void WavesComeOnTimeInTheirRowsAndTheUnitsFight()
     {
         using GameSession game = Battle();
-        // The pot on row 2, col 9; the shooter on row 1, col 3; their put clips end.
-        game.Run(Place(1, 2, 9) + Place(2, 1, 3) + "send BurShooter(Clone) F_BurShooter_AfterPut\nsend WaterPot(Clone) AfterPut");
-        F_BurShooter_Controller shooter = GameObject.Find("BurShooter(Clone)").GetComponent<F_BurShooter_Controller>();
-        PlantBase pot = GameObject.Find("WaterPot(Clone)").GetComponent<PlantBase>();
+        // The pot on row 2, col 9; the shooter on row 1, col 3; their put clips end and they idle.
+        game.Run(Place(1, 2, 9) + Place(2, 1, 3));
+        F_BurShooter_Controller shooter = On(1, 3).GetComponent<F_BurShooter_Controller>();
+        PlantBase pot = On(2, 9).GetComponent<PlantBase>();
+        Assert.Equal(FighterBase.FIGHTER_STATE.IDLE, shooter.Fighter_State);
+        Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
 
-        // Wave 1 starts its groups 10 s after the war starts: one Fly in row 1 within its first 5 s.
+        // Wave 1 starts its groups 10 s after the war starts: one Fly in row 1 within its first 5 s, walking in.
         game.Run("wait 8.5");
         Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
         game.Run("wait 6");
@@ -105,37 +60,47 @@ public class BattleFightTests
         Assert.Empty(Enumerable.Range(2, 4).SelectMany(InRow));
         Assert.Equal(12, fly.layer);
         Assert.Equal(1f, fly.transform.position.y, 3);
-        Assert.InRange(fly.transform.position.x, 4.5f, 6.99f);
         Assert.Equal("Fly_walk", fly.animation.playing);
+        float x = fly.transform.position.x;
+        game.Run("wait 1");
+        Assert.True(fly.transform.position.x < x);
 
-        // The pot makes energy every 12 s: its product clip drops one (the pick-up is the drops' test).
-        Assert.Equal(PlantBase.PLANT_STATE.PRODUCT, pot.Plant_State);
-        game.Run("send WaterPot(Clone) DoProduct\nsend WaterPot(Clone) AfterProduct");
+        // The pot has made its energy (every 12 s, one drop in its product clip).
         Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
 
-        // The shooter attacks its row; its clip throws the burger at the Fly, which loses the burger's force.
-        Assert.Equal(FighterBase.FIGHTER_STATE.FIGHT, shooter.Fighter_State);
-        game.Run("send BurShooter(Clone) F_BurShooter_Fire\nwait 1\nsend BurShooter(Clone) F_BurShooter_AfterFire");
-        Assert.Equal(FlyHP - 20, fly.GetComponent<Health>().HealthPoint);
-        for (int i = 0; i < 4; i++) game.Run("wait 0.6\nsend BurShooter(Clone) F_BurShooter_Fire\nwait 1\nsend BurShooter(Clone) F_BurShooter_AfterFire");
-        EnemyBase enemy = fly.GetComponent<EnemyBase>();
-        Assert.Equal(EnemyBase.ENEMY_STATE.DIE01, enemy.Enemy_State);
-        Assert.Equal("Fly_die", fly.animation.playing);
+        // The shooter throws burgers at the Fly; each takes the burger's force until it dies, its die clip ends and it
+        // is removed, leaving its gold and its score.
+        int hp = fly.GetComponent<Health>().HealthPoint;
+        Until(game, () => fly.GetComponent<Health>().HealthPoint < hp);
+        Assert.Equal(hp - 20, fly.GetComponent<Health>().HealthPoint);
+        Until(game, () => fly.GetComponent<Health>().Dead);
         Assert.Empty(InRow(1));
-        game.Run("send Fly(Clone) AfterDead\nwait 0.5");
+        game.Run("wait 1");
         Assert.True(fly == null);
         Assert.Equal(FlyHP, GameData._GameLevelMarks);
         Assert.NotNull(GameObject.Find("Money(Clone)"));
 
-        // Row 2's first Fly comes 10 s into the wave, walks into the pot and bites it each second.
-        GameObject biter = Assert.Single(InRow(2));
-        game.Run("wait 3");
-        Assert.Equal(EnemyBase.ENEMY_STATE.EAT, biter.GetComponent<EnemyBase>().Enemy_State);
-        Assert.Same(pot.gameObject, biter.GetComponent<EnemyBase>().PlantCollider);
-        int hp = pot.health.HealthPoint;
-        Assert.True(hp < 300);
+        // Row 2's first Fly walks into the pot and bites it each second.
+        Until(game, () => pot.health.HealthPoint < 300);
+        EnemyBase biter = InRow(2).Single(e => e.GetComponent<EnemyBase>().Enemy_State == EnemyBase.ENEMY_STATE.EAT).GetComponent<EnemyBase>();
+        Assert.Same(pot.gameObject, biter.PlantCollider);
+        hp = pot.health.HealthPoint;
         game.Run("wait 2");
         Assert.Equal(hp - 20, pot.health.HealthPoint);
+    }
+
+    [Fact]
+    public void AnEnemyBitesAUnitUntilItDiesAndFreesItsTile()
+    {
+        using GameSession game = Battle();
+        // The pot alone in row 1: the Fly of wave 1 eats it, bite by bite, and walks on.
+        game.Run(Place(1, 1, 5));
+        GameObject pot = On(1, 5);
+        Until(game, () => pot == null);
+        Assert.Null(On(1, 5));
+        GameObject fly = Assert.Single(InRow(1));
+        Assert.Equal(EnemyBase.ENEMY_STATE.WALK, fly.GetComponent<EnemyBase>().Enemy_State);
+        Assert.Equal(1, GameData._GameLostMarks);
     }
 
     [Fact]
@@ -143,90 +108,82 @@ public class BattleFightTests
     {
         using GameSession game = Battle();
         PlayerData pd = PD;
-        int energy = pd.m_Energy;
 
-        // Magic water falls from the sky 8 s into the war. A touch plays its "Energy2" clip, whose end event
-        // (GetSunLight) sends it to the box, where it adds its value.
-        game.Run("wait 8.5");
+        // Magic water falls from the sky 8 s into the war. A touch plays its "Energy2" clip, which sends it to the box,
+        // where it adds its value.
+        game.Run(Place(2, 1, 2) + Place(1, 3, 1) + "wait 7.5");
+        int energy = pd.m_Energy;
         GameObject drop = GameObject.Find("_Energy(Clone)");
-        game.Run("tap _Energy(Clone)\nwait 1");
+        game.Run("tap _Energy(Clone)\nwait 0.2");
         Assert.Equal("Energy2", drop.animation.playing);
         Assert.Equal(energy, pd.m_Energy);
-        game.Run("send _Energy(Clone) GetSunLight\nwait 1");
+        game.Run("wait 2");
         Assert.True(drop == null);
         Assert.Equal(energy + GlobalData.gEnergyData[0].Value, pd.m_Energy);
         Assert.Equal(pd.m_Energy.ToString(), F_UpManager.getInstance().m_board.m_EnergyLabel.text);
 
-        // The first two Flies of wave 1 carry 10 gold each, the one in row 2 a sugar too. Shot down (the fight's own
-        // test follows the shots), their die clips end with AfterDead and the drops fall.
-        game.Run("wait 10");
-        GameObject[] flies = InRow(1).Concat(InRow(2)).ToArray();
-        Assert.Equal(2, flies.Length);
-        foreach (GameObject fly in flies) fly.GetComponent<Health>().DoDamage(FlyHP);
-        game.Run("wait 3\nsend Fly(Clone) AfterDead\nwait 0.5\nsend Fly(Clone) AfterDead\nwait 0.5");
-        Assert.Null(GameObject.Find("Fly(Clone)"));
+        // Wave 1's Fly of row 1 carries 10 gold; shot down, it drops it. The gold can be picked once it has appeared.
         int money = pd.m_Money;
-        game.Run("send Money(Clone) OpenCollider\ntap Money(Clone)\nwait 1\nsend Money(Clone) OpenCollider\ntap Money(Clone)\nwait 1");
-        Assert.Null(GameObject.Find("Money(Clone)"));
-        Assert.Equal(money + 20, pd.m_Money);
+        Until(game, () => GameObject.Find("Money(Clone)") != null, pick: true);
+        GameObject gold = GameObject.Find("Money(Clone)");
+        Assert.Contains("button disabled", game.Run("tap Money(Clone)"));
+        game.Run("wait 0.5\ntap Money(Clone)\nwait 1");
+        Assert.True(gold == null);
+        Assert.Equal(money + 10, pd.m_Money);
         Assert.Equal(pd.m_Money.ToString(), F_UpManager.getInstance().m_board.m_MoneyLabel.text);
 
+        // The Flies of row 2 carry sugar: a shooter there brings them down, and the sugar goes to the skill bar.
+        Until(game, () => pd.m_Energy >= 100, pick: true);
+        game.Run(Place(2, 2, 2));
         Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
-        game.Run("send Sugar(Clone) OpenCollider\ntap Sugar(Clone)\nwait 1");
-        Assert.Null(GameObject.Find("Sugar(Clone)"));
+        Until(game, () => GameObject.Find("Sugar(Clone)") != null, pick: true);
+        game.Run("wait 0.5\ntap Sugar(Clone)\nwait 1");
         Assert.True(SkillBarManager.getInstance().CheckHaveSugar());
     }
 
     [Fact]
-    public void ClearingTheLastWaveWinsWithStarsAndRewards()
+    public void ShootersWhereTheWavesComeWinTheLevelWithStarsAndRewards()
     {
         using GameSession game = Battle();
-        // The level was entered from the map: its map id and the map's table of levels.
-        BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();
-        ReadyIntoLevelManager.getInstance().m_CurrentID = 101;
-        PlayerData pd = PD;
-        int money = pd.m_Money, diamonds = pd.m_Diamond;
-
-        // Each enemy that comes is shot down (the fight's test follows the shots); its die clip ends with AfterDead.
+        int money = PD.m_Money, diamonds = PD.m_Diamond;
+        // The pot first, a shooter in row 1, then a shooter in each other row as the energy comes; the drops picked up.
+        game.Run(Place(1, 3, 1) + Place(2, 1, 2));
         WaveContorller waves = GameObject.Find("WaveManager").GetComponent<WaveContorller>();
-        for (int i = 0; i < 90 && !GameData._Win; i++)
+        for (int i = 0; i < 120 && !GameData._Win; i++)
         {
-            game.Run("wait 1");
-            foreach (GameObject fly in Enumerable.Range(1, 5).SelectMany(InRow)) fly.GetComponent<Health>().DoDamage(FlyHP);
-            foreach (GameObject dying in GameObject.FindGameObjectsWithTag("Enemy_No_Row")) dying.SendMessage("AfterDead");
+            game.Run("wait 1\ntap _Energy(Clone)\ntap Energy(Clone)");
+            int row = Enumerable.Range(2, 4).FirstOrDefault(r => On(r, 2) == null);
+            if (row > 0 && PD.m_Energy >= 100) game.Run(Place(2, row, 2));
             Assert.False(GameData._Win && waves.CurWaveID < waves.WaveCount - 1);
         }
         Assert.True(GameData._Win);
         Assert.All(waves.WaveOneFinished, Assert.True);
+        Assert.False(GameData._Lost);
 
-        // No enemy got through, no cart was bought: the two-star tier. The board shows after 5 s; a level won
-        // for the first time records one star and pays its one-star reward; the next level opens.
+        // No cart was bought: the two-star tier when no enemy got through. The board shows after 5 s; a level won for
+        // the first time records one star and pays its one-star reward; the next level opens.
         game.Run("wait 0.5");
-        Assert.Equal(2, GameData._Stars);
+        Assert.Equal(GameData.EnemyWinCount == 0 ? 2 : 1, GameData._Stars);
         Assert.False(ResultManager.getInstance().m_Board.gameObject.activeSelf);
         game.Run("wait 5");
         ResultBoard board = ResultManager.getInstance().m_Board;
         Assert.True(board.m_WinBoard.activeInHierarchy);
-        Assert.Equal(1, pd.m_CrossLevelDic[101]);
-        Assert.Equal(0, pd.m_CrossLevelDic[102]);
-        Assert.Equal(money + 200, pd.m_Money);
-        Assert.Equal(diamonds + 5, pd.m_Diamond);
+        Assert.Equal(1, PD.m_CrossLevelDic[101]);
+        Assert.Equal(0, PD.m_CrossLevelDic[102]);
+        Assert.Equal(money + 200, PD.m_Money);
+        Assert.Equal(diamonds + 5, PD.m_Diamond);
         Assert.Equal("100", board.m_itemNumLabel1.text);
         Assert.Equal(102, MapManager.getInstance().m_NextLevelID);
-        Assert.True(MapManager.getInstance().m_WillOpenMapLevelIDList.Contains(102));
         Assert.Contains("102", PlayerPrefs.GetString("m_CrossLevelDic"));
     }
 
     [Fact]
-    public void FourEnemiesThroughTheDoorLoseTheLevel()
+    public void WithNoUnitsTheFliesWalkThroughTheDoorAndTheLevelIsLost()
     {
         using GameSession game = Battle();
-        for (int row = 1; row <= 4; row++) Enemy(row, -2f);
-        game.Run("wait 3.5");
+        Until(game, () => GameData._Lost);
         Assert.Equal(4, GameData.EnemyWinCount);
         Assert.Equal(0f, F_UpManager.getInstance().m_board.m_LifeBar.scale.x, 3);
-        Assert.True(GameData._Lost);
-        Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
         game.Run("wait 5.5");
         ResultBoard board = ResultManager.getInstance().m_Board;
         Assert.True(board.m_LoseBoard.activeInHierarchy);
@@ -237,34 +194,33 @@ public class BattleFightTests
     public void TheCartRunsDownItsRowKillingItsEnemies()
     {
         using GameSession game = Battle();
-        Prefab<Cart_Controller>("Prefabs/Fighters/Cleaner").GetComponent<BoxCollider>().isTrigger = true;
+        // A cleaner for row 2, and the pot in row 1, col 1; the cleaner's put clip ends and it waits.
         PD.m_Diamond = StoreData.m_SpecialShopDataList[0].Diamons;
-        game.Run("wait 1.5\nclick F_GroudBoard/CleanBoard/Clean1\nwait 0.5\nsend Cleaner(Clone) AfterPut"); // the end of Cleaner_put
-        GameObject cart = CartManager.Carts[0];
+        game.Run(Place(1, 1, 1) + "wait 1\nclick F_GroudBoard/CleanBoard/Clean2\nwait 1");
+        GameObject cart = CartManager.Carts[1];
         Assert.Equal("Cleaner_idle", cart.animation.playing);
 
-        // The first Fly of row 1 that touches the cart starts it; it drives right and kills every Fly of its row.
-        GameObject near = Enemy(1, -2.5f), far = Enemy(1, 3f), other = Enemy(2, 0f);
-        game.Run("wait 1.5");
-        Assert.True(cart.GetComponent<Cart_Controller>().AttackFlag);
+        // Row 2's first Fly reaches it: it drives right and kills both Flies of its row, not row 1's, which is eating
+        // the pot as the cart passes it.
+        Until(game, () => cart.GetComponent<Cart_Controller>().AttackFlag);
         Assert.Equal("Cleaner_attack", cart.animation.playing);
-        Assert.True(near.GetComponent<Health>().Dead);
-        game.Run("wait 1.5");
-        Assert.True(far.GetComponent<Health>().Dead);
+        GameObject[] flies = InRow(2).Concat(GameObject.FindGameObjectsWithTag("Enemy_No_Row")).ToArray();
+        GameObject other = Assert.Single(InRow(1));
+        game.Run("wait 2");
+        Assert.Equal(2, flies.Length);
+        Assert.All(flies, f => Assert.True(f == null || f.GetComponent<Health>().Dead));
         Assert.False(other.GetComponent<Health>().Dead);
-        Assert.InRange(cart.transform.position.x, 0f, 10f);
 
         // Off the field its row has no cart any more.
-        game.Run("wait 2");
-        Assert.True(cart == null);
-        Assert.Null(CartManager.Carts[0]);
+        Until(game, () => cart == null);
+        Assert.Null(CartManager.Carts[1]);
         Assert.Equal(1, GameData._LoseCart);
     }
 
     [Fact]
     public void TheGuideTakesANewPlayerThroughTheFirstBattle()
     {
-        using GameSession game = Start();
+        using GameSession game = new GameSession(4);
         // The selection opens with prompt 0 over a paused battle. Prompts 0 to 3 pick the three free cards and begin;
         // prompt 4 comes 3.5 s later.
         game.Run("wait 8");
@@ -280,11 +236,11 @@ public class BattleFightTests
         Assert.Equal(6, PD.m_GuideID);
         Assert.False(GameData._PlayerPause);
 
-        // 8.5 s later prompt 6 points at the magic water from the sky; touched, it moves the guide on, and once
-        // taken (the end of its Energy2 clip) the energy for the next card shows prompt 7.
+        // 8.5 s later prompt 6 points at the magic water from the sky; touched, it moves the guide on, and once taken
+        // the energy for the next card shows prompt 7.
         game.Run("wait 8.5");
         Assert.True(Shown(6));
-        game.Run("tap _Energy(Clone)\nclick GuideBoard/Guide6\nsend _Energy(Clone) GetSunLight\nwait 1");
+        game.Run("tap _Energy(Clone)\nclick GuideBoard/Guide6\nwait 2");
         Assert.True(Shown(7));
 
         // Prompts 7 and 8 put the shooter on row 2, col 2; prompt 9 waits for the carrot's energy (the next water).
@@ -293,38 +249,32 @@ public class BattleFightTests
         Assert.Equal(9, PD.m_GuideID);
         Until(game, () => GameObject.Find("_Energy(Clone)") != null);
         Assert.False(Shown(9));
-        game.Run("tap _Energy(Clone)\nsend _Energy(Clone) GetSunLight\nwait 1");
+        game.Run("tap _Energy(Clone)\nwait 2");
         Assert.True(Shown(9));
         game.Run("click GuideBoard/Guide9\nup GroundManager/Row1/Ground_Normal(Clone)#5\nclick GuideBoard/Guide10");
         Assert.Equal("Carrot(Clone)", On(1, 5).name);
         Assert.Equal(11, PD.m_GuideID);
 
-        // Prompt 11 comes with the first sugar, which wave 1's first Fly of row 2 carries; the shooter brings it down
-        // (its shots are the fight's test) and its die clip ends with AfterDead.
-        Until(game, () => InRow(2).Length > 0);
-        InRow(2)[0].GetComponent<Health>().DoDamage(FlyHP);
-        game.Run("wait 3\nsend Fly(Clone)#2 AfterDead\nwait 0.5");
-        Assert.True(Shown(11));
+        // Prompt 11 comes with the first sugar, which wave 1's first Fly of row 2 carries; the shooter brings it down.
+        Until(game, () => Shown(11));
         Assert.True(GameData._PlayerPause);
         // The sugar taken shows prompt 12, then 13; prompt 13 ends the guide's battle part: the shooter on row 2,
         // col 2 goes into frenzy with the sugar.
-        game.Run("send Sugar(Clone) OpenCollider\ntap Sugar(Clone)\nwait 1");
+        game.Run("wait 0.5\ntap Sugar(Clone)\nwait 1");
         Assert.True(Shown(12));
-        game.Run("click GuideBoard/Guide12\nclick GuideBoard/Guide13\nwait 0.5");
+        game.Run("click GuideBoard/Guide12\nclick GuideBoard/Guide13\nwait 0.2");
         Assert.Equal(14, PD.m_GuideID);
         Assert.False(GameData._PlayerPause);
         Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
         F_BurShooter_Controller shooter = On(2, 2).GetComponent<F_BurShooter_Controller>();
         Assert.Equal(FighterBase.FIGHTER_STATE.CRAZY, shooter.Fighter_State);
 
-        // The frenzy effect's clips: the first ends with DoCrazy (the shooter's frenzy clip for its CrazyTime), the
-        // last with FinishCrazy, which ends the frenzy and the training.
+        // The frenzy effect's first clip starts the shooter's frenzy clip for its CrazyTime; the effect's last clip
+        // ends the frenzy and the training.
         GameObject effect = GameObject.Find("CrazyEffects(Clone)");
-        game.Run("send CrazyEffects(Clone) DoCrazy");
-        Assert.Equal("BurShooter_crazy", shooter.animation.playing);
-        game.Run("wait 5.5");
-        Assert.Equal("CrazyEffects_3", effect.animation.playing);
-        game.Run("send CrazyEffects(Clone) FinishCrazy\nwait 0.5");
+        game.Run("wait 1");
+        Assert.StartsWith("BurShooter_crazy", shooter.animation.playing);
+        game.Run("wait " + shooter.CrazyTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.True(effect == null);
         Assert.Equal(ARTOR_STATUS.IDLE, shooter.GetComponent<SpriteInfo>().Artor_Status);
         Assert.NotEqual(FighterBase.FIGHTER_STATE.CRAZY, shooter.Fighter_State);

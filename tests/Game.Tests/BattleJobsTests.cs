@@ -4,9 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The battle jobs a player does in scene 4, from the plant selection to the special skills, driven by the typed
-/// commands that the player's touches stand for. The player is a saved game past the guide. Units and enemies are
-/// placeholders unless a job needs what they do; then their prefab is set up as it would be, and the events of
-/// their animation clips are sent.
+/// commands that the player's touches stand for. The player is a saved game past the guide.
 /// </summary>
 public class BattleJobsTests
 {
@@ -43,26 +41,6 @@ public class BattleJobsTests
     // Presses the card in slot N and taps the tile at ROW, COL with it.
     static string Place(int slot, int row, int col) =>
         "down " + string.Format(Slot, slot) + "/moveIcon\ntap " + string.Format(Tile, row, col);
-
-    // A unit's or an enemy's prefab as it would be: SpriteInfo naming its controller, Health, Damage, a collider
-    // and the controller, which SpriteInfo.ID enables.
-    static T Prefab<T>(string path, string controller) where T : MonoBehaviour
-    {
-        GameObject prefab = (GameObject)Resources.Load(path, typeof(GameObject));
-        T script = prefab.GetComponent<T>();
-        script.enabled = false;
-        prefab.GetComponent<SpriteInfo>().SpriteControllerName = controller;
-        prefab.GetComponent<BoxCollider>();
-        return script;
-    }
-
-    // The magic water pot's prefab, with its crazy controller (no frenzy effect yet) and the point it pours from.
-    static void WaterPot()
-    {
-        PlantBase pot = Prefab<PlantBase>("Prefabs/Productors/WaterPot", "PlantBase");
-        pot.GetComponent<CrazyController>().CrazyObj = null;
-        pot.transform.FindChild("ProductPoint");
-    }
 
     static SeclectPlantItem SlotCard(int slot) =>
         F_LeftManager.getInstance().m_board.m_LeftGameObjList[slot - 1].transform.FindChild("Basefrontobj(Clone)").GetComponent<SeclectPlantItem>();
@@ -206,12 +184,10 @@ public class BattleJobsTests
     public void ShovelUprootsAUnitForAnEnergyRefund()
     {
         using GameSession game = Battle();
-        WaterPot();
-        ((GameObject)Resources.Load("Prefabs/Energy/" + GlobalData.gEnergyData[0].PrefabName, typeof(GameObject))).tag = "Energy";
         War(game);
-        game.Run(Place(1, 1, 1) + "\nwait 0.5");
+        game.Run(Place(1, 1, 1) + "\nwait 1");
         GameObject pot = TileAt(1, 1).PlantObj;
-        Assert.Equal(PlantBase.PLANT_STATE.PUT, pot.GetComponent<PlantBase>().Plant_State);
+        Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.GetComponent<PlantBase>().Plant_State);
 
         // The shovel dragged onto the pot: half its cost comes back as energy drops, and the tile is free.
         game.Run("down F_BottonBoard/ShovelBoard/moveicon\nup WaterPot(Clone)\nrelease F_BottonBoard/ShovelBoard/moveicon\nwait 0.5");
@@ -227,9 +203,8 @@ public class BattleJobsTests
     public void MagicSugarBoughtWithDiamondsSendsAUnitIntoFrenzy()
     {
         using GameSession game = Battle(diamonds: 10);
-        WaterPot();
         War(game);
-        game.Run(Place(1, 1, 1) + "\nwait 0.5\nsend WaterPot(Clone) AfterPut");  // the end of WaterPot_put
+        game.Run(Place(1, 1, 1) + "\nwait 0.7");
         PlantBase pot = TileAt(1, 1).PlantObj.GetComponent<PlantBase>();
         Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
 
@@ -245,15 +220,16 @@ public class BattleJobsTests
         GameObject effect = GameObject.Find("CrazyEffects(Clone)");
         Assert.Same(pot.gameObject, effect.GetComponent<CrazyEffectController>().Father);
 
-        // CrazyEffects_1's event starts the frenzy; each event of WaterPot_crazy makes a full energy.
-        game.Run("send CrazyEffects(Clone) DoCrazy\nsend WaterPot(Clone) Crazying");
+        // CrazyEffects_1 starts the frenzy: WaterPot_crazy pours a full energy each cycle.
+        game.Run("wait 0.5");
         Assert.Equal("WaterPot_crazy", pot.animation.playing);
-        Assert.NotNull(GameObject.Find("Energy(Clone)"));
+        game.Run("wait 1.5");
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Energy"));
 
-        // After the unit's CrazyTime, CrazyEffects_3 plays; its event ends the frenzy.
-        game.Run(Wait(pot.CrazyTime));
+        // After the unit's CrazyTime, CrazyEffects_3 plays, and ends the frenzy.
+        game.Run(Wait(pot.CrazyTime - 1.5f));
         Assert.Equal("CrazyEffects_3", effect.animation.playing);
-        game.Run("send CrazyEffects(Clone) FinishCrazy\nwait 0.1");
+        game.Run("wait 0.6");
         Assert.True(effect == null);
         Assert.Equal(ARTOR_STATUS.IDLE, pot.GetComponent<SpriteInfo>().Artor_Status);
         Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
@@ -263,8 +239,6 @@ public class BattleJobsTests
     public void SpecialSkillsSpendDiamondsAndFreezePoisonAndBombTheEnemies()
     {
         using GameSession game = Battle(diamonds: 20);
-        EnemyBase fly = Prefab<EnemyBase>("Prefabs/Enemys/Fly", "EnemyBase");
-        fly.PlantCollider = fly.IceEffectObj = null;
         War(game);
         // Wave 1 comes 10 s into the war, with a fly in row 1 within 5 s.
         game.Run("wait 16");
@@ -283,9 +257,13 @@ public class BattleJobsTests
         game.Run("wait 1");
         Assert.True(first.health.HealthPoint < hp);
 
-        game.Run("wait 2.7\nclick F_BottonBoard/SpecialSkillC\nwait 2.1");  // the bomb lands 2 s after the click
+        // The bomb lands 2 s after the click and kills every enemy on the field.
+        game.Run("wait 2.7");
+        GameObject[] walking = Enumerable.Range(1, 5).SelectMany(r => GameObject.FindGameObjectsWithTag("EnemyRow_" + r)).ToArray();
+        Assert.NotEmpty(walking);
+        game.Run("click F_BottonBoard/SpecialSkillC\nwait 2.1");
         Assert.Equal(20 - 15, PD.m_Diamond);
-        Assert.True(first.health.HealthPoint < -9000);
+        Assert.All(walking, e => Assert.True(e == null || e.GetComponent<Health>().Dead));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine API (UnityEngine): the built-in components and assets the game uses (colliders,
 // Rigidbody, Animation, AudioSource, Camera, ParticleSystem, TextAsset, AudioClip, textures). They keep and record
-// what is set; clips, sounds and art are not here. Not Unity's code; written from the game's callers.
+// what is set; animations play the host's clip table (lengths and events); sounds and art are not here. Not Unity's
+// code; written from the game's callers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,12 +43,30 @@ namespace UnityEngine
     {
         public float speed = 1;
         public string name { get; internal set; }
+        internal float time;
     }
 
-    // Records the clip that plays; the clips and their animation events are art and are not here.
+    public class AnimationClip : Object { }
+
+    // A clip's length, whether it loops, and its animation events (a message to the object at a time), from the clip
+    // table that the host registers; the clips' art is not here.
+    internal sealed class ClipData
+    {
+        internal static readonly Dictionary<string, ClipData> table = new();
+        internal float length;
+        internal bool loop;
+        internal (float time, string method)[] events;
+    }
+
+    // Plays one clip at a time in game time, at its state's speed, and sends the clip's events as they pass; a clip
+    // that does not loop stops at its end, a clip with no entry in the table plays on with no events.
     public class Animation : Behaviour
     {
         [NonSerialized] Dictionary<string, AnimationState> states;
+        [NonSerialized] AnimationState current;
+        [NonSerialized] bool fresh;
+        public AnimationClip clip;
+        public bool playAutomatically = true;
         public string playing { get; private set; }
         public AnimationState this[string name]
         {
@@ -58,9 +77,40 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool Play() { playing ??= ""; return true; }
-        public bool Play(string animation) { playing = animation; return true; }
+        public bool Play() { if (clip != null) return Play(clip.name); playing ??= ""; return true; }
+        // As in Unity, a clip that is playing goes on from where it is; one that is not starts from its beginning.
+        public bool Play(string animation)
+        {
+            if (current?.name != animation) { current = this[animation]; current.time = 0; fresh = true; }
+            playing = animation;
+            return true;
+        }
         public void CrossFade(string animation) => Play(animation);
+        void OnEnable() { if (playAutomatically && clip != null) Play(clip.name); }
+
+        internal void Step(float dt)
+        {
+            var s = current;
+            if (s == null || !ClipData.table.TryGetValue(s.name, out var c)) return;
+            float from = s.time, to = from + dt * s.speed;
+            bool start = fresh;
+            fresh = false;
+            while (true)
+            {
+                float end = Math.Min(to, c.length);
+                foreach (var (time, method) in c.events)
+                    if ((time > from || (start && time == 0)) && time <= end)
+                    {
+                        if (go.comps.All(x => Engine.Method(x.GetType(), method, 0) == null))
+                            Debug.Log("'" + go.name + "' AnimationEvent '" + method + "' has no receiver!");
+                        Engine.Send(go, method, null, false);
+                        if (destroyed || !go.activeInHierarchy || current != s) return;
+                    }
+                if (to < c.length || c.length <= 0) { s.time = to; return; }
+                if (!c.loop) { current = null; s.time = 0; return; }
+                to -= c.length; from = 0; start = true;
+            }
+        }
     }
 
     // Records what plays; nothing sounds.

@@ -286,6 +286,9 @@ namespace UnityEngine
             foreach (var b in mbs) if (Live(b)) { if (!b.started) Begin(b); Call(b, "Update"); }
             RunInvokes();
             RunRoutines();
+            var anims = new List<Animation>();
+            foreach (var g in objects) foreach (var c in g.comps) if (c is Animation a) anims.Add(a);
+            foreach (var a in anims) if (!a.destroyed && a.enabled && a.go.activeInHierarchy) a.Step(dt);
             foreach (var b in Behaviours()) if (Live(b)) Call(b, "OnGUI");
             while (doomed.Count > 0) { var l = doomed.ToArray(); doomed.Clear(); foreach (var o in l) DestroyNow(o); }
             if (pendingScene >= 0) LoadScene();

@@ -22,6 +22,17 @@ namespace UnityEngine
         }
         public static T AddScript<T>(GameObject go) where T : Component => (T)Engine.Add(go, typeof(T), true);
         public static GameObject Placeholder(string name, Transform parent = null) => Engine.MakePlaceholder(name, parent);
+        // A prefab's objects: outside the scene (inactive until copied into it), holding only what is added to them.
+        public static GameObject Asset(string name, Transform parent = null)
+        {
+            var g = new GameObject(name, false, false);
+            if (parent != null) Engine.Reparent(g.tr, parent, false);
+            return g;
+        }
+        // Resources.Load(PATH) gives the prefab that BUILD makes, made once.
+        public static void Prefab(string path, Func<GameObject> build) => Resources.prefabs[path] = build;
+        public static void Clip(string name, float length, bool loop, params (float time, string method)[] events) =>
+            ClipData.table[name] = new ClipData { length = length, loop = loop, events = events.OrderBy(e => e.time).ToArray() };
     }
 
     public static class Player
@@ -150,9 +161,11 @@ namespace UnityEngine
         }
 
         // FingerGestures broadcasts to its listeners: the object itself, then every active object's components with the method.
+        // As a touch, it selects an object only through an enabled collider (a raycast).
         static void Gesture(string path, string method, Func<GameObject, object> make)
         {
             if (Find(path) is not GameObject go) return;
+            if (Engine.Get(go, typeof(Collider), false) is Collider { enabled: false }) { Say("button disabled: " + path); Engine.Frame(); return; }
             var e = make(go);
             var to = go.comps.Concat(Engine.objects.Where(g => g.activeInHierarchy && !ReferenceEquals(g, go)).SelectMany(g => g.comps)).ToList();
             foreach (var c in to)

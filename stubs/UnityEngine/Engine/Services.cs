@@ -96,6 +96,7 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new();
+        internal static readonly Dictionary<string, Func<GameObject>> prefabs = new();
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -103,6 +104,8 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(TextAsset))
                 foreach (var ext in new[] { ".xml", ".txt", ".json" })
                     if (File.Exists(file + ext)) return new TextAsset { name = last, text = File.ReadAllText(file + ext) };
+            if (prefabs.TryGetValue(path, out var build) && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)))
+                return cache.TryGetValue("prefab:" + path, out var p) ? p : cache["prefab:" + path] = build();
             Object made = systemTypeInstance == typeof(AudioClip) ? new AudioClip { name = last }
                 : systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject) ? new GameObject(last, false, true) : null;
             if (made == null) return null;

@@ -68,25 +68,27 @@ public class BattleFightTests
         // The pot has made its energy (every 12 s, one drop in its product clip).
         Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
 
-        // The shooter throws burgers at the Fly; each takes the burger's force until it dies, its die clip ends and it
-        // is removed, leaving its gold and its score.
+        // The shooter shoots burgers at the Fly; each takes the burger's force.
         int hp = fly.GetComponent<Health>().HealthPoint;
         Until(game, () => fly.GetComponent<Health>().HealthPoint < hp);
         Assert.Equal(hp - 20, fly.GetComponent<Health>().HealthPoint);
+
+        // Row 2's first Fly walks into the pot and bites it each second.
+        Until(game, () => pot.health.HealthPoint < 300);
+        EnemyBase biter = Assert.Single(InRow(2)).GetComponent<EnemyBase>();
+        Assert.Equal(EnemyBase.ENEMY_STATE.EAT, biter.Enemy_State);
+        Assert.Same(pot.gameObject, biter.PlantCollider);
+        hp = pot.health.HealthPoint;
+        game.Run("wait 2");
+        Assert.Equal(hp - 20, pot.health.HealthPoint);
+
+        // Shot down, the Fly's die clip ends and it is removed, leaving its gold and its score.
         Until(game, () => fly.GetComponent<Health>().Dead);
         Assert.Empty(InRow(1));
         game.Run("wait 1");
         Assert.True(fly == null);
         Assert.Equal(FlyHP, GameData._GameLevelMarks);
         Assert.NotNull(GameObject.Find("Money(Clone)"));
-
-        // Row 2's first Fly walks into the pot and bites it each second.
-        Until(game, () => pot.health.HealthPoint < 300);
-        EnemyBase biter = InRow(2).Single(e => e.GetComponent<EnemyBase>().Enemy_State == EnemyBase.ENEMY_STATE.EAT).GetComponent<EnemyBase>();
-        Assert.Same(pot.gameObject, biter.PlantCollider);
-        hp = pot.health.HealthPoint;
-        game.Run("wait 2");
-        Assert.Equal(hp - 20, pot.health.HealthPoint);
     }
 
     [Fact]
@@ -230,8 +232,8 @@ public class BattleFightTests
         Assert.Equal(GameUiState.GameUiState_FIGHTE, UIManager.getInstance().m_CurrentUiState);
         Assert.True(Shown(4));
 
-        // Prompt 4 presses the pot's card; with the finger lifted on row 1, col 1, prompt 5 puts it there.
-        game.Run("click GuideBoard/Guide4\nup GroundManager/Row1/Ground_Normal(Clone)#1\nclick GuideBoard/Guide5");
+        // Prompt 4 presses the pot's card; with the finger over row 1, col 1, prompt 5 puts it there.
+        game.Run("click GuideBoard/Guide4\nhover GroundManager/Row1/Ground_Normal(Clone)#1\nup AllGround\nclick GuideBoard/Guide5");
         Assert.Equal("WaterPot(Clone)", On(1, 1).name);
         Assert.Equal(6, PD.m_GuideID);
         Assert.False(GameData._PlayerPause);
@@ -244,14 +246,14 @@ public class BattleFightTests
         Assert.True(Shown(7));
 
         // Prompts 7 and 8 put the shooter on row 2, col 2; prompt 9 waits for the carrot's energy (the next water).
-        game.Run("click GuideBoard/Guide7\nup GroundManager/Row2/Ground_Normal(Clone)#2\nclick GuideBoard/Guide8");
+        game.Run("click GuideBoard/Guide7\nhover GroundManager/Row2/Ground_Normal(Clone)#2\nup AllGround\nclick GuideBoard/Guide8");
         Assert.Equal("BurShooter(Clone)", On(2, 2).name);
         Assert.Equal(9, PD.m_GuideID);
         Until(game, () => GameObject.Find("_Energy(Clone)") != null);
         Assert.False(Shown(9));
         game.Run("tap _Energy(Clone)\nwait 2");
         Assert.True(Shown(9));
-        game.Run("click GuideBoard/Guide9\nup GroundManager/Row1/Ground_Normal(Clone)#5\nclick GuideBoard/Guide10");
+        game.Run("click GuideBoard/Guide9\nhover GroundManager/Row1/Ground_Normal(Clone)#5\nup AllGround\nclick GuideBoard/Guide10");
         Assert.Equal("Carrot(Clone)", On(1, 5).name);
         Assert.Equal(11, PD.m_GuideID);
 

@@ -11,9 +11,10 @@ static class BattleScene
     public static void Build()
     {
         Scene.Common();
-        // Started directly, not from the map: the store table (special items) and the table of levels that the map
-        // loads, and the map id of the first level, which the map's level board sets.
+        // Started directly, not from the map: the store, strengthen and level tables that the map loads, and the map
+        // id of the first level, which the map's level board sets.
         if (StoreData.m_SpecialShopDataList.Count == 0) BuildStoreConfiguiations.getInstance().GetStoreConfigurations();
+        if (StrengthData.m_StringList.Count == 0) BuildStrengthConfigurations.getInstance().GetStrengthConfigurations();
         if (MapLevelData.m_MapLevelDataDic.Count == 0)
         {
             BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();
@@ -31,8 +32,13 @@ static class BattleScene
         Scene.S<SceneEnergyController>(Scene.Plain("EnergyManager/EnergyPoint").transform.parent.gameObject);
         Scene.S<LineManager>(Scene.Plain("LineManager"));
         Scene.S<AllGroundController>(Scene.Plain("AllGround"));
-        foreach (string name in new[] { "SunBox", "GoldsBox", "SugarBox", "JumpTrans", "TransObj/ShowEnemys", "TransObj/GroundBound/Right" })
+        foreach (string name in new[] { "SunBox", "GoldsBox", "SugarBox", "JumpTrans", "TransObj/ShowEnemys" })
             Scene.Plain(name);
+        // The field's edges (the melon's knives turn there): above row 1, below row 5, left of column 1, column 10.
+        foreach (var (name, x, y) in new[] { ("Up", 0f, 1.8f), ("Bottom", 0f, -2.7f), ("Left", -3.3f, 0f), ("Right", 5.7f, 0f) })
+            Scene.Plain("TransObj/GroundBound/" + name).transform.position = new Vector3(x, y, 0f);
+        // The enemies of the preview stand right of the field, where the opening's camera pans.
+        GameObject.Find("TransObj/ShowEnemys").transform.position = new Vector3(8.5f, -0.5f, 0f);
         // The goal at the left end of the lanes: a trigger over the five rows.
         GameObject door = Scene.Plain("Door");
         door.transform.position = new Vector3(-4f, -0.75f, 0f);

@@ -46,8 +46,8 @@ static partial class Prefabs
         Prefab("Fighters/Cleaner", g => Animated(Box(g, 1f, 0.6f, typeof(Cart_Controller))));
 
         // Weapons: inactive until the fighter has set their row and id.
-        Weapon<WeaponBase>("W_Burger", "NormalWeapon");
-        Weapon<WeaponBase>("W_BurgerCrazy", "NormalWeapon");
+        SelfMovedWeapon<WeaponBase>("W_Burger", "NormalWeapon");
+        SelfMovedWeapon<WeaponBase>("W_BurgerCrazy", "NormalWeapon");
 
         // Enemies (SpriteInfo names EnemyBase, which the wave enables), and the shadow under each.
         Enemy<E_Fly_Controller>("Fly");

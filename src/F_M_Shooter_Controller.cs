@@ -301,6 +301,7 @@ public class F_M_Shooter_Controller : FighterBase
                 gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.CRAZY;
                 BeginCrazy = true;
                 Fighter_State = FIGHTER_STATE.CRAZY;
+                SkillBarManager.getInstance().UseSugar();
             }
         }
     }
@@ -328,6 +329,7 @@ public class F_M_Shooter_Controller : FighterBase
                 gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.CRAZY;
                 BeginCrazy = true;
                 Fighter_State = FIGHTER_STATE.CRAZY;
+                SkillBarManager.getInstance().UseSugar();
             }
         }
     }

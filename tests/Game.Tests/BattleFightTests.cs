@@ -69,9 +69,10 @@ public class BattleFightTests
         Assert.NotNull(GameObject.Find("Energy(Clone)").GetComponent<EnergyOneController>());
 
         // The shooter shoots burgers at the Fly; each takes the burger's force.
-        int hp = fly.GetComponent<Health>().HealthPoint;
-        Until(game, () => fly.GetComponent<Health>().HealthPoint < hp);
-        Assert.Equal(hp - 20, fly.GetComponent<Health>().HealthPoint);
+        Health life = fly.GetComponent<Health>();
+        int hp = life.HealthPoint;
+        Until(game, () => life.HealthPoint < hp);
+        Assert.Equal(hp - 20, life.HealthPoint);
 
         // Row 2's first Fly walks into the pot and bites it each second.
         Until(game, () => pot.health.HealthPoint < 300);
@@ -83,7 +84,7 @@ public class BattleFightTests
         Assert.Equal(hp - 20, pot.health.HealthPoint);
 
         // Shot down, the Fly's die clip ends and it is removed, leaving its gold and its score.
-        Until(game, () => fly.GetComponent<Health>().Dead);
+        Until(game, () => life.Dead);
         Assert.Empty(InRow(1));
         game.Run("wait 1");
         Assert.True(fly == null);

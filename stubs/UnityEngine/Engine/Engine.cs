@@ -268,6 +268,8 @@ namespace UnityEngine
         }
         static bool Live(MonoBehaviour b) => !b.destroyed && b.awoken && b.enabled && b.go.activeInHierarchy;
         static void Begin(MonoBehaviour b) { b.started = true; if (Call(b, "Start") is IEnumerator e) Start(b, e); }
+        // Start runs before a behaviour's first update, and before the frame's input reaches it.
+        internal static void Starts() { foreach (var b in Behaviours()) if (Live(b) && !b.started) Begin(b); }
         internal static void Frame()
         {
             frame++;

@@ -147,6 +147,7 @@ namespace UnityEngine
         static void Touch(string cmd, string path)
         {
             if (Find(path) is not GameObject go) return;
+            Engine.Starts();
             var item = (tk2dUIItem)Engine.Get(go, typeof(tk2dUIItem), false);
             // A touch begins only on an enabled collider (tk2d finds buttons by raycast); the release goes to the pressed item.
             var box = (Collider)Engine.Get(go, typeof(Collider), false);
@@ -165,6 +166,7 @@ namespace UnityEngine
         static void Gesture(string path, string method, Func<GameObject, object> make)
         {
             if (Find(path) is not GameObject go) return;
+            Engine.Starts();
             if (Engine.Get(go, typeof(Collider), false) is Collider { enabled: false }) { Say("button disabled: " + path); Engine.Frame(); return; }
             var e = make(go);
             var to = go.comps.Concat(Engine.objects.Where(g => g.activeInHierarchy && !ReferenceEquals(g, go)).SelectMany(g => g.comps)).ToList();

@@ -34,8 +34,9 @@ static class BattleScene
         Scene.S<AllGroundController>(Scene.Plain("AllGround"));
         foreach (string name in new[] { "SunBox", "GoldsBox", "SugarBox", "JumpTrans", "TransObj/ShowEnemys" })
             Scene.Plain(name);
-        // The field's edges (the melon's knives turn there): above row 1, below row 5, left of column 1, column 10.
-        foreach (var (name, x, y) in new[] { ("Up", 0f, 1.8f), ("Bottom", 0f, -2.7f), ("Left", -3.3f, 0f), ("Right", 5.7f, 0f) })
+        // The field's edges (the melon's knives turn there, an ejection stops at the right one): above row 1, below
+        // row 5, left of column 1, right of column 10.
+        foreach (var (name, x, y) in new[] { ("Up", 0f, 1.8f), ("Bottom", 0f, -2.7f), ("Left", -3.3f, 0f), ("Right", 6.15f, 0f) })
             Scene.Plain("TransObj/GroundBound/" + name).transform.position = new Vector3(x, y, 0f);
         // The enemies of the preview stand right of the field, where the opening's camera pans.
         GameObject.Find("TransObj/ShowEnemys").transform.position = new Vector3(8.5f, -0.5f, 0f);

@@ -101,9 +101,12 @@ namespace UnityEngine
                 foreach (var (time, method) in c.events)
                     if ((time > from || (start && time == 0)) && time <= end)
                     {
-                        if (go.comps.All(x => Engine.Method(x.GetType(), method, 0) == null))
-                            Debug.Log("'" + go.name + "' AnimationEvent '" + method + "' has no receiver!");
-                        Engine.Send(go, method, null, false);
+                        // An event may carry an argument, written Method(arg) in the table.
+                        int p = method.IndexOf('(');
+                        string name = p < 0 ? method : method[..p], arg = p < 0 ? null : method[(p + 1)..].TrimEnd(')');
+                        if (go.comps.All(x => Engine.Method(x.GetType(), name, arg == null ? 0 : 1) == null))
+                            Debug.Log("'" + go.name + "' AnimationEvent '" + name + "' has no receiver!");
+                        Engine.Send(go, name, arg, arg != null);
                         if (destroyed || !go.activeInHierarchy || current != s) return;
                     }
                 if (to < c.length || c.length <= 0) { s.time = to; return; }

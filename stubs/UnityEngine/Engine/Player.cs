@@ -1,5 +1,6 @@
 // Stand-in for the Unity player (UnityEngine): the frame loop driven by typed commands (Player), and the scene
-// registry the host fills (Scenes). Not Unity's code; written for the game's host and tests.
+// registry the host fills with the scenes, the prefabs and the clips (Scenes). Not Unity's code; written for the
+// game's host and tests.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,7 @@
 // The start: stands for the Unity player's scene loading. It registers the game's scenes (one
 // builder a scene, in the files beside this one) and the battle's prefabs and clips (Prefabs.cs,
-// Clips.txt), loads the first scene and runs the player loop on standard input. Usage: dotnet run --project host [-- SCENE] [--server URL]
+// Clips.txt), loads the first scene and runs the player loop on standard input.
+// Usage: dotnet run --project host [-- SCENE] [--server URL]
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -224,7 +224,7 @@ public class BattleJobsTests
         game.Run("wait 0.5");
         Assert.Equal("WaterPot_crazy", pot.animation.playing);
         game.Run("wait 1.5");
-        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Energy"));
+        Assert.NotNull(GameObject.Find("Energy(Clone)"));
 
         // After the unit's CrazyTime, CrazyEffects_3 plays, and ends the frenzy.
         game.Run(Wait(pot.CrazyTime - 1.5f));

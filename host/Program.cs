@@ -71,8 +71,6 @@ static class Scene
         return t.gameObject;
     }
 
-    /// <summary>A script the scene holds on the object at PATH. SET fills in, before the script
-    /// wakes, what the scene sets on it.</summary>
     /// <summary>A tooltip button of the scene: its tk2dUIItem sends the release message, spelt OnRealse, to itself.</summary>
     public static void SendsOnRealse(GameObject button)
     {
@@ -81,6 +79,8 @@ static class Scene
         touch.SendMessageOnReleaseMethodName = "OnRealse";
     }
 
+    /// <summary>A script the scene holds on the object at PATH. SET fills in, before the script
+    /// wakes, what the scene sets on it.</summary>
     public static T S<T>(string path, Action<T> set = null) where T : Component => S(P(path), set);
     public static T S<T>(GameObject g, Action<T> set = null) where T : Component
     {

@@ -93,18 +93,19 @@ public class SceneManager : MonoBehaviour {
 		}
 
 		// These checks run in reverse order, so each stage of the intro pan is scheduled on a
-		// later frame than the one before. The pan goes to 4.9 after 2 s and to 2.5 after about
-		// 6.1 s more, and the select board opens after about 7.5 s more.
+		// later frame than the one before, each delay counted from the start. The pan goes to 4.9
+		// after 2 s and to 2.5 after about 6.1 s more, and the select board opens after about
+		// 7.5 s more.
 		if(MoveOnce[1] && !MoveOnce[2])
 		{
 			MoveOnce[2] = true; 
-			Invoke("OpenUI",7.5f);
+			Invoke("OpenUI",2.0f + 6.1f + 7.5f);
 		}
 		
 		if(MoveOnce[0] && !MoveOnce[1])
 		{
 			MoveOnce[1] = true;
-			Invoke("Move03",6.1f);
+			Invoke("Move03",2.0f + 6.1f);
 		}
 
 		if(!MoveOnce[0])

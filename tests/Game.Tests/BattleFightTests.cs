@@ -18,7 +18,7 @@ public class BattleFightTests
     {
         GameSession game = new GameSession(4);
         PD.m_GuideID = 23;
-        game.Run("wait 8\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        game.Run("wait 16\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
         Assert.True(GameData._StartWar);
         return game;
     }
@@ -226,7 +226,7 @@ public class BattleFightTests
         using GameSession game = new GameSession(4);
         // The selection opens with prompt 0 over a paused battle. Prompts 0 to 3 pick the three free cards and begin;
         // prompt 4 comes 3.5 s later.
-        game.Run("wait 8");
+        game.Run("wait 16");
         Assert.True(Shown(0));
         Assert.True(GameData._PlayerPause);
         game.Run("click GuideBoard/Guide0\nclick GuideBoard/Guide1\nclick GuideBoard/Guide2\nclick GuideBoard/Guide3\nwait 4");
@@ -316,7 +316,7 @@ public class BattleFightTests
         game.Run("click GuideBoard/Guide20");
         Assert.True(ReadyIntoLevelManager.getInstance().m_board.gameObject.activeSelf);
         Assert.Equal(102, ReadyIntoLevelManager.getInstance().m_CurrentID);
-        game.Run("click GuideBoard/Guide21\nwait 8");
+        game.Run("click GuideBoard/Guide21\nwait 16");
         Assert.Equal(4, Application.loadedLevel);
         Assert.Equal("Level_102", BuildLevelConfigurations.CurrentLevelData.CurrentLevelName);
         Assert.Equal(22, PlayerPrefs.GetInt("m_GuideID"));

@@ -17,12 +17,12 @@ public class BattleJobsTests
     static string Wait(float seconds) => "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
     // A saved game past the guide with DIAMONDS diamonds, in the battle of the first level; the opening pans over
-    // the enemies for 7.6 s, then the selection board opens.
+    // the enemies for 15.7 s, then the selection board opens.
     static GameSession Battle(int diamonds = 0)
     {
         GameSession game = new GameSession(4);
         Save(diamonds);
-        game.Run("wait 8");
+        game.Run("wait 16");
         return game;
     }
 
@@ -109,7 +109,7 @@ public class BattleJobsTests
         PD.m_CrossLevelDic[101] = 3;
         PD.m_CrossLevelDic[102] = 0;
         Save(0);
-        game.Run("click IntoSenceOne\nclick Level102\nclick ReadyIntoLevelBoard/BeginButton\nwait 8.5");
+        game.Run("click IntoSenceOne\nclick Level102\nclick ReadyIntoLevelBoard/BeginButton\nwait 16.5");
         Assert.Equal("Level_102", BuildLevelConfigurations.CurrentLevelData.CurrentLevelName);
         War(game);
         int energy = PD.m_Energy;
@@ -169,7 +169,7 @@ public class BattleJobsTests
         Assert.Equal(4, Application.loadedLevel);
         Assert.False(GameData._StartWar || GameData._PlayerPause);
         Assert.Null(GameObject.Find("WaterPot(Clone)"));
-        game.Run("wait 7");
+        game.Run("wait 15");
         Assert.Equal(GameUiState.GameUiState_SECLECT, UIManager.getInstance().m_CurrentUiState);
 
         // Quit: back to the map.

@@ -15,7 +15,7 @@ public class BattleRulesTests
         GameSession game = new GameSession(4);
         PlayerData.getInstance().m_GuideID = 99;
         const string Card = "click SeclectPlantBoard/m_FrontParentObj/Basefrontobj(Clone)\n";
-        game.Run("wait 8\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 4\n"
+        game.Run("wait 16\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 4\n"
             + "click m_BaseSlot(Clone)#2/Basefrontobj(Clone)/moveIcon\ntap GroundManager/Row1/Ground_Normal(Clone)#2\nwait 1");
         shooter = Tile().PlantObj.GetComponent<F_BurShooter_Controller>();
         Assert.Equal(FighterBase.FIGHTER_STATE.IDLE, shooter.Fighter_State);

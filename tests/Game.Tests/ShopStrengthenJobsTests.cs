@@ -109,7 +109,7 @@ public class ShopStrengthenJobsTests
 
         // The battle's pause board: the same settings, its music toggle.
         const string card = "\nclick SeclectPlantBoard/m_FrontParentObj/Basefrontobj(Clone)";
-        game.Run("scene 4\nwait 8" + card + card + card
+        game.Run("scene 4\nwait 16" + card + card + card
             + "\nclick SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 4\nclick F_UpBoard/Pause\nclick PauseBoard/m_MusicButton");
         PauseBoard pause = PauseManager.getInstance().m_board;
         Assert.False(pause.m_SoundButton.GetComponent<ClickBoxComponent>().m_CheckObj.activeSelf);

@@ -140,15 +140,11 @@ public class WaveContorller : MonoBehaviour {
 		}
 		
 		// The next wave starts only when the field is clear and a wave has raised ChangeWave.
-		if(true == AllCleared && true == ChangeWave && false == Finished && CurWaveID < WaveCount)
+		if(true == AllCleared && true == ChangeWave && false == Finished && CurWaveID < WaveCount - 1)
 		{
 			//wait 1 sec
 			StartCoroutine("WaitOneSecond");
 			CurWaveID++;
-		
-			//change the wave
-			Waves[CurWaveID].GetComponent<WaveOneController>().enabled = true;
-			F_UpManager.getInstance().ChangeWave();
 			ChangeWave = false;
 		}
 	}
@@ -156,5 +152,9 @@ public class WaveContorller : MonoBehaviour {
 	IEnumerator WaitOneSecond()
     {
         yield return new WaitForSeconds(1);
+		
+		//change the wave
+		Waves[CurWaveID].GetComponent<WaveOneController>().enabled = true;
+		F_UpManager.getInstance().ChangeWave();
     }
 }

@@ -240,7 +240,7 @@ public class BattleJobsTests
     {
         using GameSession game = Battle(diamonds: 20);
         War(game);
-        // Wave 1 comes 10 s into the war, with a fly in row 1 within 5 s.
+        // Wave 1 comes 11 s into the war, with a fly in row 1 within 5 s.
         game.Run("wait 16");
         EnemyBase first = GameObject.FindGameObjectsWithTag("EnemyRow_1").Single().GetComponent<EnemyBase>();
 

@@ -61,14 +61,12 @@ public class SpecialSKillButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// SetPublicCD is scheduled on every click, even when the purchase fails or the shop opens, so
-    /// the shared cooldown clears after 8 seconds.
+    /// A special bought starts the shared cooldown, which SetPublicCD clears 8 seconds later.
     /// </summary>
     public void OnClick()
     {
         // Own cooldowns are 9 s (freeze), 13.5 s (poison) and 9 s (bomb), longer than the shared 8
         // s, so the button clicked stays disabled after the others come back.
-        Invoke("SetPublicCD", 8);
         if (transform.name == "SpecialSkillA")
         {
             if (PlayerData.getInstance().m_Diamond >= StoreData.m_SpecialShopDataList[2].Diamons)
@@ -193,6 +191,7 @@ public class SpecialSKillButton : MonoBehaviour {
     /// </summary>
     private void _publicCD()
     {
+        Invoke("SetPublicCD", 8);
         _cd = true;
          transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = GameColors.unenableColor();
         (gameObject.GetComponent<BoxCollider>()).enabled = false;
@@ -200,14 +199,16 @@ public class SpecialSKillButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// Re-enables this button even if its own cooldown is still running; Update greys it again on
-    /// the next frame while _cd is true.
+    /// Ends the shared cooldown; this button comes back only if its own cooldown is over.
     /// </summary>
     private void SetPublicCD()
     {
         UIManager.getInstance().m_SpecialSkillPublicCD = false;
-        transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = new Color(1, 1, 1);
-        (gameObject.GetComponent<BoxCollider>()).enabled = true;
+        if (_cd == false)
+        {
+            transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = new Color(1, 1, 1);
+            (gameObject.GetComponent<BoxCollider>()).enabled = true;
+        }
     }
 
     private void SetEnable()

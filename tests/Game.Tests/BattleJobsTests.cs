@@ -249,8 +249,11 @@ public class BattleJobsTests
         Assert.NotNull(GameObject.Find("MagicIce(Clone)"));
         Assert.Equal(EnemyBase.ENEMY_STATE.FREEZE, first.Enemy_State);
 
-        // The skills share an 8 s cooldown; the poison falls 4.5 s after the click, 20 a second.
-        game.Run("wait 8.2\nclick F_BottonBoard/SpecialSkillB\nwait 4.6");
+        // The skills share an 8 s cooldown, the freeze has its own of 9 s; the poison falls 4.5 s after the click, 20 a
+        // second.
+        game.Run("wait 8.2\nclick F_BottonBoard/SpecialSkillA");
+        Assert.Equal(20 - StoreData.m_SpecialShopDataList[2].Diamons, PD.m_Diamond);
+        game.Run("click F_BottonBoard/SpecialSkillB\nwait 4.6");
         Assert.Equal(20 - 10, PD.m_Diamond);
         Assert.True(first.IsPoisoning);
         int hp = first.health.HealthPoint;
@@ -297,5 +300,13 @@ public class BattleJobsTests
         Assert.Null(CartManager.Carts[0]);
         Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
         Assert.False(GameData.AllFreezeFlag);
+
+        // With diamonds bought in the shop (set here: billing is not paid), the poison 3 s later holds the shared
+        // cooldown for its full 8 s.
+        PD.m_Diamond = StoreData.m_SpecialShopDataList[3].Diamons;
+        game.Run("wait 3\nclick F_BottonBoard/SpecialSkillB\nwait 5.5");
+        Assert.Equal(0, PD.m_Diamond);
+        Assert.True(UIManager.getInstance().m_SpecialSkillPublicCD);
+        Assert.False(GameObject.Find("F_BottonBoard/SpecialSkillC").GetComponent<BoxCollider>().enabled);
     }
 }

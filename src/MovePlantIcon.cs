@@ -18,6 +18,7 @@ public class MovePlantIcon : tk2dUIBaseDemoController
     GameObject m_movetools;
     // Use this for initialization
     private static float m_Current = 0;
+    private static float m_LastStep = -1;
 	void Start () 
     {
         m_movetools = GameObject.Find("UIClient/moveTools");
@@ -30,6 +31,12 @@ public class MovePlantIcon : tk2dUIBaseDemoController
 
     void FixedUpdate()
     {
+        // Every icon runs this step, but the shared timer advances once a step.
+        if (m_LastStep == Time.time)
+        {
+            return;
+        }
+        m_LastStep = Time.time;
         m_Current += Time.deltaTime;
     }
     void RleaseFunc()
@@ -41,10 +48,11 @@ public class MovePlantIcon : tk2dUIBaseDemoController
             GetComponent<BoxCollider>().enabled = true;
             return;
         }
-        // With nothing selected or too little energy the release does nothing, and the collider
-        // stays off.
-        if (SeclectPlantManager.getInstance().m_CurrentSeclectObj == null || m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_Cost > PlayerData.getInstance().m_Energy)
+        // Unless this card is the one selected, with energy for it, the release only puts the
+        // icon back in its slot, and the collider stays as it is.
+        if (SeclectPlantManager.getInstance().m_CurrentSeclectObj != m_selectitem || m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_Cost > PlayerData.getInstance().m_Energy)
         {
+            transform.localPosition = Vector3.zero;
             return;
         }
 

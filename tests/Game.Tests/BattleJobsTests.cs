@@ -133,6 +133,11 @@ public class BattleJobsTests
         Assert.Null(TileAt(2, 9).PlantObj);
         Assert.NotNull(TileAt(4, 8).EnemyObj);
         Assert.Null(TileAt(4, 8).PlantObj);
+        // The pot's card, cooling down, refuses a press: dragged onto row 2, col 3, it places nothing there.
+        string potIcon = string.Format(Slot, 1) + "/moveIcon";
+        game.Run("down " + potIcon + "\nhover " + string.Format(Tile, 2, 3) + "\nup AllGround\nrelease " + potIcon);
+        Assert.Null(TileAt(2, 3).PlantObj);
+        Assert.Equal(energy - pot.m_data.m_Cost, PD.m_Energy);
         game.Run("tap " + string.Format(Tile, 2, 3));
         GameObject fighter = TileAt(2, 3).PlantObj;
         Assert.Equal("BurShooter(Clone)", fighter.name);

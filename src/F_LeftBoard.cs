@@ -31,11 +31,14 @@ public class F_LeftBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// Call only once per show: each call makes a new list and new slot copies, and the old copies
-    /// stay in the scene.
+    /// Called on each show: the slot copies of an earlier show are destroyed and a new list and new
+    /// slot copies are made.
     /// </summary>
     public void Init()
     {
+        if (m_LeftGameObjList != null)
+            foreach (GameObject old in m_LeftGameObjList)
+                Destroy(old);
         m_LeftGameObjList = new List<GameObject>();
         // Slots are stacked downward by this local offset, so slot 2 sits 1.5 units below the
         // template.
@@ -48,6 +51,8 @@ public class F_LeftBoard : MonoBehaviour
         {
           
             GameObject emobj = Instantiate(m_BaseSlot) as GameObject;
+            // The template is hidden after the first show, so each copy is shown itself.
+            emobj.SetActive(true);
             // Copies share the template's parent so their local positions are in the same space.
             emobj.transform.parent = m_BaseSlot.transform.parent;
             emobj.transform.localPosition = new Vector3(m_BaseSlot.transform.localPosition.x,

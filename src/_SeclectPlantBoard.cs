@@ -57,9 +57,9 @@ public class _SeclectPlantBoard : MonoBehaviour {
 		int initByLineNum = 4;
 		float initWidth = 0.8f;
 		float initHeight = 1.54f;
-		// Row count rounds down with a minimum of one. For example, 10 items give 2 rows and a
-		// remainder of 2.
-		int lineNum = productor_fighter_count/initByLineNum;
+		// Row count rounds up with a minimum of one. For example, 10 items give 3 rows, the last
+		// holding the remainder of 2.
+		int lineNum = (productor_fighter_count + initByLineNum - 1)/initByLineNum;
 		if(lineNum == 0)
 		{
 			lineNum = 1;
@@ -76,9 +76,9 @@ public class _SeclectPlantBoard : MonoBehaviour {
 			
 			for(j= 0;j<initByLineNum;j++)
 			{
-				// On the last row, columns up to and including the remainder are built. With a
-				// remainder of 2 that row gets columns 0 to 2.
-				if(i == lineNum - 1 && j > lastLineProductorFinger)
+				// On the last row, only the remainder's columns are built (all four when there is
+				// none). With a remainder of 2 that row gets columns 0 and 1.
+				if(i == lineNum - 1 && lastLineProductorFinger != 0 && j >= lastLineProductorFinger)
 				{
 					break;
 				}

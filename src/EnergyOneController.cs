@@ -109,7 +109,8 @@ public class EnergyOneController : MonoBehaviour
 				_PauseEndTime = Time.time;
 				// Example: paused at t=10, resumed at t=14, so StartTime moves 4 s later.
 				StartTime += (_PauseEndTime - _PauseStartTime);
-				gameObject.rigidbody.useGravity = true;
+				// A drop on its way to the box keeps flying without gravity.
+				gameObject.rigidbody.useGravity = !TakeSun;
 			}
 		}
 		
@@ -183,9 +184,8 @@ public class EnergyOneController : MonoBehaviour
 				}
 			}
 			
-			// Expiry is checked even mid-flight, so a slow pickup can still vanish without adding
-			// energy.
-			if((Time.time - StartTime > StayTime))
+			// A drop on its way to the box does not expire.
+			if((Time.time - StartTime > StayTime) && !TakeSun)
 			{
 				Destroy(gameObject);
 			}	

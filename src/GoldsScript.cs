@@ -59,8 +59,8 @@ public class GoldsScript : MonoBehaviour {
 			
 			gameObject.transform.position += new Vector3((destx - xpos) * 5.0f * Time.deltaTime,(desty - ypos) * 5.0f * Time.deltaTime,0);
 			
-			// Money is added only on arrival within 0.3 units; expiry before arrival grants
-			// nothing.
+			// Money is added only on arrival within 0.3 units; a gold on its way does not
+			// expire.
 			if(Mathf.Abs(xpos - destx) < 0.3f && Mathf.Abs(ypos - desty) < 0.3f)
 			{
 				F_UpManager.getInstance().AddMoney(Value);
@@ -69,7 +69,7 @@ public class GoldsScript : MonoBehaviour {
 			}
         }
 		
-		if((Time.time - StartTime > StayTime))
+		if((Time.time - StartTime > StayTime) && !TakeSun)
 		{
 			Destroy(gameObject);
 		}

@@ -146,8 +146,11 @@ public class GroundClipController : MonoBehaviour {
 		{
 			// gc can still be null here if Exit arrives before the delayed setup.
 			HoverFlag = false;
-			gc.FingerDragging = false;
-			gc.FingerUpInClip = false;
+			if(null != gc)
+			{
+				gc.FingerDragging = false;
+				gc.FingerUpInClip = false;
+			}
 		}
 	}
 
@@ -166,12 +169,12 @@ public class GroundClipController : MonoBehaviour {
 
 	void OnTap(TapGesture gesture)
 	{
-		// Taps do nothing unless a plant card is selected.
+		// Taps do nothing unless a plant card is selected, nor before the delayed setup.
 		if(SeclectPlantManager.getInstance().m_CurrentSeclectObj == null)
 		{
 			return;
 		}
-		if(null != gesture.Selection && gesture.Selection == this.gameObject)
+		if(null != gesture.Selection && gesture.Selection == this.gameObject && null != gc)
 		{
 			gc.CurRow = Row;
 			gc.CurCol = Col;

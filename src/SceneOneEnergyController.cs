@@ -97,7 +97,8 @@ public class SceneOneEnergyController : MonoBehaviour
 				_Pause = false;
 				_PauseEndTime = Time.time;
 				StartTime += (_PauseEndTime - _PauseStartTime);
-				gameObject.rigidbody.useGravity = true;
+				// A drop on its way to the box keeps flying without gravity.
+				gameObject.rigidbody.useGravity = !TakeSun;
 			}
 		}
 		
@@ -167,7 +168,7 @@ public class SceneOneEnergyController : MonoBehaviour
 				}
 			}
 			
-			if((Time.time - StartTime > StayTime))
+			if((Time.time - StartTime > StayTime) && !TakeSun)
 			{
 				Destroy(gameObject);
 			}	

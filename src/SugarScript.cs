@@ -72,8 +72,8 @@ public class SugarScript : MonoBehaviour {
 			}
 		}
 
-        // 15秒之后自杀
-		if((Time.time - StartTime > StayTime))
+        // 15秒之后自杀 (a sugar on its way to the box is not)
+		if((Time.time - StartTime > StayTime) && !TakeSun)
 		{
 			Destroy(gameObject);
 		}

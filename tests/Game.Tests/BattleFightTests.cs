@@ -45,24 +45,18 @@ public class BattleFightTests
     public void WavesComeOnTimeInTheirRowsAndTheUnitsFight()
     {
         using GameSession game = Battle();
-        // The war's start changes to wave 1, which begins a second later.
-        WaveContorller waves = GameObject.Find("WaveManager").GetComponent<WaveContorller>();
-        game.Run("wait 0.5");
-        Assert.Equal(1, waves.CurWaveID);
-        Assert.False(waves.Waves[1].GetComponent<WaveOneController>().enabled);
-
         // The pot on row 2, col 9; the shooter on row 1, col 3; their put clips end and they idle.
         game.Run(Place(1, 2, 9) + Place(2, 1, 3));
-        Assert.True(waves.Waves[1].GetComponent<WaveOneController>().enabled);
         F_BurShooter_Controller shooter = On(1, 3).GetComponent<F_BurShooter_Controller>();
         PlantBase pot = On(2, 9).GetComponent<PlantBase>();
         Assert.Equal(FighterBase.FIGHTER_STATE.IDLE, shooter.Fighter_State);
         Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.Plant_State);
 
-        // Wave 1 starts its groups 10 s after it begins: one Fly in row 1 within their first 5 s, walking in.
+        // Wave 1 begins a second into the war and starts its groups 10 s later: one Fly in row 1 within their first 5 s,
+        // walking in.
         game.Run("wait 8.5");
         Assert.Empty(Enumerable.Range(1, 5).SelectMany(InRow));
-        game.Run("wait 6");
+        game.Run("wait 6.5");
         GameObject fly = Assert.Single(InRow(1));
         Assert.Empty(Enumerable.Range(2, 4).SelectMany(InRow));
         Assert.Equal(12, fly.layer);

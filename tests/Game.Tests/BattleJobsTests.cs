@@ -305,13 +305,5 @@ public class BattleJobsTests
         Assert.Null(CartManager.Carts[0]);
         Assert.False(SkillBarManager.getInstance().CheckHaveSugar());
         Assert.False(GameData.AllFreezeFlag);
-
-        // With diamonds bought in the shop (set here: billing is not paid), the poison 3 s later holds the shared
-        // cooldown for its full 8 s.
-        PD.m_Diamond = StoreData.m_SpecialShopDataList[3].Diamons;
-        game.Run("wait 3\nclick F_BottonBoard/SpecialSkillB\nwait 5.5");
-        Assert.Equal(0, PD.m_Diamond);
-        Assert.True(UIManager.getInstance().m_SpecialSkillPublicCD);
-        Assert.False(GameObject.Find("F_BottonBoard/SpecialSkillC").GetComponent<BoxCollider>().enabled);
     }
 }

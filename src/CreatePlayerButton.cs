@@ -23,11 +23,11 @@ public class CreatePlayerButton : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // The OK button is clickable and shown only while the name field is empty, and hidden once
-        // any text is entered.
+        // The OK button is clickable and shown once a name is entered, and hidden while the name
+        // field is empty.
         if (transform.name == "OKButton")
         { 
-            if(m_input.text == string.Empty)
+            if(m_input.text != string.Empty)
             {
                 m_backbg.color = Color.white;
                 _boxcollider.enabled = true;

@@ -62,16 +62,16 @@ public class TitleMapJobsTests
     }
 
     [Fact]
-    public void CreatePlayerBoardOkOnlyWithAnEmptyNameAndCloseHides()
+    public void CreatePlayerBoardOkOnlyWithANameAndCloseHides()
     {
         using GameSession game = new GameSession(3);
         // Nothing in the game opens this board; it is opened as its manager would be.
         CreatePlayerManager.getInstance().Show(true);
-        string printed = game.Run("type CreatePlayerBoard/OKButton/m_input Tom\nwait 0.1\nclick CreatePlayerBoard/OKButton");
+        string printed = game.Run("type CreatePlayerBoard/OKButton/m_input\nwait 0.1\nclick CreatePlayerBoard/OKButton");
         Assert.Contains("button disabled", printed);
         Assert.True(CreatePlayerManager.getInstance().m_board.gameObject.activeSelf);
 
-        game.Run("type CreatePlayerBoard/OKButton/m_input\nwait 0.1\nclick CreatePlayerBoard/Item1\nclick CreatePlayerBoard/OKButton");
+        game.Run("type CreatePlayerBoard/OKButton/m_input Tom\nwait 0.1\nclick CreatePlayerBoard/Item1\nclick CreatePlayerBoard/OKButton");
         Assert.False(CreatePlayerManager.getInstance().m_board.gameObject.activeSelf);
         Assert.Null(PlayerData.getInstance().m_PlayerName);   // the board copies its (never set) name
 

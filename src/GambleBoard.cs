@@ -224,14 +224,14 @@ public class GambleBoard : MonoBehaviour
 		}
 		
 		// The low-down position lies 11 steps back on the ring. Example: firstPos 15 gives 4, and
-		// firstPos 3 gives 23+3-11 = 15.
+		// firstPos 3 gives 24+3-11 = 16.
 		if(_firstPos >= 11)
 		{
 			GambleManager.getInstance().m_LowDownPos = _firstPos - 11;
 		}
 		else
 		{
-			GambleManager.getInstance().m_LowDownPos = 23+_firstPos - 11;
+			GambleManager.getInstance().m_LowDownPos = 24+_firstPos - 11;
 		}
 		// m_FirstPosItem is read from the list, so _firstPos must lie from 0 to 23.
 		GambleManager.getInstance().m_BreakLoop = true;

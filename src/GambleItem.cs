@@ -131,8 +131,11 @@ public class GambleItem : MonoBehaviour
                 StartCoroutine(BeginThreeStage());
             }
             yield return 0;
-            // Input is released one frame after the stop, after any backward run has been started.
-            GambleManager.getInstance().m_ForbidOP = false;
+            // Input is released one frame after the stop; a backward run releases it when it stops.
+            if (GambleManager.getInstance().m_ReRollPos < 0)
+            {
+                GambleManager.getInstance().m_ForbidOP = false;
+            }
 
             
         }
@@ -169,14 +172,14 @@ public class GambleItem : MonoBehaviour
                 GambleManager.getInstance().m_RewardNum.ToString();
             if (GambleManager.getInstance().m_RewardNum == 0)
             {
-                yield return new WaitForSeconds(3.0f);
+                GambleManager.getInstance().ClearBet();
                 
             }
             else
             {
                 GambleManager.getInstance().m_Board.m_SounderManager.Stop_Sound();
                 GambleManager.getInstance().m_Board.m_SounderManager.Play_A_Sound(SoundController.m_Cover);
-                GambleManager.getInstance().ClearBet();
+                yield return new WaitForSeconds(3.0f);
             }
             m_blink = false;
             m_mark.gameObject.SetActive(true);

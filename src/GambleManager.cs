@@ -397,7 +397,7 @@ public class GambleManager
         ContectCurrentTime = 0f;
         if (josn == "-1")
         {
-            m_RandomResult = 6;
+            m_RandomResult = 0;// no draw: the reward stays as it is
             _CurrRewardState = REWARDSTATE.REWARDSTATE_QUONDAM;
             this.m_Board.InvokeFuc();
 
@@ -413,7 +413,11 @@ public class GambleManager
     //根据结果计算最新值
     public void CalculateRandomResult()
     {
-        if (this.m_SeclectBigOrSmall == BIGORSMALL.BIGORSMALL_BIG)
+        if (m_RandomResult == 0)
+        {
+            // The guess request failed (0, no draw): the reward is not scored.
+        }
+        else if (this.m_SeclectBigOrSmall == BIGORSMALL.BIGORSMALL_BIG)
         {
             if (8 <= m_RandomResult && m_RandomResult <= 14)
             {

@@ -35,7 +35,7 @@ public class OnlineJobsTests
         Assert.Equal(0, PD.m_Money);
         Assert.All(gm.m_BetList, bet => Assert.Equal(1, bet));
 
-        game.Run("click " + Gamble + "BeginGambleButton\nwait 12");
+        game.Run("click " + Gamble + "BeginGambleButton\nwait 15");   // a re-roll runs back and shows its win 3 s more
         int odds = GambleData.GambleItemDataList.First(d => d.ID == gm.m_FirstPosItem.m_ItemId).Souce;
         if (gm.m_ReRollPos >= 0) odds += GambleData.GambleItemDataList.First(d => d.ID == gm.m_Board.m_GambleItemList[gm.m_ReRollPos].m_ItemId).Souce;
         int reward = odds * GambleData.GambleMoneyOnce;
@@ -175,5 +175,52 @@ public class OnlineJobsTests
         game.Run("wait 2");
         Assert.Empty(log);
         Assert.Equal("[]", PlayerPrefs.GetString("m_LogDataListStr", ""));
+    }
+
+    // A server that answers every request with REPLY (the draw a case needs).
+    static HttpListener Answering(string reply, out string address)
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        address = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+        free.Stop();
+        HttpListener http = new HttpListener();
+        http.Prefixes.Add(address);
+        http.Start();
+        byte[] body = System.Text.Encoding.UTF8.GetBytes(reply);
+        new Thread(() => { try { while (true) { HttpListenerContext c = http.GetContext(); c.Response.OutputStream.Write(body); c.Response.Close(); } } catch (Exception) { } }) { IsBackground = true }.Start();
+        return http;
+    }
+
+    [Fact]
+    public void GambleReRollKeepsTheInputLockedAndAFailedRequestScoresNothing()
+    {
+        using GameSession game = new GameSession(0);
+        game.Run(ToMap);
+        PD.m_Money = 8 * GambleData.GambleMoneyOnce;
+        game.Run("click M_Board/IntoGambleButton\nwait 1\nclick GambleChooseModBoard/MoneyMod\nclick " + Gamble + "AllAddOneButton");
+        GambleManager gm = GambleManager.getInstance();
+        // Fruit 1 (ring position 15), then a re-roll back to fruit 8 (position 12): 5 + 100 on the bets of 1.
+        int reward = 105 * GambleData.GambleMoneyOnce;
+        using (Answering("{\"id\":\"1-8\",\"score\":105}", out string address))
+        {
+            NetConfig.BaseAddress = address;
+            game.Run("click " + Gamble + "BeginGambleButton");
+            for (int i = 0; i < 200 && !gm.m_Board.m_GambleItemList[12].m_blink; i++) game.Run("wait 0.1");
+        }
+        // The backward run has stopped on the win: a touch does not collect yet, the bets stay shown.
+        game.Run("click " + Gamble + "BeginGambleButton");
+        Assert.Equal(reward, gm.m_RewardNum);
+        Assert.Equal("1", gm.m_Board.m_BetLabelList[0].text);
+        game.Run("wait 3");
+        Assert.False(gm.m_ForbidOP);
+
+        // The server cannot be reached: the guess scores nothing; the spin stops on position 6, slowing down 11 before.
+        NetConfig.BaseAddress = "http://127.0.0.1:9/";
+        game.Run("click " + Gamble + "SeclectBigButton\nwait 5");
+        Assert.Equal(reward, gm.m_RewardNum);
+        game.Run("click " + Gamble + "BeginGambleButton\nclick " + Gamble + "AllAddOneButton\nclick " + Gamble + "BeginGambleButton\nwait 4");
+        Assert.Equal(reward - 8 * GambleData.GambleMoneyOnce, PD.m_Money);
+        Assert.Equal(24 + 6 - 11, gm.m_LowDownPos);
     }
 }

@@ -27,11 +27,13 @@ public class GuideBoard : MonoBehaviour
 	    //当为id为9且能量足够时
         if (PlayerData.getInstance().m_GuideID == 9
             && PlayerData.getInstance().m_Energy >= F_LeftManager.getInstance().m_board.m_LeftGameObjList[2].transform.FindChild("Basefrontobj(Clone)").GetComponent<SeclectPlantItem>().m_data.m_Cost
-            && !F_LeftManager.getInstance().m_board.m_LeftGameObjList[2].transform.FindChild("Basefrontobj(Clone)").GetComponent<SeclectPlantItem>().m_ForbidOPME)
+            && !F_LeftManager.getInstance().m_board.m_LeftGameObjList[2].transform.FindChild("Basefrontobj(Clone)").GetComponent<SeclectPlantItem>().m_ForbidOPME
+            && _once)
         {
             // This branch only runs when the flag is already false, so the assignment changes
-            // nothing.
+            // nothing; _once keeps the step from being shown again on the next frames.
             F_LeftManager.getInstance().m_board.m_LeftGameObjList[2].transform.FindChild("Basefrontobj(Clone)").GetComponent<SeclectPlantItem>().m_ForbidOPME = false;
+            _once = false;
             GuideManger.getInstance().ContinueGuide();
         }
 	}

@@ -252,8 +252,9 @@ public class BattleFightTests
         Assert.Equal(9, PD.m_GuideID);
         Until(game, () => GameObject.Find("_Energy(Clone)") != null);
         Assert.False(Shown(9));
-        game.Run("tap _Energy(Clone)\nwait 2");
+        string printed = game.Run("tap _Energy(Clone)\nwait 2");
         Assert.True(Shown(9));
+        Assert.Single(printed.Split('\n'), line => line == "9");   // shown once, not again on every frame
         game.Run("click GuideBoard/Guide9\nhover GroundManager/Row1/Ground_Normal(Clone)#5\nup AllGround\nclick GuideBoard/Guide10");
         Assert.Equal("Carrot(Clone)", On(1, 5).name);
         Assert.Equal(11, PD.m_GuideID);

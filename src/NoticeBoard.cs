@@ -27,7 +27,7 @@ public class NoticeBoard : MonoBehaviour
     public void SetNoticeBoard()
     {
         // Old rows are removed before new ones are added, so repeated calls leave no duplicates.
-        foreach (tk2dUILayoutItem item in m_NoticeArea.ContentLayoutContainer.layoutItems)
+        foreach (tk2dUILayoutItem item in m_NoticeArea.ContentLayoutContainer.layoutItems.ToArray())
         {
             m_NoticeArea.ContentLayoutContainer.RemoveLayout(item.layout);
         }

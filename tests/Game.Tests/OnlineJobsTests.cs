@@ -132,6 +132,12 @@ public class OnlineJobsTests
         game.Run("click M_Board/IntoNoticeButton\nwait 1");
         Assert.True(board.gameObject.activeSelf);
         Assert.Equal(2, list.ItemCount);
+
+        // A second reply (two requests were sent while the player's key was pending) refreshes the rows.
+        NoticeManager.getInstance().GetNotice();
+        game.Run("wait 1");
+        Assert.Equal(2, list.ItemCount);
+        Assert.True(board.gameObject.activeSelf);
     }
 
     [Fact]

@@ -177,9 +177,8 @@ public class ResultBoard : MonoBehaviour
                     _Min = 0;
                 }
                 _Max = _Min + u1.m_StarData.m_ClipDropList[i].DropWeight;
-                // The range check includes both ends, so a value equal to _Max falls into the
-                // earlier slot. Example: weights 3 and 2 give slots [0,3] and [3,5], so a 3 picks
-                // the first one.
+                // The range check excludes the upper end, so each slot holds exactly its weight.
+                // Example: weights 3 and 2 give slots [0,3) and [3,5), so a 3 picks the second one.
                 if (_CheckValueIsInAround(_Value, _Min, _Max))
                 {
                     _CipsNum = u1.m_StarData.m_ClipDropList[i].DropNum;
@@ -257,11 +256,11 @@ public class ResultBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// Inclusive on both ends; see the overlap note in the pick loop.
+    /// Inclusive at the left end, exclusive at the right; see the note in the pick loop.
     /// </summary>
     private bool _CheckValueIsInAround(int rnum, int leftrange, int rightrange)
     {
-        if (rnum >= leftrange && rnum <= rightrange)
+        if (rnum >= leftrange && rnum < rightrange)
         {
             return true;
         }

@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The rules the battle rests on, through the game's classes: a burger shooter placed from its card on row 1, col 2
-/// of the first level's battle, before the first wave comes.
+/// of the first level's battle, before the first wave comes; and the chips a won level drops.
 /// </summary>
 public class BattleRulesTests
 {
@@ -52,5 +52,22 @@ public class BattleRulesTests
         int refund = (int)(100 * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_SHOVEL));
         Assert.True(refund > 0);
         Assert.Equal(refund / GlobalData.gEnergyData[0].Value, GameObject.FindGameObjectsWithTag("Energy").Length - before);
+    }
+
+    [Fact]
+    public void AWinsChipDropFollowsTheWeightsOfItsStarTier()
+    {
+        using GameSession game = new GameSession(4);
+        // Level 102 won again with three stars: its third tier drops 3 chips (weight 6) or 5 (weight 1).
+        ReadyIntoLevelManager.getInstance().m_CurrentID = 102;
+        PlayerData.getInstance().m_CrossLevelDic[102] = 3;
+        ResultBoard board = ResultManager.getInstance().m_Board;
+        int fives = 0;
+        for (int i = 0; i < 70; i++)
+        {
+            board.ShowWinBoard(3);
+            if (board.m_itemNumLabel4.text == "X5") fives++;
+        }
+        Assert.InRange(fives, 4, 20);
     }
 }

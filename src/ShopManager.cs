@@ -41,6 +41,8 @@ public class ShopManager
             m_board.m_GoldShopOBJ.SetActive(false);
             m_board.m_DiamondShopOBJ.SetActive(false);
             m_board.m_RoleShopOBJ.SetActive(false);
+            // The panels were all hidden, so no shop is open: OpenShop shows the role shop again.
+            _CurShopType = SHOPTYPE.NONE;
             OpenShop(SHOPTYPE.ROLESHOP);
         }
         else

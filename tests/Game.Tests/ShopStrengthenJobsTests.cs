@@ -43,7 +43,9 @@ public class ShopStrengthenJobsTests
         pd.m_Money = 50;
         pd.m_Diamond = 5;
         ShopBoard shop = ShopManager.getInstance().m_board;
-        game.Run("wait 1\nclick M_Board/IntoShopButton\nclick " + Role);
+        game.Run("wait 1\nclick M_Board/IntoShopButton\nclick M_Board/IntoShopButton");   // a second touch opens it again
+        Assert.True(shop.m_RoleShopOBJ.activeSelf);
+        game.Run("click " + Role);
         Assert.True(shop.m_GoldNotEnough.activeSelf);
         Assert.DoesNotContain(13, pd.m_PlantItemList);
 

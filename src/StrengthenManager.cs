@@ -147,7 +147,7 @@ public class StrengthenManager
     }
     public void GuideStudyCardSlot()
     {
-        StrengthenButton sb = m_board.transform.FindChild("StrengthenButton").GetComponent<StrengthenButton>();
+        StrengthenButton sb = m_board.transform.FindChild("StudyButton").GetComponent<StrengthenButton>();
         sb.OnClick();
         // Advances the guide id by one.
         PlayerData.getInstance().m_GuideID++;

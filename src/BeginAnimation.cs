@@ -15,6 +15,7 @@ public class BeginAnimation : MonoBehaviour {
     bool _fadehalf;
     bool _fadeOk;
     bool _fadeHode;
+    bool _firstRun;
 
     float currentTime;
     float _startTime = 1.5f;
@@ -45,6 +46,7 @@ public class BeginAnimation : MonoBehaviour {
         {
             PlayerData.getInstance().m_SkipCarton = 1;
             PlayerData.getInstance().SaveSkipCarton();
+            _firstRun = true;
             Invoke("OpenSkipButton", _startTime + _textTime + _endTime + _CartoonTime);
         }
         else
@@ -57,8 +59,9 @@ public class BeginAnimation : MonoBehaviour {
     {
         m_CartoonObj.SetActive(true);
 
-        // Showing the cartoon also shows the skip button.
-        if (null != m_CartoonObj)
+        // Showing the cartoon also shows the skip button, except on the first run, which waits
+        // for the cartoon's 15 s.
+        if (null != m_CartoonObj && !_firstRun)
         {
            OpenSkipButton();
         }

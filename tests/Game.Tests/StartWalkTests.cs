@@ -9,7 +9,7 @@ public class StartWalkTests
     public void NewPlayerWalksFromTheIntroToThePlantSelection()
     {
         using GameSession game = new GameSession(0);
-        game.Run("wait 9\nclick SkipButton\nwait 1\nclick LevelGameButton\nwait 1\nclick Level101");
+        game.Run("wait 24\nclick SkipButton\nwait 1\nclick LevelGameButton\nwait 1\nclick Level101");
         Assert.Equal(3, Application.loadedLevel);
         Assert.True(ReadyIntoLevelManager.getInstance().m_board.gameObject.activeSelf);
         Assert.Equal(101, ReadyIntoLevelManager.getInstance().m_CurrentID);

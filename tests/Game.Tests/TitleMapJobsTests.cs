@@ -26,7 +26,7 @@ public class TitleMapJobsTests
     static GameObject Child(GameObject g, string path) => g.transform.FindChild(path).gameObject;
 
     [Fact]
-    public void IntroTellsTheStoryShowsSkipWithTheCartoonAndSkipOpensTheTitle()
+    public void IntroTellsTheStoryShowsSkipAfterTheCartoonAndSkipOpensTheTitle()
     {
         using GameSession game = new GameSession(0);
         BeginAnimation intro = GameObject.Find("BeginAnimation").GetComponent<BeginAnimation>();
@@ -38,7 +38,7 @@ public class TitleMapJobsTests
         game.Run("wait 4");
         Assert.Equal(0f, intro.m_StoryText.color.a);
         Assert.True(intro.m_CartoonObj.activeSelf);
-        game.Run("click SkipButton\nwait 1");
+        game.Run("wait 15\nclick SkipButton\nwait 1");   // the first run's skip button waits for the cartoon's 15 s
         Assert.Equal(2, Application.loadedLevel);
 
         // On a later start the skip button shows at once.

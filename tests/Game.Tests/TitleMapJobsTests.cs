@@ -26,7 +26,7 @@ public class TitleMapJobsTests
     static GameObject Child(GameObject g, string path) => g.transform.FindChild(path).gameObject;
 
     [Fact]
-    public void IntroTellsTheStoryShowsSkipWithTheCartoonAndSkipOpensTheTitle()
+    public void IntroTellsTheStoryShowsSkipAfterTheCartoonAndSkipOpensTheTitle()
     {
         using GameSession game = new GameSession(0);
         BeginAnimation intro = GameObject.Find("BeginAnimation").GetComponent<BeginAnimation>();
@@ -38,7 +38,7 @@ public class TitleMapJobsTests
         game.Run("wait 4");
         Assert.Equal(0f, intro.m_StoryText.color.a);
         Assert.True(intro.m_CartoonObj.activeSelf);
-        game.Run("click SkipButton\nwait 1");
+        game.Run("wait 15\nclick SkipButton\nwait 1");   // the first run's skip button waits for the cartoon's 15 s
         Assert.Equal(2, Application.loadedLevel);
 
         // On a later start the skip button shows at once.
@@ -62,16 +62,16 @@ public class TitleMapJobsTests
     }
 
     [Fact]
-    public void CreatePlayerBoardOkOnlyWithAnEmptyNameAndCloseHides()
+    public void CreatePlayerBoardOkOnlyWithANameAndCloseHides()
     {
         using GameSession game = new GameSession(3);
         // Nothing in the game opens this board; it is opened as its manager would be.
         CreatePlayerManager.getInstance().Show(true);
-        string printed = game.Run("type CreatePlayerBoard/OKButton/m_input Tom\nwait 0.1\nclick CreatePlayerBoard/OKButton");
+        string printed = game.Run("type CreatePlayerBoard/OKButton/m_input\nwait 0.1\nclick CreatePlayerBoard/OKButton");
         Assert.Contains("button disabled", printed);
         Assert.True(CreatePlayerManager.getInstance().m_board.gameObject.activeSelf);
 
-        game.Run("type CreatePlayerBoard/OKButton/m_input\nwait 0.1\nclick CreatePlayerBoard/Item1\nclick CreatePlayerBoard/OKButton");
+        game.Run("type CreatePlayerBoard/OKButton/m_input Tom\nwait 0.1\nclick CreatePlayerBoard/Item1\nclick CreatePlayerBoard/OKButton");
         Assert.False(CreatePlayerManager.getInstance().m_board.gameObject.activeSelf);
         Assert.Null(PlayerData.getInstance().m_PlayerName);   // the board copies its (never set) name
 

@@ -260,7 +260,7 @@ public class F_BurShooter_Controller : FighterBase {
     /// </summary>
     void OnDestroy()
     {
-        if (GroundClipObj != null)
+        if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
         {
             GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
         }

@@ -282,7 +282,7 @@ public class F_Burger_Controller : FighterBase
     /// </summary>
     void OnDestroy()
     {
-        if (GroundClipObj != null)
+        if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
         {
             GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
         }

@@ -264,7 +264,7 @@ public class F_Carrot_Controller : FighterBase
 	/// </summary>
 	void OnDestroy()
 	{
-		if(GroundClipObj != null)
+		if(GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 		{
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		}

@@ -184,7 +184,7 @@ public class F_FiredEgg_Controller : FighterBase {
 	
 	void OnDestroy()
 	{
-		if(GroundClipObj != null)
+		if(GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		
 		if(gameObject.GetComponent<CrazyController>().CrazyObj != null)

@@ -384,7 +384,7 @@ public class F_Gas_Controller : FighterBase {
 	/// </summary>
 	void OnDestroy()
 	{
-		if(GroundClipObj != null)
+		if(GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		
 		if(gameObject.GetComponent<CrazyController>().CrazyObj != null)

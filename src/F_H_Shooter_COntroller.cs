@@ -333,7 +333,7 @@ public class F_H_Shooter_COntroller : FighterBase
 	
 	void OnDestroy()
 	{
-		if(GroundClipObj!=null)
+		if(GroundClipObj!=null && GroundClipObj.GetComponent<GroundClipController>().PlantObj==gameObject)
 		   GroundClipObj.GetComponent<GroundClipController>().PlantObj=null;
 		
 		if(gameObject.GetComponent<CrazyController>().CrazyObj!=null)

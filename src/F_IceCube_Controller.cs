@@ -190,7 +190,7 @@ public class F_IceCube_Controller : FighterBase {
 				Destroy(go);
 			}
 		}
-		if(GroundClipObj != null)GroundClipObj.GetComponent<GroundClipController>().PlantObj=null;
+		if(GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)GroundClipObj.GetComponent<GroundClipController>().PlantObj=null;
 		GameData._GameLostMarks ++;
 	}
 	

@@ -350,7 +350,7 @@ public class F_Jelly_Comtroller : FighterBase
 	
 	void OnDestroy()
 	{
-		if(GroundClipObj!=null)
+		if(GroundClipObj!=null && GroundClipObj.GetComponent<GroundClipController>().PlantObj==gameObject)
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj=null;
 		
 		if(gameObject.GetComponent<CrazyController>().CrazyObj!=null)

@@ -402,7 +402,7 @@ public class F_M_Shooter_Controller : FighterBase
     /// </summary>
     void OnDestroy()
     {
-        if (GroundClipObj != null)
+        if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
         {
             GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
         }

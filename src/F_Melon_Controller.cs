@@ -198,7 +198,7 @@ public class F_Melon_Controller : FighterBase
 #endregion
     void OnDestroy()
     {
-        if (GroundClipObj != null)
+        if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
         {
             GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
         }

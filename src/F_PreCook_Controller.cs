@@ -228,7 +228,7 @@ public class F_PreCook_Controller : FighterBase
 
     void OnDestroy()
     {
-        if (GroundClipObj != null)
+        if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
         {
             GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
         }

@@ -449,7 +449,7 @@ public class F_Reibe_Controller : FighterBase
 	void OnDestroy ()
 	{
 		// Frees the ground tile so another unit can be placed there.
-		if (GroundClipObj != null)
+		if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 		{
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		}

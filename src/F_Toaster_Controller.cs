@@ -392,7 +392,7 @@ public class F_Toaster_Controller : FighterBase
 	// 공격대상 제거
 	void OnDestroy ()
 	{
-		if (GroundClipObj != null)
+		if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 		{
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		}

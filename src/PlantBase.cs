@@ -137,9 +137,8 @@ public class PlantBase : MonoBehaviour {
 		{
 			Plant_State = PLANT_STATE.DEAD;
 		}
-		
 		// Check aotor status
-		if(gameObject.GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.CRAZY)
+		else if(gameObject.GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.CRAZY)
 		{
 			Plant_State = PLANT_STATE.CRAZY;
 		}
@@ -173,10 +172,11 @@ public class PlantBase : MonoBehaviour {
 			return;
 		}
 		
-		// While SpriteInfo requests idle mode, the real state is kept but not acted on.
+		// While SpriteInfo requests idle mode, the real state is kept but not acted on; its entry
+		// work (StatusChange) waits for the mode to end.
 		if(gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
 		{
-			Idle();
+			animation.Play(PrefabName + "_idle");
 			return;
 		}
 		
@@ -527,7 +527,7 @@ public class PlantBase : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-		if(null != GroundClipObj)
+		if(null != GroundClipObj && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 		{
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		}		

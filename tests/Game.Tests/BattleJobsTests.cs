@@ -181,7 +181,7 @@ public class BattleJobsTests
     }
 
     [Fact]
-    public void ShovelUprootsAUnitForAnEnergyRefund()
+    public void ShovelUprootsAUnitForAnEnergyRefundAndFreesItsTileForTheNext()
     {
         using GameSession game = Battle();
         War(game);
@@ -190,10 +190,14 @@ public class BattleJobsTests
         Assert.Equal(PlantBase.PLANT_STATE.IDLE, pot.GetComponent<PlantBase>().Plant_State);
 
         // The shovel dragged onto the pot: half its cost comes back as energy drops, and the tile is free.
-        game.Run("down F_BottonBoard/ShovelBoard/moveicon\nup WaterPot(Clone)\nrelease F_BottonBoard/ShovelBoard/moveicon\nwait 0.5");
-        Assert.True(pot == null);
+        game.Run("down F_BottonBoard/ShovelBoard/moveicon\nup WaterPot(Clone)\nrelease F_BottonBoard/ShovelBoard/moveicon\nwait 0.05");
         Assert.Null(TileAt(1, 1).PlantObj);
         Assert.Equal(CURRENTSECLECT.CURRENTSECLECT_NONE, UIManager.getInstance().m_SeclectType);
+
+        // The shooter put there at once keeps the tile when the pot goes after its refund.
+        game.Run(Place(2, 1, 1) + "\nwait 0.5");
+        Assert.True(pot == null);
+        Assert.Equal("BurShooter(Clone)", TileAt(1, 1).PlantObj.name);
         int refund = (int)(50 * (float)PD.GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_SHOVEL));
         Assert.True(refund > 0);
         Assert.Equal(refund / GlobalData.gEnergyData[0].Value, GameObject.FindGameObjectsWithTag("Energy").Length);

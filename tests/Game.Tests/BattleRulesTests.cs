@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The rules the battle rests on, through the game's classes: a burger shooter placed from its card on row 1, col 2
-/// of the first level's battle, before the first wave comes.
+/// of the first level's battle, before the first wave comes (and the pot, where a case needs it).
 /// </summary>
 public class BattleRulesTests
 {
@@ -23,7 +23,7 @@ public class BattleRulesTests
     }
 
     [Fact]
-    public void DamageToZeroKillsTheFighterAndFreesItsTile()
+    public void DamageToZeroKillsTheUnitAlsoInFrenzyAndFreesItsTile()
     {
         using GameSession game = Battle(out F_BurShooter_Controller f);
         GameObject unit = f.gameObject;
@@ -36,6 +36,17 @@ public class BattleRulesTests
         game.Run("wait 0.1");
         Assert.True(unit == null);
         Assert.Null(Tile().PlantObj);
+
+        // The pot on row 2, col 1, in frenzy from a sugar bought with diamonds: its frenzy does not keep it alive.
+        PlayerData.getInstance().m_Diamond = 10;
+        game.Run("click m_BaseSlot(Clone)#1/Basefrontobj(Clone)/moveIcon\ntap GroundManager/Row2/Ground_Normal(Clone)#1\nwait 1\n"
+            + "click F_BottonBoard/SkillBoard/m_SkillAddButton\ndown F_BottonBoard/SkillBoard/moveicon\nup WaterPot(Clone)\n"
+            + "release F_BottonBoard/SkillBoard/moveicon\nwait 1");
+        PlantBase pot = GameObject.Find("WaterPot(Clone)").GetComponent<PlantBase>();
+        Assert.Equal(PlantBase.PLANT_STATE.CRAZY, pot.Plant_State);
+        pot.GetComponent<Damage>().DoDamage(pot.health.HealthPoint);
+        game.Run("wait 0.1");
+        Assert.True(pot == null);
     }
 
     [Fact]

@@ -139,6 +139,8 @@ public class F_FiredEgg_Controller : FighterBase {
 	{
 		if(GameData._Win == true || GameData._Lost == true)
 			return;
+		// The cooldown counts from the shot.
+		FiredEgg_FireStartTime = Time.time;
 		Vector3 temp_v3 = FireEgg_FirePoint.position;
 		float temp_float = 0.1f;
 		

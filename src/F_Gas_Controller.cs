@@ -186,6 +186,8 @@ public class F_Gas_Controller : FighterBase {
 	{
 		if(GameData._Win == true || GameData._Lost == true)
 			return;
+		// The cooldown counts from the shot.
+		Gas_FireStartTime = Time.time;
 		// With a zero step every projectile in a volley spawns at the same point, offset only by
 		// the fixed -0.1 in z.
 		float temp_float = 0.0f;

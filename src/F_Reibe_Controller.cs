@@ -378,7 +378,7 @@ public class F_Reibe_Controller : FighterBase
 		}
 		
 		// 앞
-		for (int i = (Col-1)+1; i < 9; i++)
+		for (int i = (Col-1)+1; i < 10; i++)
 		{
 			Invoke ("FreezeFront", (i-Col)*0.03f); // 10개 터짐
 		}

@@ -238,6 +238,7 @@ public class WeaponBase : MonoBehaviour {
 					EnemyCounter--;
 					
 					MoveForwardSpeed = 0;
+					RandomSpeed = 0;
 					gameObject.animation.Play(PrefabName + "_02");
 					SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Hit);
 					

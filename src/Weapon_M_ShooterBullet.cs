@@ -133,6 +133,7 @@ public class Weapon_M_ShooterBullet : MonoBehaviour {
 				// Zeroing speed holds the bullet at the hit point; removal is left to
 				// DestroyWeapon, which the hit animation is expected to call.
 				MoveForwardSpeed = 0;
+				RandomSpeed = 0;
 				animation.Play(PrefabName+"_02");
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Hit);
 				other.gameObject.GetComponent<Health>().DoDamage(Force);

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The battle of the first level (scene 4) playing by itself on the program's prefabs and clips: the waves, the
-/// fight, the drops, the cart, the end, and the guide's battle steps. The player only picks, places and taps.
+/// fight, the drops, the cart, the end, the bought fighters, and the guide's battle steps. The player only picks,
+/// places and taps.
 /// </summary>
 public class BattleFightTests
 {
@@ -218,6 +220,76 @@ public class BattleFightTests
         Until(game, () => cart == null);
         Assert.Null(CartManager.Carts[1]);
         Assert.Equal(1, GameData._LoseCart);
+    }
+
+    [Fact]
+    public void BoughtFightersWaitTheirFireRateAndTheirFrenzyGoesToTheRowsEnd()
+    {
+        // A player with a fourth card slot who owns the fried egg, the soda, the chips shooter and the grater takes them
+        // (the highest card first, so the others keep their places), with the energy of a longer battle.
+        using GameSession game = new GameSession(4);
+        PD.m_GuideID = 23;
+        PD.m_AddCardSlotLevel = 1;
+        PD.m_Diamond = 2 * StoreData.m_SpecialShopDataList[1].Diamons;
+        PD.m_PlantItemList.AddRange(new[] { 15, 16, 19, 22 });
+        string pick = Card.TrimEnd() + "#";
+        game.Run("wait 8\n" + pick + "13\n" + pick + "10\n" + pick + "7\n" + pick + "6\n"
+            + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        PD.m_Energy = 1000;
+        game.Run(Place(4, 1, 2) + Place(3, 2, 5) + Place(1, 3, 3));
+        float eggRate = On(1, 2).GetComponent<FighterBase>().FireRate, sodaRate = On(2, 5).GetComponent<FighterBase>().FireRate;
+
+        // The egg on row 1 and the soda on row 2 shoot halfway through an attack and attack again FireRate after the
+        // shot: three eggs at row 1's Fly, three bubbles along row 2 once the Flies come near.
+        List<float> eggs = new List<float>(), bubbles = new List<float>();
+        HashSet<GameObject> seen = new HashSet<GameObject>();
+        for (int i = 0; i < 900 && (eggs.Count < 3 || bubbles.Count < 3); i++)
+        {
+            game.Run("wait 0.1");
+            IEnumerable<GameObject> weapons = GameObject.FindGameObjectsWithTag("UseGravityWeapon").Concat(GameObject.FindGameObjectsWithTag("NormalWeapon"));
+            foreach (GameObject w in weapons.Where(seen.Add))
+            {
+                if (w.name == "W_Egg(Clone)") eggs.Add(Time.time);
+                if (w.name == "W_Bubble(Clone)" && w.GetComponent<WeaponInfo>().Row == 2) bubbles.Add(Time.time);
+            }
+        }
+        Assert.True(eggs.Count >= 3 && bubbles.Count >= 3);
+        Assert.All(eggs.Zip(eggs.Skip(1), (a, b) => b - a), gap => Assert.True(gap > eggRate + 0.5f));
+        Assert.All(bubbles.Zip(bubbles.Skip(1), (a, b) => b - a), gap => Assert.True(gap > sodaRate + 0.5f));
+
+        // The grater on row 3, col 3, in frenzy from a bought sugar: its blades come on every other tile of its row, up
+        // to the tenth.
+        const string Sugar = "click F_BottonBoard/SkillBoard/m_SkillAddButton\ndown F_BottonBoard/SkillBoard/moveicon\nup {0}\n"
+            + "release F_BottonBoard/SkillBoard/moveicon";
+        game.Run(string.Format(Sugar, "Reibe(Clone)"));
+        HashSet<double> blades = new HashSet<double>();
+        for (int i = 0; i < 30; i++)
+        {
+            game.Run("wait 0.05");
+            foreach (GameObject w in GameObject.FindGameObjectsWithTag("NormalWeapon").Where(w => w.name == "W_ReibeCrazy(Clone)"))
+                blades.Add(System.Math.Round(w.transform.position.x + 0.1f, 2));
+        }
+        GameObject[] row3 = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[2].GetComponent<GroundRowController>().GroundRow;
+        Assert.Equal(row3.Where((tile, col) => col != 2).Select(tile => System.Math.Round(tile.transform.position.x, 2)),
+            blades.OrderBy(x => x));
+
+        // The chips shooter on row 2, col 1, in frenzy once a Fly walks in row 2: its chips, sent at random speeds,
+        // stop where they hit.
+        Until(game, () => InRow(2).Length > 0);
+        game.Run(Place(2, 2, 1) + "wait 0.5\n" + string.Format(Sugar, "M_Shooter(Clone)"));
+        Dictionary<GameObject, float> hits = new Dictionary<GameObject, float>();
+        int held = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            game.Run("wait 0.05");
+            foreach (GameObject chip in GameObject.FindGameObjectsWithTag("NormalWeapon")
+                .Where(w => w.name == "W_Chips(Clone)" && w.animation.playing == "W_Chips_02"))
+            {
+                if (hits.TryGetValue(chip, out float x)) { Assert.Equal(x, chip.transform.position.x); held++; }
+                hits[chip] = chip.transform.position.x;
+            }
+        }
+        Assert.True(held > 0);
     }
 
     [Fact]

@@ -163,7 +163,7 @@ public class E_DungBeetle_Controller : EnemyBase
             else
             {
                 int tempRow = Row;
-                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 0.9f); ;
+                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 1.9f); ;
             }
         // Rows are 1-based, while RowManager is indexed from 0.
         Vector3 _tPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;

@@ -61,6 +61,7 @@ public class E_Snail_Controller : EnemyBase {
             // e.g. SunTime 7 and EatSunTime 5 give seconds 7 to 12.
             if (Time.time - SunStartTime > SunTime && Time.time - SunStartTime < SunTime + EatSunTime)
             {
+                RunOnce = false;
                 GameObject[] y = GameObject.FindGameObjectsWithTag("Energy");
                 // The snail does not start a grab while it is attacking a plant.
                 if (y.Length > 0 && PlantCollider==null)
@@ -81,19 +82,20 @@ public class E_Snail_Controller : EnemyBase {
             }
             else if (Time.time - SunStartTime > SunTime + EatSunTime)
             {
-                // RunOnce is cleared by GetSunLight, so the timer is reset only after a grab
-                // animation has started; without a grab it stays set.
+                // RunOnce is cleared while the window is open, so the timer is reset once at the end
+                // of each window, with or without a grab.
                 if (!RunOnce)
                 {
                     RunOnce = true;
                     // Restarting the timer here schedules the next grab 6 to 10 seconds from now.
                     SunStartTime = Time.time;
                     SunTime = Random.Range(6f, 10f);
+                    // Only a grab ends here: a snail that is eating keeps at its plant.
                     if (gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
                     {
                         Enemy_State = ENEMY_STATE.IDLE;
                     }
-                    else
+                    else if (Enemy_State == ENEMY_STATE.GETSUNLIGHT)
                     {
                         Enemy_State = ENEMY_STATE.WALK;
                     }

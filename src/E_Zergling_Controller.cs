@@ -169,9 +169,9 @@ public class E_Zergling_Controller : EnemyBase
                 // The start velocity is applied once, because FlyFlag stays set.
                 gameObject.rigidbody.velocity = Vector3.left * 4 + Vector3.up * 4;
             }
-            // Landing is detected when the enemy falls to within 0.3 units above its row's height;
-            // physics is then switched off and it walks on.
-            if (gameObject.transform.position.y <= _EnemyManager.GetComponent<EnemyController>().RowManager[Row - 1].transform.position.y + 0.3f)
+            // Landing is detected when the enemy, falling, comes to within 0.3 units above its row's
+            // height; physics is then switched off and it walks on.
+            if (gameObject.rigidbody.velocity.y < 0 && gameObject.transform.position.y <= _EnemyManager.GetComponent<EnemyController>().RowManager[Row - 1].transform.position.y + 0.3f)
             {
                 gameObject.rigidbody.useGravity = false;
                 gameObject.rigidbody.isKinematic = true;

@@ -5,8 +5,8 @@ using Xunit;
 
 /// <summary>
 /// The battle of the first level (scene 4) playing by itself on the program's prefabs and clips: the waves, the
-/// fight, the drops, the cart, the end, the bought fighters, and the guide's battle steps. The player only picks,
-/// places and taps.
+/// fight, the drops, the cart, the end, and the guide's battle steps; the bought fighters, and the enemies of the
+/// levels after it. The player only picks, places and taps.
 /// </summary>
 public class BattleFightTests
 {
@@ -37,6 +37,25 @@ public class BattleFightTests
         for (int i = 0; i < 240 && !done(); i++) game.Run("wait 0.5" + (pick ? "\ntap _Energy(Clone)\ntap Energy(Clone)" : ""));
         Assert.True(done());
     }
+
+    // A saved game past the guide that crossed the levels CROSSED goes from the map into LEVEL (after a click on
+    // SCENE when it is not in the first region) with the three free cards; the war starts 3.5 s after Begin.
+    static GameSession FromMap(Dictionary<int, int> crossed, int level, string scene = null)
+    {
+        GameSession game = new GameSession(3);
+        PD.m_GuideID = 23;
+        PD.m_CrossLevelDic = crossed;
+        PD.SaveData();
+        PD.SaveGuide();
+        game.Run("scene 3\nwait 1\n" + (scene == null ? "" : "click " + scene + "\n") + "click Level" + level
+            + "\nclick ReadyIntoLevelBoard/BeginButton\nwait 8.5\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        Assert.Equal("Level_" + level, BuildLevelConfigurations.CurrentLevelData.CurrentLevelName);
+        return game;
+    }
+
+    // The first enemy with the controller T in the rows FROM to TO, or null.
+    static T Enemy<T>(int from = 1, int to = 5) where T : EnemyBase =>
+        Enumerable.Range(from, to - from + 1).SelectMany(InRow).Select(e => e.GetComponent<T>()).FirstOrDefault(e => e != null);
 
     static bool Shown(int step) => GuideManger.getInstance().m_board.m_GuideObjList[step].activeSelf;
 
@@ -290,6 +309,62 @@ public class BattleFightTests
             }
         }
         Assert.True(held > 0);
+    }
+
+    [Fact]
+    public void ZerglingsLeapOverTheFirstTilesOfTheirRowThenWalk()
+    {
+        // Level 201, the first of the second region, sends zerglings in wave 1.
+        using GameSession game = FromMap(new Dictionary<int, int> { { 101, 3 }, { 102, 1 }, { 103, 1 }, { 201, 0 } }, 201, "IntoSenceTwo");
+
+        // The first comes at its row's height and leaps up over the tiles, then lands and walks.
+        for (int i = 0; i < 600 && Enemy<E_Zergling_Controller>() == null; i++) game.Run("wait 0.1");
+        E_Zergling_Controller z = Enemy<E_Zergling_Controller>();
+        float row = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[z.GetComponent<SpriteInfo>().Row - 1].transform.position.y;
+        float top = row;
+        for (int i = 0; i < 30; i++)
+        {
+            game.Run("wait 0.05");
+            top = System.Math.Max(top, z.transform.position.y);
+        }
+        Assert.True(top > row + 0.5f);
+        Assert.Equal(EnemyBase.ENEMY_STATE.WALK, z.Enemy_State);
+        Assert.True(z.collider.enabled);
+    }
+
+    [Fact]
+    public void SnailsComeBackForTheMagicWaterAndDungBeetlesRollIntoTheRowsOnBothSides()
+    {
+        // Level 104, the side level of 101, sends snails, then dung beetles.
+        using GameSession game = FromMap(new Dictionary<int, int> { { 101, 3 }, { 104, 0 } }, 104);
+
+        // The carrot at the end of the first snail's row holds it: it eats on through its next grab window.
+        Until(game, () => Enemy<E_Snail_Controller>() != null);
+        E_Snail_Controller snail = Enemy<E_Snail_Controller>();
+        int row = snail.GetComponent<SpriteInfo>().Row;
+        game.Run(Place(3, row, 9));
+        GameObject carrot = On(row, 9);
+        Until(game, () => snail.Enemy_State == EnemyBase.ENEMY_STATE.EAT);
+        game.Run("wait 15");
+        Assert.Equal(EnemyBase.ENEMY_STATE.EAT, snail.Enemy_State);
+        Assert.Same(carrot, snail.PlantCollider);
+
+        // The carrot shovelled away, the snail walks on and, at its next window, comes for the magic water.
+        game.Run("down F_BottonBoard/ShovelBoard/moveicon\nup Carrot(Clone)\nrelease F_BottonBoard/ShovelBoard/moveicon");
+        Until(game, () => snail.Enemy_State == EnemyBase.ENEMY_STATE.GETSUNLIGHT);
+
+        // A dung beetle in a middle row rolls the balls of its volley into its own row and the rows on both sides.
+        E_DungBeetle_Controller beetle = null;
+        HashSet<int> rolled = new HashSet<int>();
+        HashSet<int> Beside() => new HashSet<int> { beetle.Row - 1, beetle.Row, beetle.Row + 1 };
+        for (int i = 0; i < 1200 && (beetle == null || !rolled.IsSupersetOf(Beside())); i++)
+        {
+            game.Run("wait 0.1");
+            beetle ??= Enemy<E_DungBeetle_Controller>(2, 4);
+            rolled.UnionWith(Enumerable.Range(1, 5).Where(r => InRow(r).Any(e => e.name == "DungBall(Clone)")));
+        }
+        Assert.NotNull(beetle);
+        Assert.Superset(Beside(), rolled);
     }
 
     [Fact]

@@ -66,7 +66,8 @@ public class E_Bee_Controller : EnemyBase
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
         // Action runs twice in a step once the first second has passed.
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
 
     private void InitExt()

@@ -92,7 +92,8 @@ public class E_Beetles_Controller : EnemyBase
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
 
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
 
     private void InitExt()

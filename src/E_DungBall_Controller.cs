@@ -56,7 +56,8 @@ public class E_DungBall_Controller : EnemyBase
         }
         // Action runs a second time per tick, after the global flags, so a FREEZE or POISONING set
         // above takes effect in the same tick.
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
     private void InitExt()
     {

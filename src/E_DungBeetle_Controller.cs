@@ -77,7 +77,8 @@ public class E_DungBeetle_Controller : EnemyBase
             StartAttackTime = Time.time;
             Enemy_State = ENEMY_STATE.ATTACK;
         }
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
     private void InitExt()
     {

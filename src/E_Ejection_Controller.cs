@@ -50,7 +50,8 @@ public class E_Ejection_Controller : EnemyBase
         {
             health.DoDamage(9999);
         }
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
     private void InitExt()
     {

@@ -57,7 +57,8 @@ public class E_Fly_Controller : EnemyBase
             health.DoDamage(9999);
         }
 
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
     private void Action()
     {

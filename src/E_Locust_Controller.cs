@@ -141,7 +141,8 @@ public class E_Locust_Controller : EnemyBase {
             Enemy_State = ENEMY_STATE.FREEZE;
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
 
     /// <summary>

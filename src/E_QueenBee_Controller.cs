@@ -115,7 +115,8 @@ public class E_QueenBee_Controller : EnemyBase {
             Invoke("CallBeeBack", 1f);
         }
 
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
 
     private void InitExt() {

@@ -129,7 +129,8 @@ public class E_Snail_Controller : EnemyBase {
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
         // Action is called a second time so states set above take effect within the same tick.
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
 	}
     void Action()
     {

@@ -206,7 +206,11 @@ public class EnemyBase:MonoBehaviour
 			gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
 		}
 		
-		Action();
+		// Not before the wait above: in the initial state Action would run Init early.
+		if(HasInit)
+		{
+			Action();
+		}
 	}
 	
 	void OnEnable() 

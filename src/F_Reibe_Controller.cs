@@ -328,9 +328,9 @@ public class F_Reibe_Controller : FighterBase
 					return;
 				}
 				
-				// An enemy is added on every tick it stays in contact, so the list can hold the
-				// same object many times.
-				EnemyList.Add(other.gameObject);
+				// An enemy in contact is added once, not on every tick it stays.
+				if (!EnemyList.Contains(other.gameObject))
+					EnemyList.Add(other.gameObject);
 			}
 		}
 	} // OnTriggerStay

@@ -151,10 +151,10 @@ public class Weapon_MelonKnife : MonoBehaviour {
 				}
 				
 				// Turns back after hitting every enemy in the row, after 3 hits, or past
-				// BackPoint. With no enemies in the row, 0 >= 0 flips direction on every step, so
-				// the knife jitters in place.
+				// BackPoint. With no enemies in the row, 0 >= 0 holds at once, so the knife comes
+				// straight back.
 				if(HitEnemyCount >= EnemyCount || HitEnemyCount == 3 || transform.position.x>BackPoint.x){
-					Back = !Back;
+					Back = true;
 					HitEnemyCount = 0;
 				}
 				

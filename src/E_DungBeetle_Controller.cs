@@ -77,7 +77,8 @@ public class E_DungBeetle_Controller : EnemyBase
             StartAttackTime = Time.time;
             Enemy_State = ENEMY_STATE.ATTACK;
         }
-        Action();
+        // Not before the wait above: in the initial state Action would run Init early.
+        if (HasInit) Action();
     }
     private void InitExt()
     {
@@ -163,7 +164,7 @@ public class E_DungBeetle_Controller : EnemyBase
             else
             {
                 int tempRow = Row;
-                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 0.9f); ;
+                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 1.9f); ;
             }
         // Rows are 1-based, while RowManager is indexed from 0.
         Vector3 _tPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;

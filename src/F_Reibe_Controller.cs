@@ -328,9 +328,9 @@ public class F_Reibe_Controller : FighterBase
 					return;
 				}
 				
-				// An enemy is added on every tick it stays in contact, so the list can hold the
-				// same object many times.
-				EnemyList.Add(other.gameObject);
+				// An enemy in contact is added once, not on every tick it stays.
+				if (!EnemyList.Contains(other.gameObject))
+					EnemyList.Add(other.gameObject);
 			}
 		}
 	} // OnTriggerStay
@@ -378,7 +378,7 @@ public class F_Reibe_Controller : FighterBase
 		}
 		
 		// 앞
-		for (int i = (Col-1)+1; i < 9; i++)
+		for (int i = (Col-1)+1; i < 10; i++)
 		{
 			Invoke ("FreezeFront", (i-Col)*0.03f); // 10개 터짐
 		}
@@ -449,7 +449,7 @@ public class F_Reibe_Controller : FighterBase
 	void OnDestroy ()
 	{
 		// Frees the ground tile so another unit can be placed there.
-		if (GroundClipObj != null)
+		if (GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)
 		{
 			GroundClipObj.GetComponent<GroundClipController>().PlantObj = null;
 		}

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The battle of the first level (scene 4) playing by itself on the program's prefabs and clips: the waves, the
-/// fight, the drops, the cart, the end, and the guide's battle steps. The player only picks, places and taps.
+/// fight, the drops, the cart, the end, and the guide's battle steps; the bought fighters, and the enemies of the
+/// levels after it. The player only picks, places and taps.
 /// </summary>
 public class BattleFightTests
 {
@@ -35,6 +37,25 @@ public class BattleFightTests
         for (int i = 0; i < 240 && !done(); i++) game.Run("wait 0.5" + (pick ? "\ntap _Energy(Clone)\ntap Energy(Clone)" : ""));
         Assert.True(done());
     }
+
+    // A saved game past the guide that crossed the levels CROSSED goes from the map into LEVEL (after a click on
+    // SCENE when it is not in the first region) with the three free cards; the war starts 3.5 s after Begin.
+    static GameSession FromMap(Dictionary<int, int> crossed, int level, string scene = null)
+    {
+        GameSession game = new GameSession(3);
+        PD.m_GuideID = 23;
+        PD.m_CrossLevelDic = crossed;
+        PD.SaveData();
+        PD.SaveGuide();
+        game.Run("scene 3\nwait 1\n" + (scene == null ? "" : "click " + scene + "\n") + "click Level" + level
+            + "\nclick ReadyIntoLevelBoard/BeginButton\nwait 16.5\n" + Card + Card + Card + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        Assert.Equal("Level_" + level, BuildLevelConfigurations.CurrentLevelData.CurrentLevelName);
+        return game;
+    }
+
+    // The first enemy with the controller T in the rows FROM to TO, or null.
+    static T Enemy<T>(int from = 1, int to = 5) where T : EnemyBase =>
+        Enumerable.Range(from, to - from + 1).SelectMany(InRow).Select(e => e.GetComponent<T>()).FirstOrDefault(e => e != null);
 
     static bool Shown(int step) => GuideManger.getInstance().m_board.m_GuideObjList[step].activeSelf;
 
@@ -219,6 +240,137 @@ public class BattleFightTests
         Until(game, () => cart == null);
         Assert.Null(CartManager.Carts[1]);
         Assert.Equal(1, GameData._LoseCart);
+    }
+
+    [Fact]
+    public void BoughtFightersWaitTheirFireRateAndTheirFrenzyGoesToTheRowsEnd()
+    {
+        // A player with a fourth card slot who owns the fried egg, the soda, the chips shooter and the grater takes them
+        // (the highest card first, so the others keep their places), with the energy of a longer battle.
+        using GameSession game = new GameSession(4);
+        PD.m_GuideID = 23;
+        PD.m_AddCardSlotLevel = 1;
+        PD.m_Diamond = 2 * StoreData.m_SpecialShopDataList[1].Diamons;
+        PD.m_PlantItemList.AddRange(new[] { 15, 16, 19, 22 });
+        string pick = Card.TrimEnd() + "#";
+        game.Run("wait 16\n" + pick + "13\n" + pick + "10\n" + pick + "7\n" + pick + "6\n"
+            + "click SeclectPlantBoard/Anchor (MiddleCenter)/BeginButton\nwait 3.5");
+        PD.m_Energy = 1000;
+        game.Run(Place(4, 1, 2) + Place(3, 2, 5) + Place(1, 3, 3));
+        float eggRate = On(1, 2).GetComponent<FighterBase>().FireRate, sodaRate = On(2, 5).GetComponent<FighterBase>().FireRate;
+
+        // The egg on row 1 and the soda on row 2 shoot halfway through an attack and attack again FireRate after the
+        // shot: three eggs at row 1's Fly, three bubbles along row 2 once the Flies come near.
+        List<float> eggs = new List<float>(), bubbles = new List<float>();
+        HashSet<GameObject> seen = new HashSet<GameObject>();
+        for (int i = 0; i < 900 && (eggs.Count < 3 || bubbles.Count < 3); i++)
+        {
+            game.Run("wait 0.1");
+            IEnumerable<GameObject> weapons = GameObject.FindGameObjectsWithTag("UseGravityWeapon").Concat(GameObject.FindGameObjectsWithTag("NormalWeapon"));
+            foreach (GameObject w in weapons.Where(seen.Add))
+            {
+                if (w.name == "W_Egg(Clone)") eggs.Add(Time.time);
+                if (w.name == "W_Bubble(Clone)" && w.GetComponent<WeaponInfo>().Row == 2) bubbles.Add(Time.time);
+            }
+        }
+        Assert.True(eggs.Count >= 3 && bubbles.Count >= 3);
+        Assert.All(eggs.Zip(eggs.Skip(1), (a, b) => b - a), gap => Assert.True(gap > eggRate + 0.5f));
+        Assert.All(bubbles.Zip(bubbles.Skip(1), (a, b) => b - a), gap => Assert.True(gap > sodaRate + 0.5f));
+
+        // The grater on row 3, col 3, in frenzy from a bought sugar: its blades come on every other tile of its row, up
+        // to the tenth.
+        const string Sugar = "click F_BottonBoard/SkillBoard/m_SkillAddButton\ndown F_BottonBoard/SkillBoard/moveicon\nup {0}\n"
+            + "release F_BottonBoard/SkillBoard/moveicon";
+        game.Run(string.Format(Sugar, "Reibe(Clone)"));
+        HashSet<double> blades = new HashSet<double>();
+        for (int i = 0; i < 30; i++)
+        {
+            game.Run("wait 0.05");
+            foreach (GameObject w in GameObject.FindGameObjectsWithTag("NormalWeapon").Where(w => w.name == "W_ReibeCrazy(Clone)"))
+                blades.Add(System.Math.Round(w.transform.position.x + 0.1f, 2));
+        }
+        GameObject[] row3 = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[2].GetComponent<GroundRowController>().GroundRow;
+        Assert.Equal(row3.Where((tile, col) => col != 2).Select(tile => System.Math.Round(tile.transform.position.x, 2)),
+            blades.OrderBy(x => x));
+
+        // The chips shooter on row 2, col 1, in frenzy once a Fly walks in row 2: its chips, sent at random speeds,
+        // stop where they hit.
+        Until(game, () => InRow(2).Length > 0);
+        game.Run(Place(2, 2, 1) + "wait 0.5\n" + string.Format(Sugar, "M_Shooter(Clone)"));
+        Dictionary<GameObject, float> hits = new Dictionary<GameObject, float>();
+        int held = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            game.Run("wait 0.05");
+            foreach (GameObject chip in GameObject.FindGameObjectsWithTag("NormalWeapon")
+                .Where(w => w.name == "W_Chips(Clone)" && w.animation.playing == "W_Chips_02"))
+            {
+                if (hits.TryGetValue(chip, out float x)) { Assert.Equal(x, chip.transform.position.x); held++; }
+                hits[chip] = chip.transform.position.x;
+            }
+        }
+        Assert.True(held > 0);
+    }
+
+    [Fact]
+    public void ZerglingsLeapOverTheFirstTilesOfTheirRowThenWalk()
+    {
+        // Level 201, the first of the second region, sends zerglings in wave 1.
+        using GameSession game = FromMap(new Dictionary<int, int> { { 101, 3 }, { 102, 1 }, { 103, 1 }, { 201, 0 } }, 201, "IntoSenceTwo");
+
+        // The first comes at its row's height and leaps up over the tiles, then lands and walks.
+        for (int i = 0; i < 600 && Enemy<E_Zergling_Controller>() == null; i++) game.Run("wait 0.1");
+        E_Zergling_Controller z = Enemy<E_Zergling_Controller>();
+        float row = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[z.GetComponent<SpriteInfo>().Row - 1].transform.position.y;
+        float top = row;
+        for (int i = 0; i < 30; i++)
+        {
+            game.Run("wait 0.05");
+            top = System.Math.Max(top, z.transform.position.y);
+        }
+        Assert.True(top > row + 0.5f);
+        Assert.Equal(EnemyBase.ENEMY_STATE.WALK, z.Enemy_State);
+        Assert.True(z.collider.enabled);
+    }
+
+    [Fact]
+    public void SnailsComeBackForTheMagicWaterAndDungBeetlesRollIntoTheRowsOnBothSides()
+    {
+        // Level 104, the side level of 101, sends snails, then dung beetles; its beetles are sent into row 3 here.
+        using GameSession game = FromMap(new Dictionary<int, int> { { 101, 3 }, { 104, 0 } }, 104);
+        WaveOneController wave1 = GameObject.Find("WaveManager").GetComponent<WaveContorller>().Waves[1].GetComponent<WaveOneController>();
+        Until(game, () => wave1.WaveEnemys != null);
+        foreach (WaveEnemyController group in wave1.WaveEnemys.Select(e => e.GetComponent<WaveEnemyController>()))
+            if (group.EnemyID == 6) group.CreateRow = 3;
+
+        // The carrot at the end of the first snail's row holds it: it eats on through its next grab window.
+        Until(game, () => Enemy<E_Snail_Controller>() != null);
+        E_Snail_Controller snail = Enemy<E_Snail_Controller>();
+        int row = snail.GetComponent<SpriteInfo>().Row;
+        GameObject[] tiles = GameObject.Find("GroundManager/Row" + row).GetComponent<GroundRowController>().GroundRow;
+        game.Run(Place(3, row, tiles.Take(9).Count(t => t.name == "Ground_Normal(Clone)")));   // column 9, among the row's normal tiles
+        GameObject carrot = On(row, 9);
+        Until(game, () => snail.Enemy_State == EnemyBase.ENEMY_STATE.EAT);
+        game.Run("wait 15");
+        Assert.Equal(EnemyBase.ENEMY_STATE.EAT, snail.Enemy_State);
+        Assert.Same(carrot, snail.PlantCollider);
+
+        // The carrot shovelled away, the snail walks on and, at its next window, comes for the magic water.
+        game.Run("down F_BottonBoard/ShovelBoard/moveicon\nup Carrot(Clone)\nrelease F_BottonBoard/ShovelBoard/moveicon");
+        Until(game, () => snail.Enemy_State == EnemyBase.ENEMY_STATE.GETSUNLIGHT);
+
+        // A dung beetle in a middle row rolls the balls of its volley into its own row and the rows on both sides.
+        E_DungBeetle_Controller beetle = null;
+        HashSet<int> rolled = new HashSet<int>();
+        HashSet<int> Beside() => new HashSet<int> { beetle.Row - 1, beetle.Row, beetle.Row + 1 };
+        for (int i = 0; i < 1200 && (beetle == null || !rolled.IsSupersetOf(Beside())); i++)
+        {
+            game.Run("wait 0.1");
+            beetle ??= Enemy<E_DungBeetle_Controller>(2, 4);
+            rolled.UnionWith(Enumerable.Range(1, 5).Where(r => InRow(r).Any(e => e.name == "DungBall(Clone)")));
+        }
+        Assert.NotNull(beetle);
+        Assert.Superset(Beside(), rolled);
     }
 
     [Fact]

@@ -11,6 +11,15 @@ public class OnlineJobsTests
     const string Gamble = "GambleBoard/GambleMainBoard/";
     const string ToMap = "click LevelButton\nwait 3\nclick LevelGameButton\nwait 1";   // the intro loads the gamble table
 
+    // From the intro to the map, with the gold for a bet of 1 on each of the eight fruits of the gamble board, bet.
+    static GambleManager BetOneOnEach(GameSession game)
+    {
+        game.Run(ToMap);
+        PD.m_Money = 8 * GambleData.GambleMoneyOnce;
+        game.Run("click M_Board/IntoGambleButton\nwait 1\nclick GambleChooseModBoard/MoneyMod\nclick " + Gamble + "AllAddOneButton");
+        return GambleManager.getInstance();
+    }
+
     [Fact]
     public void NewPlayerGetsUserIdAtTheStartAndKeepsIt()
     {
@@ -28,10 +37,7 @@ public class OnlineJobsTests
     public void GambleBetSpinDoubleHalfGuessAndCollect()
     {
         using GameSession game = new GameSession(0);
-        game.Run(ToMap);
-        PD.m_Money = 8 * GambleData.GambleMoneyOnce;
-        game.Run("click M_Board/IntoGambleButton\nwait 1\nclick GambleChooseModBoard/MoneyMod\nclick " + Gamble + "AllAddOneButton");
-        GambleManager gm = GambleManager.getInstance();
+        GambleManager gm = BetOneOnEach(game);
         Assert.Equal(0, PD.m_Money);
         Assert.All(gm.m_BetList, bet => Assert.Equal(1, bet));
 
@@ -202,10 +208,7 @@ public class OnlineJobsTests
     public void GambleReRollKeepsTheInputLockedAndAFailedRequestScoresNothing()
     {
         using GameSession game = new GameSession(0);
-        game.Run(ToMap);
-        PD.m_Money = 8 * GambleData.GambleMoneyOnce;
-        game.Run("click M_Board/IntoGambleButton\nwait 1\nclick GambleChooseModBoard/MoneyMod\nclick " + Gamble + "AllAddOneButton");
-        GambleManager gm = GambleManager.getInstance();
+        GambleManager gm = BetOneOnEach(game);
         // Fruit 1 (ring position 15), then a re-roll back to fruit 8 (position 12): 5 + 100 on the bets of 1.
         int reward = 105 * GambleData.GambleMoneyOnce;
         using (Answering("{\"id\":\"1-8\",\"score\":105}", out string address))

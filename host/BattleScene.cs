@@ -14,7 +14,7 @@ static class BattleScene
         // Started directly, not from the map: the store, strengthen and level tables that the map loads, and the map
         // id of the first level, which the map's level board sets.
         if (StoreData.m_SpecialShopDataList.Count == 0) BuildStoreConfiguiations.getInstance().GetStoreConfigurations();
-        if (StrengthData.m_StringList.Count == 0) BuildStrengthConfigurations.getInstance().GetStrengthConfigurations();
+        if (StrengthData.m_StrengthList.Count == 0) BuildStrengthConfigurations.getInstance().GetStrengthConfigurations();
         if (MapLevelData.m_MapLevelDataDic.Count == 0)
         {
             BuildMapLevelDataConfigurations.getInstance().GetMapLevelDataConfigurations();

@@ -39,7 +39,7 @@ static class MapScene
         Scene.S<EndlessButton>("M_Board/EndlessButton");
 
         // Strengthen: one item a row of the strengthen table (loaded with StrengthenManager).
-        List<StrengthenItem> items = Scene.Row<StrengthenItem>("StrengthenBoard/Item", StrengthData.m_StringList.Count);
+        List<StrengthenItem> items = Scene.Row<StrengthenItem>("StrengthenBoard/Item", StrengthData.m_StrengthList.Count);
         StrengthenBoard strengthen = Scene.S<StrengthenBoard>("StrengthenBoard");
         strengthen.m_StrengthItemList = Scene.Objects(items);
         Scene.Name(strengthen.m_MoneyNotEnough, "GoldNotEnough");

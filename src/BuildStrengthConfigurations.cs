@@ -23,7 +23,7 @@ public class BuildStrengthConfigurations
 
     public void GetStrengthConfigurations()
     {
-        StrengthData.m_StringList.Clear();
+        StrengthData.m_StrengthList.Clear();
         foreach (XmlNode node in ConfigXml.Load("Config/Strength").SelectNodes("Strength"))
         {
             StrengObj obj = ConfigXml.Row<StrengObj>(node);
@@ -40,7 +40,7 @@ public class BuildStrengthConfigurations
                     obj.m_LevelValueList.Add(isInt ? (object)int.Parse(value) : float.Parse(value, CultureInfo.InvariantCulture));
                 }
             }
-            StrengthData.m_StringList.Add(obj);
+            StrengthData.m_StrengthList.Add(obj);
         }
     }
 }

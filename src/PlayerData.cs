@@ -221,7 +221,7 @@ public class PlayerData
         }
         else
         {
-            foreach (StrengObj strenth in StrengthData.m_StringList)
+            foreach (StrengObj strenth in StrengthData.m_StrengthList)
             {
                 if (strenth.m_StrengthTpye == tpye)
                 {

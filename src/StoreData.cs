@@ -71,5 +71,5 @@ public class StrengthData
     /// <summary>
     /// All upgrade definitions, searched linearly by type; the first match wins.
     /// </summary>
-    public static List<StrengObj> m_StringList = new List<StrengObj>();
+    public static List<StrengObj> m_StrengthList = new List<StrengObj>();
 }

@@ -19,7 +19,7 @@ public class StrengthenBoard : MonoBehaviour
         // Runs before the board deactivates itself. The manager's first getInstance looks up
         // StudyButton by name, and GameObject.Find only finds active objects.
         StrengthenManager.getInstance().m_board = this;
-        List<StrengObj> strengthens = StrengthData.m_StringList;
+        List<StrengObj> strengthens = StrengthData.m_StrengthList;
         _TipsLabel = transform.FindChild("tips/tipsLabel").GetComponent<tk2dTextMesh>();
         _CostLabel = transform.FindChild("tips/CostLabel").GetComponent<tk2dTextMesh>();
         _LevelLabel = transform.FindChild("CurrentLevelLabel").GetComponent<tk2dTextMesh>();
@@ -56,8 +56,8 @@ public class StrengthenBoard : MonoBehaviour
         // this loop, so a parent must come earlier in the list than its children.
         for (int i = 0; i < m_StrengthItemList.Count; i++)
         {
-            int level = PlayerData.getInstance().GetStrengthLevel(StrengthData.m_StringList[i].m_StrengthTpye);
-            m_StrengthItemList[i].GetComponent<StrengthenItem>().ReFresh(StrengthData.m_StringList[i], level);
+            int level = PlayerData.getInstance().GetStrengthLevel(StrengthData.m_StrengthList[i].m_StrengthTpye);
+            m_StrengthItemList[i].GetComponent<StrengthenItem>().ReFresh(StrengthData.m_StrengthList[i], level);
         }
         // After every item is refreshed, the first item is selected so the labels are never empty.
         m_StrengthItemList[0].GetComponent<StrengthenItem>().OnClick();

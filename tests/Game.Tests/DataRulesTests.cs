@@ -38,7 +38,7 @@ public class DataRulesTests
         Assert.True(pd.m_PlantItemList.Count >= (int)pd.GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT));
         foreach (STRENGTH_TPYE t in IntTypes.Concat(FloatTypes))
         {
-            int max = StrengthData.m_StringList.First(s => s.m_StrengthTpye == t).m_MaxLevel;
+            int max = StrengthData.m_StrengthList.First(s => s.m_StrengthTpye == t).m_MaxLevel;
             float last = float.MinValue;
             for (int level = 0; level <= max; level++)
             {

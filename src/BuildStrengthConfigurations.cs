@@ -26,21 +26,21 @@ public class BuildStrengthConfigurations
         StrengthData.m_StrengthList.Clear();
         foreach (XmlNode node in ConfigXml.Load("Config/Strength").SelectNodes("Strength"))
         {
-            StrengObj obj = ConfigXml.Row<StrengObj>(node);
-            STRENGTH_TPYE t = obj.m_StrengthTpye;
-            bool isInt = t == STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT || t == STRENGTH_TPYE.STRENGTH_TPYE_BEGINWATER
-                || t == STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR || t == STRENGTH_TPYE.STRENGTH_TPYE_SYSPRODUCE;
+            StrengObj item = ConfigXml.Row<StrengObj>(node);
+            STRENGTH_TPYE type = item.m_StrengthTpye;
+            bool isInt = type == STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT || type == STRENGTH_TPYE.STRENGTH_TPYE_BEGINWATER
+                || type == STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR || type == STRENGTH_TPYE.STRENGTH_TPYE_SYSPRODUCE;
             foreach (XmlElement level in node.SelectNodes("Level"))
             {
-                obj.m_CostList.Add(int.Parse(level.GetAttribute("Cost")));
-                obj.m_DescriptionList.Add(level.GetAttribute("Description"));
+                item.m_CostList.Add(int.Parse(level.GetAttribute("Cost")));
+                item.m_DescriptionList.Add(level.GetAttribute("Description"));
                 string value = level.GetAttribute("Value");
                 if (value != string.Empty)
                 {
-                    obj.m_LevelValueList.Add(isInt ? (object)int.Parse(value) : float.Parse(value, CultureInfo.InvariantCulture));
+                    item.m_LevelValueList.Add(isInt ? (object)int.Parse(value) : float.Parse(value, CultureInfo.InvariantCulture));
                 }
             }
-            StrengthData.m_StrengthList.Add(obj);
+            StrengthData.m_StrengthList.Add(item);
         }
     }
 }

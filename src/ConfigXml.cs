@@ -21,10 +21,10 @@ public class ConfigXml
     public static T Row<T>(XmlNode node) where T : new()
     {
         T row = new T();
-        foreach (XmlAttribute a in node.Attributes)
+        foreach (XmlAttribute attribute in node.Attributes)
         {
-            System.Reflection.FieldInfo f = typeof(T).GetField(a.Name);
-            f.SetValue(row, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, a.Value) : Convert.ChangeType(a.Value, f.FieldType, CultureInfo.InvariantCulture));
+            System.Reflection.FieldInfo field = typeof(T).GetField(attribute.Name);
+            field.SetValue(row, field.FieldType.IsEnum ? Enum.Parse(field.FieldType, attribute.Value) : Convert.ChangeType(attribute.Value, field.FieldType, CultureInfo.InvariantCulture));
         }
         return row;
     }

@@ -148,46 +148,46 @@ public class PlayerData
     /// </summary>
     public object GetStrengthValue(STRENGTH_TPYE tpye)
     {
-        int nv = 0;
+        int level = 0;
         switch (tpye)
         {
             case STRENGTH_TPYE.STRENGTH_TPYE_NONE:
                 return -1;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_ATTACK:
-                nv= this.m_AddAttackAbleLevel;
+                level= this.m_AddAttackAbleLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_BEGINWATER:
-                nv= this.m_AddBeginEnergyLevel;
+                level= this.m_AddBeginEnergyLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT:
-                nv= this.m_AddCardSlotLevel;
+                level= this.m_AddCardSlotLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_CRAZYTIME:
-                nv= this.m_AddCrazyTimeLevel;
+                level= this.m_AddCrazyTimeLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_HP:
-                nv= this.m_AddHpLevel;
+                level= this.m_AddHpLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR:
-                nv= this.m_AddMagicSugarLevel;
+                level= this.m_AddMagicSugarLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_SHOVEL:
-                nv= this.m_AddShovelEnergyLevel;
+                level= this.m_AddShovelEnergyLevel;
                 break;
 
             case STRENGTH_TPYE.STRENGTH_TPYE_SYSPRODUCE:
-                nv= this.m_AddSysProDuceLevel;
+                level= this.m_AddSysProDuceLevel;
                 break;
         }
 
-        if (nv == 0)
+        if (level == 0)
         {
             switch (tpye)
             {
@@ -227,7 +227,7 @@ public class PlayerData
                 {
                     // Throws if the saved level is larger than the list length, so a level must
                     // never pass the list's range.
-                    return strenth.m_LevelValueList[nv-1];
+                    return strenth.m_LevelValueList[level-1];
                 }
             }
         }

@@ -62,12 +62,12 @@ public class LogMananger
     /// <summary>
     /// Records a purchase: the goods id and the number the caller passes (the gold paid, 0 otherwise).
     /// </summary>
-    public void AddConsumeLog(int goodsId, int num = 0)
+    public void AddConsumeLog(int goodsId, int gold = 0)
     {
         PlayerLogData data = new PlayerLogData();
         data.m_time = Time.time;
         data.m_GoodsID = goodsId;
-        data.m_m_Diamond = num;
+        data.m_m_Diamond = gold;
         data.m_Channel = int.Parse(UiProperties.ChannelNum);
         data.m_Guid = PlayerData.getInstance().m_Guid;
         m_LogDataList.Add(data);

@@ -47,8 +47,8 @@ public class UiProperties
     /// </summary>
     public static bool LoadForceUpdateXML()
     {
-        int nv = PlayerPrefs.GetInt("Force_Update_XML", 1);
-        if(nv == 0)
+        int saved = PlayerPrefs.GetInt("Force_Update_XML", 1);
+        if(saved == 0)
         {
             Force_Update_XML = false;
         }
@@ -67,24 +67,24 @@ public class UiProperties
     /// </summary>
     public static void CompareVersion()
     {
-        string[] vs=PlayerData.getInstance().LoadVersion().Split('.');
-        string str = string.Empty;
-        foreach(string s in vs)
+        string[] savedParts=PlayerData.getInstance().LoadVersion().Split('.');
+        string savedDigits = string.Empty;
+        foreach(string s in savedParts)
         {
-            str += s;
+            savedDigits += s;
         }
 
-        string[] nvs = VersionString.Split('.');
-        string nstr = string.Empty;
-        foreach (string s in nvs)
+        string[] currentParts = VersionString.Split('.');
+        string currentDigits = string.Empty;
+        foreach (string s in currentParts)
         {
-            nstr += s;
+            currentDigits += s;
         }
 
-        long nv = long.Parse(nstr);
-        long v = long.Parse(str);
+        long currentVersion = long.Parse(currentDigits);
+        long savedVersion = long.Parse(savedDigits);
         // Equal versions also force rewriting the XML.
-        if(v <= nv)
+        if(savedVersion <= currentVersion)
         {
             Force_Write_XML = true;
         }

@@ -68,7 +68,7 @@ public class PlayerData
     public Dictionary<int, int> m_PlantChipsItemDic = new Dictionary<int, int>();
     public int m_GuideID = 0;
 
-    private NetBase getplayerguid=null;
+    private NetBase m_GuidRequest=null;
     public int m_SkipCarton = 0;
 
     public int m_MusicOpen = 1;//背静音量开关
@@ -447,25 +447,25 @@ public class PlayerData
     public void GetPlayerGuid(GetIDSucFuc getidfuc)
     {
         m_getidsucfuc = getidfuc;
-        getplayerguid = new NetBase(NetConfig.RegAdress);
-        getplayerguid.AddValue("userKey", SystemInfo.deviceUniqueIdentifier);
-        getplayerguid.AddValue("channel", UiProperties.ChannelNum);
-        getplayerguid.m_func = GetPlayerSucced;
-        getplayerguid.send();
+        m_GuidRequest = new NetBase(NetConfig.RegAdress);
+        m_GuidRequest.AddValue("userKey", SystemInfo.deviceUniqueIdentifier);
+        m_GuidRequest.AddValue("channel", UiProperties.ChannelNum);
+        m_GuidRequest.m_func = GetPlayerSucced;
+        m_GuidRequest.send();
     }
 
-    private void GetPlayerSucced(string josn)
+    private void GetPlayerSucced(string json)
     {
         // The server signals failure with a reply starting "-1". In that case no id is stored and
         // the callback is not invoked.
-        if (josn.StartsWith("-1"))
+        if (json.StartsWith("-1"))
         {
             return;
         }
 
-        Dictionary<string, object> excdata = Json.Deserialize(josn) as Dictionary<string, object>;
+        Dictionary<string, object> reply = Json.Deserialize(json) as Dictionary<string, object>;
 
-        getInstance().m_Guid = excdata["userId"].ToString();
+        getInstance().m_Guid = reply["userId"].ToString();
 
         SaveData();
 

@@ -578,9 +578,9 @@ public class PlayerData
         // and still parses to nothing.
         if (m_PlantChipsItemDicStr != "[]")
         {
-            Dictionary<string, object> liststr = Json.Deserialize(m_PlantChipsItemDicStr) as Dictionary<string, object>;
+            Dictionary<string, object> storedChips = Json.Deserialize(m_PlantChipsItemDicStr) as Dictionary<string, object>;
             m_PlantChipsItemDic.Clear();
-            foreach (KeyValuePair<string, object> kp in liststr)
+            foreach (KeyValuePair<string, object> kp in storedChips)
             {
                 // MiniJSON returns object keys as strings and integers as long, hence the parse
                 // and the double cast.
@@ -590,9 +590,9 @@ public class PlayerData
 
         if (m_CrossLevelDicStr != "[]")
         {
-            Dictionary<string, object> liststr = Json.Deserialize(m_CrossLevelDicStr) as Dictionary<string, object>;
+            Dictionary<string, object> storedLevels = Json.Deserialize(m_CrossLevelDicStr) as Dictionary<string, object>;
             m_CrossLevelDic.Clear();
-            foreach (KeyValuePair<string, object> kp in liststr)
+            foreach (KeyValuePair<string, object> kp in storedLevels)
             {
                 m_CrossLevelDic.Add(int.Parse(kp.Key), (int)(long)kp.Value);
             }
@@ -678,11 +678,11 @@ public class PlayerData
 
         if (m_PlantItemListStr != "[]")
         {
-            List<System.Object> liststr = Json.Deserialize(m_PlantItemListStr) as List<System.Object>;
+            List<System.Object> storedPlants = Json.Deserialize(m_PlantItemListStr) as List<System.Object>;
             m_PlantItemList.Clear();
-            for (int i = 0; i < liststr.Count; i++)
+            for (int i = 0; i < storedPlants.Count; i++)
             {
-                m_PlantItemList.Add((int)(long)liststr[i]);
+                m_PlantItemList.Add((int)(long)storedPlants[i]);
             }
         }
     }

@@ -32,7 +32,7 @@ public class E_Bee_Controller : EnemyBase
             Init();
             InitExt();
             Action();
-            if (Enemy_State == EnemyBase.ENEMY_STATE.IDLE && null != BeePoint)
+            if (Enemy_State == ENEMY_STATE.IDLE && null != BeePoint)
             {
                 // While idle the bee is pinned to BeePoint, so it follows that point if it moves.
                 gameObject.transform.position = BeePoint.transform.position;

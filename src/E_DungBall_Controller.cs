@@ -191,7 +191,7 @@ public class E_DungBall_Controller : EnemyBase
                             || other.GetComponent<WeaponInfo>().Row == 0) &&
                             other.gameObject.GetComponent<WeaponBase>().Target.gameObject == gameObject))
                         {
-                            this.Damage();
+                            Damage();
                         }
                         else if (other.gameObject.tag == "Poisoning")
                         {

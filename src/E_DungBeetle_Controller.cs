@@ -159,12 +159,12 @@ public class E_DungBeetle_Controller : EnemyBase
         else
             if (Row == 5)
             {
-                ChangeRow = (int)Random.Range(4.0f, 5.9f); ;
+                ChangeRow = (int)Random.Range(4.0f, 5.9f);
             }
             else
             {
                 int tempRow = Row;
-                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 1.9f); ;
+                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 1.9f);
             }
         // Rows are 1-based, while RowManager is indexed from 0.
         Vector3 _tPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;
@@ -245,7 +245,7 @@ public class E_DungBeetle_Controller : EnemyBase
                         if (other.gameObject.GetComponent<WeaponInfo>().Row == Row
                             || other.GetComponent<WeaponInfo>().Row == 0)
                         {
-                            this.Damage();
+                            Damage();
                             return;
                         }
                     }
@@ -254,7 +254,7 @@ public class E_DungBeetle_Controller : EnemyBase
                         other.gameObject.GetComponent<WeaponInfo>().Target != null &&
                         other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == gameObject)
                     {
-                        this.Damage();
+                        Damage();
                     }
                     else if (other.gameObject.tag == "Poisoning" && other.gameObject.GetComponent<WeaponInfo>().Row == Row)
                     {

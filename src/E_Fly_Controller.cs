@@ -169,7 +169,7 @@ public class E_Fly_Controller : EnemyBase
                         if (other.gameObject.GetComponent<WeaponInfo>().Row == Row
                             || other.GetComponent<WeaponInfo>().Row == 0)
                         {
-                            this.Damage();
+                            Damage();
                             return;
                         }
                     }
@@ -178,7 +178,7 @@ public class E_Fly_Controller : EnemyBase
                         other.gameObject.GetComponent<WeaponInfo>().Target != null && 
                         other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == gameObject)
                     {
-                        this.Damage();
+                        Damage();
                     }
                     else if (other.gameObject.tag == "Poisoning" && other.gameObject.GetComponent<WeaponInfo>().Row == Row)
                     {

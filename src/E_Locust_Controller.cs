@@ -49,7 +49,7 @@ public class E_Locust_Controller : EnemyBase {
             //移动
             if (Enemy_State == ENEMY_STATE.WALK)
             {
-                gameObject.transform.position += Vector3.left * (float)MoveSpeed;
+                gameObject.transform.position += Vector3.left * MoveSpeed;
             }
 
             //时间到后，增加一个向上跳的动作

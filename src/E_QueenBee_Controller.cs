@@ -43,7 +43,7 @@ public class E_QueenBee_Controller : EnemyBase {
             //移动
             if (Enemy_State == ENEMY_STATE.WALK)
             {
-                gameObject.transform.position += Vector3.left * (float)MoveSpeed;
+                gameObject.transform.position += Vector3.left * MoveSpeed;
             }
 
             //吃东西

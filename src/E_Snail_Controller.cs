@@ -71,7 +71,7 @@ public class E_Snail_Controller : EnemyBase {
                     {
                         // Energy already flagged by a snail is skipped, so a second snail cannot
                         // claim it again.
-                        if (i != null && i.GetComponent<EnergyInfo>().SnailGetFlag == false)
+                        if (i != null && !i.GetComponent<EnergyInfo>().SnailGetFlag)
                         {
                             i.GetComponent<EnergyInfo>().SnailGetFlag = true;
                             i.GetComponent<EnergyInfo>().SunWait = true;

@@ -614,13 +614,13 @@ public class EnemyBase:MonoBehaviour
 		{
 			if(other.gameObject.tag == "Slow")
 			{
-				if(other.gameObject.GetComponent<WeaponInfo>().Row == this.Row || other.GetComponent<WeaponInfo>().Row == 0)
+				if(other.gameObject.GetComponent<WeaponInfo>().Row == Row || other.GetComponent<WeaponInfo>().Row == 0)
 				{
 					Slow();
 				}
 			}
 			else if(other.gameObject.tag == "Slow_Gravity" && other.gameObject.GetComponent<WeaponInfo>() != null &&other.gameObject.GetComponent<WeaponInfo>().Target != null &&
-			   other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == this.gameObject)
+			   other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == gameObject)
 			{
 				Slow();
 			}
@@ -628,13 +628,13 @@ public class EnemyBase:MonoBehaviour
 			{
 				if(other.gameObject.tag == "NormalWeapon")
 				{
-					if(other.gameObject.GetComponent<WeaponInfo>().Row == this.Row || other.GetComponent<WeaponInfo>().Row == 0)
+					if(other.gameObject.GetComponent<WeaponInfo>().Row == Row || other.GetComponent<WeaponInfo>().Row == 0)
 					{
 						Damage();
 					}
 				}
 				else if(other.gameObject.tag == "UseGravityWeapon" && other.gameObject.GetComponent<WeaponInfo>().Target != null &&
-				   other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == this.gameObject)
+				   other.gameObject.GetComponent<WeaponInfo>().Target.gameObject == gameObject)
 				{
 					Damage();
 				}
@@ -652,7 +652,7 @@ public class EnemyBase:MonoBehaviour
 			// row.
 			if(other.gameObject.layer == 9 || other.gameObject.layer == 10)
 			{
-				if(other.gameObject.GetComponent<SpriteInfo>().Row == this.Row)
+				if(other.gameObject.GetComponent<SpriteInfo>().Row == Row)
 				{
 					if(!FreezeNow)
 					{

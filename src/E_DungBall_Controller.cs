@@ -27,7 +27,7 @@ public class E_DungBall_Controller : EnemyBase
         }
         // From 0.3 s on, death is checked every tick; before that a freshly spawned ball cannot be
         // marked dead.
-        if (Time.time - StartTime > 3 * 0.1f)
+        if (Time.time - StartTime > 0.3f)
         {
             ChangeToDead();
         }
@@ -67,7 +67,7 @@ public class E_DungBall_Controller : EnemyBase
             HasInitExt = true;
             // Ë«¾µÒõÓ°
             shadow.GetComponent<tk2dSprite>().scale = new Vector3(0.5f, 0.5f, 1);
-            shadow.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1 * 0.5f);
+            shadow.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0.5f);
         }
     }
     /// <summary>

@@ -47,7 +47,7 @@ public class E_DungBeetle_Controller : EnemyBase
             }
         }
 
-        if (Time.time - StartTime > 3 * 0.1f)
+        if (Time.time - StartTime > 0.3f)
         {
             ChangeToDead();
         }
@@ -163,8 +163,7 @@ public class E_DungBeetle_Controller : EnemyBase
             }
             else
             {
-                int tempRow = Row;
-                ChangeRow = (int)Random.Range(tempRow - 1, tempRow + 1.9f);
+                ChangeRow = (int)Random.Range(Row - 1, Row + 1.9f);
             }
         // Rows are 1-based, while RowManager is indexed from 0.
         Vector3 _tPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;

@@ -42,7 +42,7 @@ public class E_Ejection_Controller : EnemyBase
                 }
             }
         }
-        if (Time.time - StartTime > 3 * 0.1f)
+        if (Time.time - StartTime > 0.3f)
         {
             ChangeToDead();
         }

@@ -176,26 +176,25 @@ public class E_Pupa_Controller : EnemyBase {
                 int HP = health.HP;
                 // Thresholds are fractions of the current health.HP: with HP 100, idle1 covers
                 // 76-100, idle2 51-75, idle3 26-50, idle4 2-25; at 1 or below no branch matches.
-                float HP75 = HP;
-                if (health.HealthPoint <= HP && health.HealthPoint > (int)(HP75 * 0.75f) && !AnimChangeFlag && AnimIndex != 1)
+                if (health.HealthPoint <= HP && health.HealthPoint > (int)(HP * 0.75f) && !AnimChangeFlag && AnimIndex != 1)
                 {
                     Debug.Log("playing idle1..........");
                     animation.Play(PrefabName + "_idle1");
                     AnimChangeFlag = true;
                 }
-                else if (health.HealthPoint <= (int)(HP75 * 0.75f) && health.HealthPoint > (int)(HP75 * 0.5f) && !AnimChangeFlag && AnimIndex != 2)
+                else if (health.HealthPoint <= (int)(HP * 0.75f) && health.HealthPoint > (int)(HP * 0.5f) && !AnimChangeFlag && AnimIndex != 2)
                 {
                     Debug.Log("playing idle2..........");
                     animation.Play(PrefabName + "_idle2");
                     AnimChangeFlag = true;
                 }
-                else if (health.HealthPoint <= (int)(HP75 * 0.5f) && health.HealthPoint > (int)(HP75 * 0.25f) && !AnimChangeFlag && AnimIndex != 3)
+                else if (health.HealthPoint <= (int)(HP * 0.5f) && health.HealthPoint > (int)(HP * 0.25f) && !AnimChangeFlag && AnimIndex != 3)
                 {
                     Debug.Log("playing idle2..........");
                     animation.Play(PrefabName + "_idle3");
                     AnimChangeFlag = true;
                 }
-                else if (health.HealthPoint <= (int)(HP75 * 0.25f) && health.HealthPoint > (int)(HP75 * 0.01f) && !AnimChangeFlag && AnimIndex != 4)
+                else if (health.HealthPoint <= (int)(HP * 0.25f) && health.HealthPoint > (int)(HP * 0.01f) && !AnimChangeFlag && AnimIndex != 4)
                 {
                     Debug.Log("playing idle2..........");
                     animation.Play(PrefabName + "_idle4");

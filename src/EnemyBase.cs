@@ -520,8 +520,7 @@ public class EnemyBase:MonoBehaviour
 		}
 		if(gameObject.GetComponent<SpriteInfo>().BeanCount > 0)
 		{
-			GameObject _Money;
-			_Money = (GameObject)Instantiate(SugarPrefab , gameObject.transform.position + Vector3.left * 1.5f + Vector3.back * 2f, Quaternion.identity);
+			Instantiate(SugarPrefab , gameObject.transform.position + Vector3.left * 1.5f + Vector3.back * 2f, Quaternion.identity);
 		}
 		if(IceEffectObj != null)
 		{
@@ -766,8 +765,7 @@ public class EnemyBase:MonoBehaviour
 				// 9.5 s.
 				for(int i=0;i<9;i++)
 				{
-					float time = i * 1;
-					Invoke("DoAllPoisoning", time);
+					Invoke("DoAllPoisoning", i);
 				}
 				Invoke( "AfterPoisoning" , 9.5f);
 			}

@@ -6,7 +6,6 @@ public class EnemyZController
 	
 	public static int GetRowCounter(int index)
 	{
-		int temp = _Row_Counter[index];
 		_Row_Counter[index]++;
 		if(_Row_Counter[index] >= 30)
 		{

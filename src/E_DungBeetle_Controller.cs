@@ -166,14 +166,14 @@ public class E_DungBeetle_Controller : EnemyBase
                 ChangeRow = (int)Random.Range(Row - 1, Row + 1.9f);
             }
         // Rows are 1-based, while RowManager is indexed from 0.
-        Vector3 _tPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;
-        GameObject _t = Instantiate(ChildPrefab, new Vector3(_tPos.x, _tPos.y - 0.1f, 0), Quaternion.identity) as GameObject;
-        _t.GetComponent<SpriteInfo>().ID = ChildID;
-        _t.GetComponent<SpriteInfo>().Row = ChangeRow;
+        Vector3 rowPos = GameObject.Find("EnemyManager").GetComponent<EnemyController>().RowManager[ChangeRow - 1].transform.position;
+        GameObject ball = Instantiate(ChildPrefab, new Vector3(rowPos.x, rowPos.y - 0.1f, 0), Quaternion.identity) as GameObject;
+        ball.GetComponent<SpriteInfo>().ID = ChildID;
+        ball.GetComponent<SpriteInfo>().Row = ChangeRow;
         // Draw order is 100 per row plus a per-row offset, so the ball sorts with enemies in its
         // target row.
-        _t.GetComponent<SpriteInfo>().OrderInLayer = (ChangeRow - 1) * 100 + EnemyZController.GetRowZPos(ChangeRow - 1);
-        _t.tag = "EnemyRow_" + ChangeRow;
+        ball.GetComponent<SpriteInfo>().OrderInLayer = (ChangeRow - 1) * 100 + EnemyZController.GetRowZPos(ChangeRow - 1);
+        ball.tag = "EnemyRow_" + ChangeRow;
     }
     /// <summary>
     /// Goes back to EAT only if the beetle was eating before the attack; otherwise it walks.

@@ -144,27 +144,27 @@ public class E_Ejection_Controller : EnemyBase
     private void CreateEnemy()
     {
         int ChangeRow = Row;
-        // _tPos is not used; the child spawns at FirePoint, not at the row anchor.
-        Vector3 _tPos = _EnemyRowManager[ChangeRow - 1].transform.position;
-        GameObject _t = Instantiate(ChildEnemyPrefab,
+        // rowPos is not used; the child spawns at FirePoint, not at the row anchor.
+        Vector3 rowPos = _EnemyRowManager[ChangeRow - 1].transform.position;
+        GameObject child = Instantiate(ChildEnemyPrefab,
                     FirePoint.position, Quaternion.identity)
                     as GameObject;
         // Èç¹ûµ±Ç°ÊÇÊ¾·¶
         if (gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
         {
-            _t.tag = "ShowEnemys";
+            child.tag = "ShowEnemys";
         }
         else
         {
-            _t.tag = "EnemyRow_" + ChangeRow;
+            child.tag = "EnemyRow_" + ChangeRow;
         }
         // ´´½¨ÔÚ±³ºóµÄ¹Ö
-        _t.layer = 12;
-        SpriteInfo _tSpriteInfo = _t.GetComponent<SpriteInfo>();
-        _tSpriteInfo.Row = ChangeRow;
+        child.layer = 12;
+        SpriteInfo childInfo = child.GetComponent<SpriteInfo>();
+        childInfo.Row = ChangeRow;
         // The child takes the launcher's draw order so it sorts with it.
-        _tSpriteInfo.OrderInLayer = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
-        _tSpriteInfo.ID = ChildID;
+        childInfo.OrderInLayer = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
+        childInfo.ID = ChildID;
     }
     private void MyDestory()
     {

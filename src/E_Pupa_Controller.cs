@@ -209,13 +209,13 @@ public class E_Pupa_Controller : EnemyBase {
     }
 
     /// <summary>
-    /// ID sets AnimIndex so the same band is not played again and starts the looping "_idleN_A"
+    /// index sets AnimIndex so the same band is not played again and starts the looping "_idleN_A"
     /// clip.
     /// </summary>
-    private void AfterIdle(int ID) {
+    private void AfterIdle(int index) {
         AnimChangeFlag = false;
-        AnimIndex = ID;
-        animation.Play(PrefabName + "_idle" + ID + "_A");
+        AnimIndex = index;
+        animation.Play(PrefabName + "_idle" + index + "_A");
     }
 
     public void Die()

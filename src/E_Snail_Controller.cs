@@ -62,20 +62,20 @@ public class E_Snail_Controller : EnemyBase {
             if (Time.time - SunStartTime > SunTime && Time.time - SunStartTime < SunTime + EatSunTime)
             {
                 RunOnce = false;
-                GameObject[] y = GameObject.FindGameObjectsWithTag("Energy");
+                GameObject[] energies = GameObject.FindGameObjectsWithTag("Energy");
                 // The snail does not start a grab while it is attacking a plant.
-                if (y.Length > 0 && PlantCollider==null)
+                if (energies.Length > 0 && PlantCollider==null)
                 {
                     Enemy_State = ENEMY_STATE.GETSUNLIGHT;
-                    foreach (GameObject i in y)
+                    foreach (GameObject energy in energies)
                     {
                         // Energy already flagged by a snail is skipped, so a second snail cannot
                         // claim it again.
-                        if (i != null && !i.GetComponent<EnergyInfo>().SnailGetFlag)
+                        if (energy != null && !energy.GetComponent<EnergyInfo>().SnailGetFlag)
                         {
-                            i.GetComponent<EnergyInfo>().SnailGetFlag = true;
-                            i.GetComponent<EnergyInfo>().SunWait = true;
-                            i.GetComponent<EnergyInfo>().SnailPoint = gameObject.transform;
+                            energy.GetComponent<EnergyInfo>().SnailGetFlag = true;
+                            energy.GetComponent<EnergyInfo>().SunWait = true;
+                            energy.GetComponent<EnergyInfo>().SnailPoint = gameObject.transform;
                         }
                     }
                 }
@@ -196,10 +196,10 @@ public class E_Snail_Controller : EnemyBase {
         if (StatusChange)
         {
             StatusChange = false;
-            tk2dSprite[] spr = gameObject.GetComponentsInChildren<tk2dSprite>();
-            foreach (tk2dSprite obj in spr)
+            tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+            foreach (tk2dSprite sprite in sprites)
             {
-                obj.color = GameColors.Blue();
+                sprite.color = GameColors.Blue();
             }
             if (IceEffectObj == null)
             {
@@ -225,10 +225,10 @@ public class E_Snail_Controller : EnemyBase {
     }
     public void UnFreeze()
     {
-        tk2dSprite[] spr = gameObject.GetComponentsInChildren<tk2dSprite>();
-        foreach (tk2dSprite obj in spr)
+        tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+        foreach (tk2dSprite sprite in sprites)
         {
-            obj.color = GameColors.White();
+            sprite.color = GameColors.White();
         }
         if (IceEffectObj != null)
         {

@@ -259,8 +259,8 @@ public class EnemyBase:MonoBehaviour
 			
 			_EnemyManager = GameObject.Find("EnemyManager");
 			
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
-			foreach(tk2dSprite s in t)
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+			foreach(tk2dSprite s in sprites)
 			{
 				s.SortingOrder = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
 			}
@@ -323,8 +323,8 @@ public class EnemyBase:MonoBehaviour
 	
 	public void Damage()
 	{
-		tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
-		foreach(tk2dSprite s in t)
+		tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+		foreach(tk2dSprite s in sprites)
 		{
 			s.color = GameColors.Red();
 		}
@@ -334,8 +334,8 @@ public class EnemyBase:MonoBehaviour
 	
 	public void AfterDamage()
 	{
-		tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
-		foreach(tk2dSprite s in t)
+		tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+		foreach(tk2dSprite s in sprites)
 		{
 			if(FreezeNow)
 			{
@@ -386,8 +386,8 @@ public class EnemyBase:MonoBehaviour
 			
 			if(IsPoisoning)
 			{
-				tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
-				foreach(tk2dSprite s in t)
+				tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+				foreach(tk2dSprite s in sprites)
 				{
 					s.color = GameColors.Green();
 				}
@@ -442,9 +442,9 @@ public class EnemyBase:MonoBehaviour
 			FreezeNow = true;
 			
 			//Color it
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-			foreach(tk2dSprite s in t)
+			foreach(tk2dSprite s in sprites)
 			{
 				s.color = GameColors.Blue();
 			}
@@ -476,9 +476,9 @@ public class EnemyBase:MonoBehaviour
 			Destroy(IceEffectObj);
 			IceEffectObj = null;
 		}
-		tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+		tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-		foreach(tk2dSprite s in t)
+		foreach(tk2dSprite s in sprites)
 		{
 			s.color = GameColors.White();
 		}
@@ -670,9 +670,9 @@ public class EnemyBase:MonoBehaviour
 		// timer alone.
 		if(Slowing)
 		{
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-			foreach(tk2dSprite s in t)
+			foreach(tk2dSprite s in sprites)
 			{
 				s.color = GameColors.WhiteBlue();
 			}
@@ -681,9 +681,9 @@ public class EnemyBase:MonoBehaviour
 		}
 		if(!Slowing)
 		{
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-			foreach(tk2dSprite s in t)
+			foreach(tk2dSprite s in sprites)
 			{
 				s.color = GameColors.Blue();
 			}
@@ -702,9 +702,9 @@ public class EnemyBase:MonoBehaviour
 	{
 		if(Slowing)
 		{
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-			foreach(tk2dSprite s in t)
+			foreach(tk2dSprite s in sprites)
 			{
 				s.color = GameColors.Blue();
 			}
@@ -714,9 +714,9 @@ public class EnemyBase:MonoBehaviour
 	public void AfterSlow()
 	{
 		//Recover
-		tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+		tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 		
-		foreach(tk2dSprite s in t)
+		foreach(tk2dSprite s in sprites)
 		{
 			s.color = GameColors.White();
 		}
@@ -752,9 +752,9 @@ public class EnemyBase:MonoBehaviour
 		if(StatusChange)
 		{
 			StatusChange = false;
-			tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+			tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 			
-			foreach(tk2dSprite s in t)
+			foreach(tk2dSprite s in sprites)
 			{
 				s.color = GameColors.Green();
 			}
@@ -805,9 +805,9 @@ public class EnemyBase:MonoBehaviour
 	
 	public void AfterPoisoning()
 	{
-		tk2dSprite[] t = gameObject.GetComponentsInChildren<tk2dSprite>();
+		tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
 		
-		foreach(tk2dSprite s in t)
+		foreach(tk2dSprite s in sprites)
 		{
 			s.color = GameColors.White();
 		}

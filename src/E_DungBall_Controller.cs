@@ -50,7 +50,7 @@ public class E_DungBall_Controller : EnemyBase
         // freeze is entered only once per request.
         if (gameObject.GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.FREEZE)
         {
-            // ¶³½áÑÝÊ¾
+            // 冻结演示
             Enemy_State = ENEMY_STATE.FREEZE;
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
@@ -65,7 +65,7 @@ public class E_DungBall_Controller : EnemyBase
         if (!HasInitExt)
         {
             HasInitExt = true;
-            // Ë«¾µÒõÓ°
+            // 双镜阴影
             shadow.GetComponent<tk2dSprite>().scale = new Vector3(0.5f, 0.5f, 1);
             shadow.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0.5f);
         }
@@ -142,9 +142,9 @@ public class E_DungBall_Controller : EnemyBase
 
         // Dead or dying balls ignore every other collision.
         if (ChangeToDead()) return;
-        // Éä»÷
+        // 射击
         if (other.gameObject.tag == "Attack") return;
-        // »¨Çî²»»áÊÜµ½¡°¸ø¶³¶ñÖâ¡± &&  Slow_Gravity
+        // 花穷不会受到“给冻恶肘” &&  Slow_Gravity
         if (other != null && other.gameObject.layer == 10 &&
             other.gameObject.GetComponent<SpriteInfo>().PlantType == "Freeze")
         {
@@ -195,7 +195,7 @@ public class E_DungBall_Controller : EnemyBase
                         }
                         else if (other.gameObject.tag == "Poisoning")
                         {
-                            // ÖÐ¶¾
+                            // 中毒
                             IsPoisoning = true;
                             Enemy_State = ENEMY_STATE.POISONING;
                         }
@@ -209,7 +209,7 @@ public class E_DungBall_Controller : EnemyBase
         {
             if (other.gameObject.layer == 9 || other.gameObject.layer == 10)
             {
-                // ºóÆÚÐèÖØÐÂÅÐ¶Ï
+                // 后期需重新判断
                 if (other.gameObject.GetComponent<SpriteInfo>().Row == Row)
                 {
                     Enemy_State = ENEMY_STATE.EAT;

@@ -67,11 +67,11 @@ public class E_DungBeetle_Controller : EnemyBase
         }
         if (gameObject.GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.FREEZE)
         {
-            // ¶³½áÑÝÊ¾
+            // 冻结演示
             Enemy_State = ENEMY_STATE.FREEZE;
             gameObject.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.IDLE;
         }
-        // Ã¿¸ôÒ»¶Îºóä¯ÐÐ¹¥»÷
+        // 每隔一段后浏行攻击
         if (!gameObject.GetComponent<SpriteInfo>().ShowIdleMode && Time.time - StartAttackTime > 12.0f)
         {
             StartAttackTime = Time.time;
@@ -150,7 +150,7 @@ public class E_DungBeetle_Controller : EnemyBase
     }
     private void DoAttack()
     {
-        // ½«µ±Ç°ÕâÐÐÀ¬»øÇò¼õÈ¥1~2 ÊÇÔÚ¼ÓÉÏ¼õÈ¥µÄÐÐÊý  1 1 2 2 3 3 4 5
+        // 将当前这行垃圾球减去1~2 是在加上减去的行数  1 1 2 2 3 3 4 5
         int ChangeRow = 0;
         if (Row == 1)
         {
@@ -192,7 +192,7 @@ public class E_DungBeetle_Controller : EnemyBase
     }
     private void OnTriggerEnter(Collider other)
     {
-        // ÖÐ¶¾
+        // 中毒
         if (other.gameObject.layer == 11 &&
             other != null &&
             other.gameObject != null &&
@@ -202,7 +202,7 @@ public class E_DungBeetle_Controller : EnemyBase
         }
 
         if (ChangeToDead()) return;
-        // Éä»÷
+        // 射击
         if (other.gameObject.tag == "Attack") return;
         if (other != null && other.gameObject.layer == 10 &&
             other.gameObject.GetComponent<SpriteInfo>().PlantType == "Freeze")
@@ -257,7 +257,7 @@ public class E_DungBeetle_Controller : EnemyBase
                     }
                     else if (other.gameObject.tag == "Poisoning" && other.gameObject.GetComponent<WeaponInfo>().Row == Row)
                     {
-                        // ÖÐ¶¾
+                        // 中毒
                         IsPoisoning = true;
                         Enemy_State = ENEMY_STATE.POISONING;
                     }
@@ -267,10 +267,10 @@ public class E_DungBeetle_Controller : EnemyBase
         }
         if (PlantCollider == null)
         {
-            // 9 »¨  10 Ö²Îï
+            // 9 花  10 植物
             if (other.gameObject.layer == 9 || other.gameObject.layer == 10)
             {
-                // ºóÆÚÐèÖØÐÂÅÐ¶ÏÊÇ·ñ³ÔÖ²Îï
+                // 后期需重新判断是否吃植物
                 if (other.gameObject.GetComponent<SpriteInfo>().Row == Row)
                 {
                     Enemy_State = ENEMY_STATE.EAT;

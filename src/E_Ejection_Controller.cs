@@ -27,7 +27,7 @@ public class E_Ejection_Controller : EnemyBase
             Init();
             InitExt();
             Action();
-            // ×ß×¼±¸·¢Éä
+            // 走准备发射
             if (Enemy_State == ENEMY_STATE.WALK)
             {
                 // Stops 0.2 units to the right of the boundary and switches to FIRE, so it never
@@ -58,15 +58,15 @@ public class E_Ejection_Controller : EnemyBase
         if (!HasInitExt)
         {
             HasInitExt = true;
-            // »ñÈ¡¹ÜÀíÆ÷
+            // 获取管理器
             _EnemyManager = GameObject.Find("EnemyManager");
             if (null != _EnemyManager)
             {
                 _EnemyRowManager = _EnemyManager.GetComponent<EnemyController>().RowManager;
             }
-            // ¶¨Î»µØÃæÔ¼Êø
+            // 定位地面约束
             LeftBound = GameObject.Find("/TransObj/GroundBound/Right").transform;
-            // ¶¨Î»ËùÓÐÊÇµÄÕÙ»½
+            // 定位所有是的召唤
             if (ChildID != 0)
             {
                 foreach (GlobalData.EnemyData _Enemy in GlobalData.gEnemyData)
@@ -77,11 +77,11 @@ public class E_Ejection_Controller : EnemyBase
                     }
                 }
             }
-            // Çý¶¯Ô¤ÖÆÌå
+            // 驱动预制体
             ChildEnemyPrefab = Resources.Load("Prefabs/Enemys/" + ChildEnemyName, typeof(GameObject)) as GameObject;
             // »ñÈ¡Ôªµ
             FirePoint = gameObject.transform.FindChild("FirePoint").transform;
-            // Ê§È¥ÒõÓ°
+            // 失去阴影
             Destroy(shadow);
         }
     }
@@ -149,7 +149,7 @@ public class E_Ejection_Controller : EnemyBase
         GameObject child = Instantiate(ChildEnemyPrefab,
                     FirePoint.position, Quaternion.identity)
                     as GameObject;
-        // Èç¹ûµ±Ç°ÊÇÊ¾·¶
+        // 如果当前是示范
         if (gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
         {
             child.tag = "ShowEnemys";
@@ -158,7 +158,7 @@ public class E_Ejection_Controller : EnemyBase
         {
             child.tag = "EnemyRow_" + ChangeRow;
         }
-        // ´´½¨ÔÚ±³ºóµÄ¹Ö
+        // 创建在背后的怪
         child.layer = 12;
         SpriteInfo childInfo = child.GetComponent<SpriteInfo>();
         childInfo.Row = ChangeRow;

@@ -112,9 +112,9 @@ public class E_Fly_Controller : EnemyBase
         }
 
         if (ChangeToDead()) return;
-        // Éä»÷
+        // 射击
         if (other.gameObject.tag == "Attack") return;
-        // »¨Çî²»»áÊÜµ½¡°¸ø¶³¶ñÖâ¡± &&  Slow_Gravity
+        // 花穷不会受到“给冻恶肘” &&  Slow_Gravity
         if (other != null && other.gameObject.layer == 10 &&
             other.gameObject.GetComponent<SpriteInfo>().PlantType == "Freeze")
         {
@@ -182,7 +182,7 @@ public class E_Fly_Controller : EnemyBase
                     }
                     else if (other.gameObject.tag == "Poisoning" && other.gameObject.GetComponent<WeaponInfo>().Row == Row)
                     {
-                        // ÖÐ¶¾
+                        // 中毒
                         IsPoisoning = true;
                         Enemy_State = ENEMY_STATE.POISONING;
                     }
@@ -193,10 +193,10 @@ public class E_Fly_Controller : EnemyBase
         // The first same-row plant contacted becomes the eating target until it is destroyed.
         if (PlantCollider == null)
         {
-            // 9 »¨  10 Ö²Îï
+            // 9 花  10 植物
             if (other.gameObject.layer == 9 || other.gameObject.layer == 10)
             {
-                // ºóÆÚÐèÖØÐÂÅÐ¶Ï
+                // 后期需重新判断
                 if (other.gameObject.GetComponent<SpriteInfo>().Row == Row)
                 {
                     Enemy_State = ENEMY_STATE.EAT;

@@ -121,8 +121,7 @@ public class E_Pupa_Controller : EnemyBase {
                 }
             }
             _EnemyManager = GameObject.Find("EnemyManager");
-            tk2dSprite[] _sps;
-            _sps = gameObject.GetComponentsInChildren<tk2dSprite>();
+            tk2dSprite[] _sps = gameObject.GetComponentsInChildren<tk2dSprite>();
             foreach (tk2dSprite _sp in _sps)
             {
                 // Every child sprite takes the same sorting order, so the pupa's parts draw as one

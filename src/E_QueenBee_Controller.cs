@@ -184,8 +184,7 @@ public class E_QueenBee_Controller : EnemyBase {
             //中毒状态变绿
             if (IsPoisoning)
             {
-                tk2dSprite[] _sps;
-                _sps = gameObject.GetComponentsInChildren<tk2dSprite>();
+                tk2dSprite[] _sps = gameObject.GetComponentsInChildren<tk2dSprite>();
                 foreach (tk2dSprite _sp in _sps)
                 {
                     _sp.color = GameColors.Green();

@@ -514,8 +514,7 @@ public class EnemyBase:MonoBehaviour
 		GameData._GameLevelMarks += HP;
 		if(gameObject.GetComponent<SpriteInfo>().Golds > 0)
 		{
-			GameObject _Money;
-			_Money = (GameObject)Instantiate(MoneyPrefab , gameObject.transform.position + Vector3.left * 1.5f + Vector3.back * 2f, Quaternion.identity);
+			GameObject _Money = (GameObject)Instantiate(MoneyPrefab , gameObject.transform.position + Vector3.left * 1.5f + Vector3.back * 2f, Quaternion.identity);
 			_Money.GetComponent<GoldsScript>().Value = gameObject.GetComponent<SpriteInfo>().Golds;
 		}
 		if(gameObject.GetComponent<SpriteInfo>().BeanCount > 0)

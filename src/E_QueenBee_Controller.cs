@@ -135,11 +135,11 @@ public class E_QueenBee_Controller : EnemyBase {
             // the last one wins.
             if (ChildID != 0)
             {
-                foreach (GlobalData.EnemyData value in GlobalData.gEnemyData)
+                foreach (GlobalData.EnemyData enemyData in GlobalData.gEnemyData)
                 {
-                    if (value.ID == ChildID)
+                    if (enemyData.ID == ChildID)
                     {
-                        ChildEnemyName = value.PrefabName;
+                        ChildEnemyName = enemyData.PrefabName;
                     }
                 }
             }

@@ -58,7 +58,7 @@ public class GambleBetButton : MonoBehaviour {
 	}
 	private void OnClick()
 	{
-		if (GambleManager.getInstance().m_ForbidOP == true)
+		if (GambleManager.getInstance().m_ForbidOP)
 			return;
 		GambleManager.getInstance().ReFreshBetLabel();
 		// While a reward is pending, a click only collects it and places no bet.

@@ -73,7 +73,7 @@ public class GambleBoard : MonoBehaviour
 	public void OpenHelpBoard(bool b)
 	{
 		m_HelpBoard.SetActive(b);
-		if(b == true)
+		if(b)
 		{
 			InitHelpArea();
 		}
@@ -150,7 +150,7 @@ public class GambleBoard : MonoBehaviour
 
 		// During the first stage the interval shrinks by m_SubTime on each fixed step until it
 		// reaches m_MinTime, which speeds the spin up.
-		if(m_BeginOneStage == true)
+		if(m_BeginOneStage)
 		{
 			if(GambleManager.getInstance().m_IntervalTime > GambleManager.getInstance().m_MinTime)
 			{
@@ -161,11 +161,7 @@ public class GambleBoard : MonoBehaviour
 				m_BeginOneStage = false;
 			}
 		}
-		else if(m_BeginTwoStage == true)
-		{
-			
-		}
-		if(GambleManager.getInstance().BeginContect == true)
+		if(GambleManager.getInstance().BeginContect)
 		{
 			GambleManager.getInstance().ContectCurrentTime += Time.deltaTime;
 			// After 10 seconds of waiting for a connection, pending reward and bets are settled,

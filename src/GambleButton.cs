@@ -14,7 +14,7 @@ public class GambleButton : MonoBehaviour {
 	
 	void OnClick()
 	{
-		if (GambleManager.getInstance().m_ForbidOP == true)
+		if (GambleManager.getInstance().m_ForbidOP)
 			return;
 		// The action depends on the GameObject's name, so renaming a button in the scene breaks
 		// its case.

@@ -17,7 +17,7 @@ public class GambleItem : MonoBehaviour
     // Use this for initialization
     private void Awake()
     {
-        m_mark = (transform.FindChild("mark")).GetComponent<tk2dSprite>();
+        m_mark = transform.FindChild("mark").GetComponent<tk2dSprite>();
         // The mark starts hidden by colour; lit cells are shown by setting it white.
         m_mark.color = Color.clear;
     }

@@ -101,10 +101,6 @@ public class GambleManager
         {
             this.m_Board.PrepareUI();
         }
-        else
-        {
-
-        }
 
     }
     //开始游戏
@@ -366,11 +362,11 @@ public class GambleManager
         string scores;
         if (m_CurrentGamebleMod == GAMBLE_MOD.GAMBLE_MOD_MONEY)
         {
-            scores = ((int)(m_RewardNum / 100)).ToString();
+            scores = (m_RewardNum / 100).ToString();
         }
         else
         {
-            scores = ((int)(m_RewardNum)).ToString();
+            scores = m_RewardNum.ToString();
         }
 
         N_GuessBigOrSmall.AddValue("scores", scores);

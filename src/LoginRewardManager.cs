@@ -81,7 +81,7 @@ public class LoginRewardManager
 
         ngetRewardIndex = new NetBase(NetConfig.LoginRewardAdress);
         ngetRewardIndex.AddValue("userId", PlayerData.getInstance().m_Guid);
-        ngetRewardIndex.AddValue("channel", (UiProperties.ChannelNum));
+        ngetRewardIndex.AddValue("channel", UiProperties.ChannelNum);
         ngetRewardIndex.m_func = this._GetRewardIndexSuc;
         ngetRewardIndex.m_failfunc = this._GetRewardIndexFailed;
         ngetRewardIndex.send();

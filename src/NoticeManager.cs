@@ -46,7 +46,7 @@ public class NoticeManager
         }
 
         // Closing records m_show false even in offline mode.
-        if (b == false)
+        if (!b)
         {//关闭则记录为不显示
             m_show = b;
         }

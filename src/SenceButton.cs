@@ -75,7 +75,7 @@ public class SenceButton : MonoBehaviour
             gameObject.GetComponent<BoxCollider>().enabled = true;
         }
 
-        _Lock.gameObject.SetActive(b);
+        _Lock.SetActive(b);
 
     }
 

@@ -5,9 +5,9 @@ public class ShopNormalItem : ShopItemBase
     void Awake()
     {
 
-        _ItemNameLabel = transform.FindChild("ItemName").GetComponent<tk2dTextMesh>() as tk2dTextMesh;
-        _ItemTipsLabel = transform.FindChild("ItemTips").GetComponent<tk2dTextMesh>() as tk2dTextMesh;
-        _ItemPrice = transform.FindChild("BugButton/CostLabel").GetComponent<tk2dTextMesh>() as tk2dTextMesh;
+        _ItemNameLabel = transform.FindChild("ItemName").GetComponent<tk2dTextMesh>();
+        _ItemTipsLabel = transform.FindChild("ItemTips").GetComponent<tk2dTextMesh>();
+        _ItemPrice = transform.FindChild("BugButton/CostLabel").GetComponent<tk2dTextMesh>();
 
         _ItemIconSpr = transform.FindChild("ItemIcon").GetComponent<tk2dSprite>();
     }

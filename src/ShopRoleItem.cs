@@ -315,19 +315,19 @@ public class ShopRoleItem : ShopItemBase {
     {
         switch (m_data.ConditionType)
         {
-            case (ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_CHIPS):
+            case ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_CHIPS:
                 _tittle = UiProperties.GetDict("Shop_tips_01_name");
                 _tips = UiProperties.GetDict("Shop_tips_01_intro");
                 break;
-            case (ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_STAR):
+            case ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_STAR:
                 _tittle = UiProperties.GetDict("Shop_tips_02_name");
                 _tips = UiProperties.GetDict("Shop_tips_02_intro");
                 break;
-            case (ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_LEVEL):
+            case ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_LEVEL:
                 _tittle = UiProperties.GetDict("Shop_tips_03_name");
                 _tips = UiProperties.GetDict("Shop_tips_03_intro");
                 break;
-            case (ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_LEVELUP):
+            case ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_LEVELUP:
                 _tittle = UiProperties.GetDict("Shop_tips_04_name");
                 _tips = UiProperties.GetDict("Shop_tips_04_intro");
                 break;

@@ -17,10 +17,6 @@ public class StrengthenButton : MonoBehaviour
 	}
     void Start () 
 	{
-        if (transform.name == "StudyButton")
-        {
-           
-        }
     } 
 	
 	// Update is called once per frame

@@ -89,7 +89,7 @@ public class StrengthenManager
          Debug.Log(value);
          // Item with m_id 1 needs more owned characters than the current card slot value. For
          // example, with value 3, owning 3 is refused and owning 4 is allowed.
-         if (m_CurrentSeclectStrengthenItem.m_data.m_id == 1 && PlayerData.getInstance().m_PlantItemList.Count <= 0 + (int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT))
+         if (m_CurrentSeclectStrengthenItem.m_data.m_id == 1 && PlayerData.getInstance().m_PlantItemList.Count <= (int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT))
          {
              m_board.showCountNotEnough();
              return;

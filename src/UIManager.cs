@@ -105,7 +105,7 @@ public class UIManager
         {
             return false;
         }
-        else if (SeclectPlantManager.getInstance().m_CurrentSeclectObj.GetComponent<SeclectPlantItem>().m_ForbidOPME == true)
+        else if (SeclectPlantManager.getInstance().m_CurrentSeclectObj.GetComponent<SeclectPlantItem>().m_ForbidOPME)
         {
             return false;
         }

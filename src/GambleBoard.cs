@@ -166,7 +166,7 @@ public class GambleBoard : MonoBehaviour
 			GambleManager.getInstance().ContectCurrentTime += Time.deltaTime;
 			// After 10 seconds of waiting for a connection, pending reward and bets are settled,
 			// the screen closes and the network error shows.
-			if(GambleManager.getInstance().ContectCurrentTime >= 10.0f)
+			if(GambleManager.getInstance().ContectCurrentTime >= GambleManager.getInstance().ContectTimeOut)
 			{
 				if(GambleManager.getInstance().m_RewardNum >= 0)
 				{

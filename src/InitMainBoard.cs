@@ -11,7 +11,7 @@ public class InitMainBoard : MonoBehaviour {
         Debug.Log("InitMainBoard Awake!!!!");
         GameManager.getInstance().GameDataInit();
 
-        UIManager ui = UIManager.getInstance();
+        UIManager.getInstance();
 
     }
 	void Start () 

@@ -102,8 +102,7 @@ public class LoginRewardManager
         }
         else
         {
-            object jsonObject = Json.Deserialize(json);
-            Dictionary<string, object> dictionary = jsonObject as Dictionary<string, object>;
+            Dictionary<string, object> dictionary = Json.Deserialize(json) as Dictionary<string, object>;
             this.m_CorrectIndex = int.Parse(dictionary["cumulative"].ToString());
             m_board.Init(false);
             UIManager.getInstance().m_LockMap = true;
@@ -181,8 +180,7 @@ public class LoginRewardManager
         }
         else
         {
-            Dictionary<string, object> dic;
-            dic = Json.Deserialize(json) as Dictionary<string, object>;
+            Dictionary<string, object> dic = Json.Deserialize(json) as Dictionary<string, object>;
 
             if (dic.ContainsKey("gemIncrement"))
             {

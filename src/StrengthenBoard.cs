@@ -19,7 +19,6 @@ public class StrengthenBoard : MonoBehaviour
         // Runs before the board deactivates itself. The manager's first getInstance looks up
         // StudyButton by name, and GameObject.Find only finds active objects.
         StrengthenManager.getInstance().m_board = this;
-        List<StrengObj> strengthens = StrengthData.m_StrengthList;
         _TipsLabel = transform.FindChild("tips/tipsLabel").GetComponent<tk2dTextMesh>();
         _CostLabel = transform.FindChild("tips/CostLabel").GetComponent<tk2dTextMesh>();
         _LevelLabel = transform.FindChild("CurrentLevelLabel").GetComponent<tk2dTextMesh>();

@@ -46,7 +46,6 @@ public class UIManager
         m_MainCamera = GameObject.Find("tk2dCamera").GetComponent<tk2dCamera>();
         PlayerData.getInstance().LoadData();
 
-        NetTool nt = new NetTool();
         // Only asks for a server id when the player has none ("0") and the network is reachable.
         if (PlayerData.getInstance().m_Guid == "0" && Application.internetReachability != NetworkReachability.NotReachable)//如果没有guid就获得guid
         {

@@ -19,8 +19,8 @@ public class BeginGameManager {
         return m_Manager;
     }
 
-    public void show(bool b) {
-        if (b)
+    public void show(bool visible) {
+        if (visible)
         {
             m_Board.gameObject.SetActive(true);
             if (!UiProperties.IsSmallPack)
@@ -35,6 +35,6 @@ public class BeginGameManager {
         }
         // The map is locked exactly while the title board is shown; this overrides the assignment
         // above.
-        UIManager.getInstance().m_LockMap = b;
+        UIManager.getInstance().m_LockMap = visible;
     }
 }

@@ -21,12 +21,12 @@ public class CreatePlayerManager {
     /// <summary>
     /// Logs when no board is registered, but still throws on the next line.
     /// </summary>
-    public void Show(bool b) {
+    public void Show(bool show) {
         if (m_board == null)
         {
             Debug.Log("CreatePlayerBoard is null!");
         }
-        m_board.gameObject.SetActive(b);
+        m_board.gameObject.SetActive(show);
     }
 
     /// <summary>

@@ -47,10 +47,10 @@ public class GambleBetButton : MonoBehaviour {
 		}
 	}
 
-	public void SetActive(bool b)
+	public void SetActive(bool active)
 	{
 		// Turning the collider off stops clicks from reaching OnClick without hiding the button.
-		GetComponent<BoxCollider>().enabled = b;
+		GetComponent<BoxCollider>().enabled = active;
 	}
 	public void Win()
 	{

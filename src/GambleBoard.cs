@@ -70,10 +70,10 @@ public class GambleBoard : MonoBehaviour
 	{
 	}
 
-	public void OpenHelpBoard(bool b)
+	public void OpenHelpBoard(bool open)
 	{
-		m_HelpBoard.SetActive(b);
-		if(b)
+		m_HelpBoard.SetActive(open);
+		if(open)
 		{
 			InitHelpArea();
 		}

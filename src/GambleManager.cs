@@ -69,35 +69,35 @@ public class GambleManager
         }
         return m_Manager;
     }
-    public void ShowChooseMod(bool b)
+    public void ShowChooseMod(bool show)
     {
         if (this.m_ChooseModBoard == null)
         {
             Debug.Log("m_ChooseModBoard is null");
             return;
         }
-        if (b)
+        if (show)
         {
             _CurrRewardState = REWARDSTATE.REWARDSTATE_QUONDAM;
             this.m_Board.gameObject.SetActive(true);
             UIManager.getInstance().m_LockMap = true;
             this.m_Board.m_MainGambleObj.SetActive(false);
         }
-        this.m_ChooseModBoard.gameObject.SetActive(b);
+        this.m_ChooseModBoard.gameObject.SetActive(show);
         Debug.Log("m_ChooseModBoard.gameObject.SetActive(b)");
     }
     //界面是否显示
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (this.m_Board == null)
         {
             Debug.Log("GambleBoard is null");
             return;
         }
-        this.m_Board.gameObject.SetActive(b);
-        UIManager.getInstance().m_LockMap = b;
-        this.m_Board.m_MainGambleObj.SetActive(b);
-        if (b)
+        this.m_Board.gameObject.SetActive(show);
+        UIManager.getInstance().m_LockMap = show;
+        this.m_Board.m_MainGambleObj.SetActive(show);
+        if (show)
         {
             this.m_Board.PrepareUI();
         }

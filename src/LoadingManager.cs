@@ -16,10 +16,10 @@ public class LoadingManager
         }
         return m_Manager;
     }
-    public void Show(bool b)
+    public void Show(bool show)
     {
-        m_board.gameObject.SetActive(b);
-        UIManager.getInstance().m_LockMap = b;
+        m_board.gameObject.SetActive(show);
+        UIManager.getInstance().m_LockMap = show;
     }
 
 }

@@ -30,8 +30,8 @@ public class LoginRewardBoard : MonoBehaviour
         }
     }
 
-    public void SetIntroduce(string s)
+    public void SetIntroduce(string introduce)
     {
-        m_introduceLabel.text = s;
+        m_introduceLabel.text = introduce;
     }
 }

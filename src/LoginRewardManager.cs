@@ -23,7 +23,7 @@ public class LoginRewardManager
         }
         return m_manager;
     }
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
@@ -40,7 +40,7 @@ public class LoginRewardManager
             Debug.Log("Off_lineMod = true");
             return;
         }
-        if (b)//打开时候的逻辑
+        if (show)//打开时候的逻辑
         {
 
             //获取GM登录奖励
@@ -56,17 +56,17 @@ public class LoginRewardManager
             }
             else
             {
-                m_board.gameObject.SetActive(b);
+                m_board.gameObject.SetActive(show);
                 m_Show = true;
                 m_board.Init(true);
-                UIManager.getInstance().m_LockMap = b;
+                UIManager.getInstance().m_LockMap = show;
             }
         }
         else//关闭时逻辑
         {
             m_Show = false;
-            m_board.gameObject.SetActive(b);
-            UIManager.getInstance().m_LockMap = b;
+            m_board.gameObject.SetActive(show);
+            UIManager.getInstance().m_LockMap = show;
         }
     }
     //登录时每日领取

@@ -44,10 +44,10 @@ public class MapArrow : MonoBehaviour
         
     }
 
-    public void SetTargetPos(Transform t)
+    public void SetTargetPos(Transform target)
     {
         transform.position = _SrcPos;
-        lastUnlockedTransform = t;
+        lastUnlockedTransform = target;
         _begin = true;
     }
 

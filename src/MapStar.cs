@@ -26,13 +26,13 @@ public class MapStar : MonoBehaviour {//星星和星星背景
 	
 	}
 
-    public void ShowStar(Boolean b)
+    public void ShowStar(Boolean show)
     {
-        star.SetActive(b);
+        star.SetActive(show);
     }
 
-    public void ShowStarBg(Boolean b)
+    public void ShowStarBg(Boolean show)
     {
-        starbg.SetActive(b);
+        starbg.SetActive(show);
     }
 }

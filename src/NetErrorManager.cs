@@ -23,7 +23,7 @@ public class NetErrorManager
         return m_manager;
     }
 
-    public void Show(Boolean b)
+    public void Show(Boolean show)
     {
         if (m_board == null)
         {
@@ -31,8 +31,8 @@ public class NetErrorManager
             return;
         }
         // The map is locked while the popup is showing.
-        UIManager.getInstance().m_LockMap = b;
-        m_board.gameObject.SetActive(b);
+        UIManager.getInstance().m_LockMap = show;
+        m_board.gameObject.SetActive(show);
     }
   
 }

@@ -25,7 +25,7 @@ public class NewPlayerCardManager
         return m_Manager;
     }
 
-    public void Show(Boolean b)
+    public void Show(Boolean show)
     {
         if (m_board == null)
         {
@@ -33,12 +33,12 @@ public class NewPlayerCardManager
             return;
         }
 
-        if (b)
+        if (show)
         {          
             m_board.Init();          
         }
         
-        m_board.gameObject.SetActive(b);
+        m_board.gameObject.SetActive(show);
     }
 
     //领取新手卡

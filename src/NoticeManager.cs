@@ -31,7 +31,7 @@ public class NoticeManager
         return m_manager;
     }
 
-    public void Show(Boolean b)
+    public void Show(Boolean show)
     {
         if (m_board == null)
         {
@@ -46,9 +46,9 @@ public class NoticeManager
         }
 
         // Closing records m_show false even in offline mode.
-        if (!b)
+        if (!show)
         {//关闭则记录为不显示
-            m_show = b;
+            m_show = show;
         }
 
         if (UiProperties.Off_lineMod)
@@ -57,13 +57,13 @@ public class NoticeManager
             return;
         }
 
-        UIManager.getInstance().m_LockMap = b;
-        if (b)
+        UIManager.getInstance().m_LockMap = show;
+        if (show)
         {
             // Notices already fetched are shown without another request.
             if (m_board.m_NoticeArea.ContentLayoutContainer.ItemCount > 0)
             {//已经初始化界面则不用初始化了
-                m_board.gameObject.SetActive(b);
+                m_board.gameObject.SetActive(show);
             }
             else
             {
@@ -77,7 +77,7 @@ public class NoticeManager
         }
         else
         {
-            m_board.gameObject.SetActive(b);
+            m_board.gameObject.SetActive(show);
         }
     }
 

@@ -60,9 +60,9 @@ public class SenceButton : MonoBehaviour
     /// Locking tints the icon, disables the collider so clicks stop, and shows the lock mark;
     /// unlocking reverses all three.
     /// </summary>
-    public void SetLock(bool b)
+    public void SetLock(bool locked)
     {
-        if(b)
+        if(locked)
         {
             _Icon.color = UiStyle.MapLevelLockColor;
 
@@ -75,7 +75,7 @@ public class SenceButton : MonoBehaviour
             gameObject.GetComponent<BoxCollider>().enabled = true;
         }
 
-        _Lock.SetActive(b);
+        _Lock.SetActive(locked);
 
     }
 

@@ -25,7 +25,7 @@ public class SetGameManager {
     /// =================
     /// 外部接口
     /// =================
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
@@ -33,14 +33,14 @@ public class SetGameManager {
             return;
         }
         // Init runs before activation, so the panel shows fresh values when it appears.
-        if(b)
+        if(show)
         {
             m_board.Init();
 
             
         }
 
-        m_board.gameObject.SetActive(b);
+        m_board.gameObject.SetActive(show);
 
 
 

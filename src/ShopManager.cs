@@ -26,16 +26,16 @@ public class ShopManager
         }
         return m_manager;
     }
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board==null)
         {
             Debug.Log("m_board is null");
             return;
         }
-        m_board.gameObject.SetActive(b);
+        m_board.gameObject.SetActive(show);
 
-        if (b)
+        if (show)
         {
             m_board.Init();
             m_board.m_GoldShopOBJ.SetActive(false);
@@ -49,8 +49,8 @@ public class ShopManager
         {
             _CurShopType = SHOPTYPE.NONE;
         }
-        GameData._PlayerPause = b;
-        UIManager.getInstance().m_LockMap = b;
+        GameData._PlayerPause = show;
+        UIManager.getInstance().m_LockMap = show;
     }
 
     public void OpenShop(SHOPTYPE type)
@@ -97,9 +97,9 @@ public class ShopManager
         m_board.m_DiamondNotEnough.SetActive(true);
     }
 
-    public void ShowBuyConditionNotEnough(bool b, string tittle, string tips, string cost)
+    public void ShowBuyConditionNotEnough(bool show, string tittle, string tips, string cost)
     {
-        if (b)
+        if (show)
         {
             m_board.ShowBuyConditionNotEnough(tittle, tips, cost);
 

@@ -28,37 +28,37 @@ public class StrengthenManager
         return m_manager;
     }
 
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
             Debug.Log("StrengthenBoard is null");
             return;
         }
-        m_board.gameObject.SetActive(b);
-        if (b)
+        m_board.gameObject.SetActive(show);
+        if (show)
         {
             m_board.Init();
         }
         // The map stays locked for as long as the board is open.
-        UIManager.getInstance().m_LockMap = b;
+        UIManager.getInstance().m_LockMap = show;
     }
 
     /// <summary>
     /// Deselects the previous item before selecting the new one. Re-selecting the same item leaves
     /// it selected.
     /// </summary>
-    public void SetCurrentSeclectItem(StrengthenItem s)
+    public void SetCurrentSeclectItem(StrengthenItem item)
     {
         if (m_CurrentSeclectStrengthenItem != null)
         {
             m_CurrentSeclectStrengthenItem.SetSeclected(false);
-            s.SetSeclected(true);
-            m_CurrentSeclectStrengthenItem = s;
+            item.SetSeclected(true);
+            m_CurrentSeclectStrengthenItem = item;
         }
         else
         {
-            m_CurrentSeclectStrengthenItem = s;
+            m_CurrentSeclectStrengthenItem = item;
             m_CurrentSeclectStrengthenItem.SetSeclected(true);
         }
         m_board.SetSeclectItemData();
@@ -111,11 +111,11 @@ public class StrengthenManager
     /// m_ChildID holds up to two 1-based list indices as decimal digits. For example, 23 unlocks
     /// items 2 and 3, and 5 unlocks only item 5. With two digits, the right digit must be nonzero.
     /// </summary>
-    public void OpenNextTechnology(StrengthenItem s)
+    public void OpenNextTechnology(StrengthenItem item)
     {
-        if (PlayerData.getInstance().GetStrengthLevel(s.m_data.m_StrengthTpye) >= s.m_data.m_LimtLevelOpen)
+        if (PlayerData.getInstance().GetStrengthLevel(item.m_data.m_StrengthTpye) >= item.m_data.m_LimtLevelOpen)
         {
-            int id = s.m_data.m_ChildID;
+            int id = item.m_data.m_ChildID;
             if (id > 0)
             {
                 int left = id/10;
@@ -130,8 +130,8 @@ public class StrengthenManager
                     left = right;
                     m_board.m_StrengthItemList[left - 1].GetComponent<StrengthenItem>().SetCanLevelUp();
                 }
-                s.SetArrowsActive();
-                s.m_openNext = true;
+                item.SetArrowsActive();
+                item.m_openNext = true;
             }             
         }
     }

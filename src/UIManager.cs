@@ -128,9 +128,9 @@ public class UIManager
     {
         SeclectPlantManager.getInstance().m_CurrentSeclectObj.GetComponent<SeclectPlantItem>().CalculateCD();
     }
-    public void ShowResult(F_Result r)
+    public void ShowResult(F_Result result)
     {
-        ResultManager.getInstance().show(r);
+        ResultManager.getInstance().show(result);
     }
     public void ReduceLife()
     {

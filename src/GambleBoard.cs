@@ -85,8 +85,8 @@ public class GambleBoard : MonoBehaviour
 		if (m_HelpArea.ContentLayoutContainer.ItemCount <= 0)
         {
             m_HelpLabel.text = UiProperties.GetDict ("FruitMachine_intro");
-            tk2dUILayout go = Instantiate(m_HelpLabelObj) as tk2dUILayout;
-            m_HelpArea.ContentLayoutContainer.AddLayoutAtIndex(go, tk2dUILayoutItem.FixedSizeLayoutItem(), m_HelpArea.ContentLayoutContainer.ItemCount);
+            tk2dUILayout helpLayout = Instantiate(m_HelpLabelObj) as tk2dUILayout;
+            m_HelpArea.ContentLayoutContainer.AddLayoutAtIndex(helpLayout, tk2dUILayoutItem.FixedSizeLayoutItem(), m_HelpArea.ContentLayoutContainer.ItemCount);
         }
         m_HelpArea.ContentLength = m_HelpArea.MeasureContentLength();
 	}

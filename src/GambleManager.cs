@@ -111,30 +111,30 @@ public class GambleManager
             PlayerData.getInstance().GetPlayerGuid(this.BeginGamble);
             return;
         }
-        int num = 0;
+        int totalBet = 0;
         for (int i = 0; i < 8; i++)
         {
-            num += m_BetList[i];
+            totalBet += m_BetList[i];
         }
-        if (num <= 0)
+        if (totalBet <= 0)
         {
             return;
         }
 
 
-        NetBase Nbegin = new NetBase(NetConfig.GambleBeginAdress);
-        Nbegin.AddValue("userId", PlayerData.getInstance().m_Guid.ToString());
-        Nbegin.AddValue("int1", this.m_BetList[0].ToString());
-        Nbegin.AddValue("int2", this.m_BetList[1].ToString());
-        Nbegin.AddValue("int3", this.m_BetList[2].ToString());
-        Nbegin.AddValue("int4", this.m_BetList[3].ToString());
-        Nbegin.AddValue("int5", this.m_BetList[4].ToString());
-        Nbegin.AddValue("int6", this.m_BetList[5].ToString());
-        Nbegin.AddValue("int7", this.m_BetList[6].ToString());
-        Nbegin.AddValue("int8", this.m_BetList[7].ToString());
-        Nbegin.AddValue("type", ((int)this.m_CurrentGamebleMod).ToString());
-        Nbegin.m_func = this.BeginGambleSuc;
-        Nbegin.send();
+        NetBase beginRequest = new NetBase(NetConfig.GambleBeginAdress);
+        beginRequest.AddValue("userId", PlayerData.getInstance().m_Guid.ToString());
+        beginRequest.AddValue("int1", this.m_BetList[0].ToString());
+        beginRequest.AddValue("int2", this.m_BetList[1].ToString());
+        beginRequest.AddValue("int3", this.m_BetList[2].ToString());
+        beginRequest.AddValue("int4", this.m_BetList[3].ToString());
+        beginRequest.AddValue("int5", this.m_BetList[4].ToString());
+        beginRequest.AddValue("int6", this.m_BetList[5].ToString());
+        beginRequest.AddValue("int7", this.m_BetList[6].ToString());
+        beginRequest.AddValue("int8", this.m_BetList[7].ToString());
+        beginRequest.AddValue("type", ((int)this.m_CurrentGamebleMod).ToString());
+        beginRequest.m_func = this.BeginGambleSuc;
+        beginRequest.send();
 
         m_ForbidOP = true;
 
@@ -207,15 +207,15 @@ public class GambleManager
         }
 
         int pos1 = -1, pos2 = -1;
-        foreach (GambleItem GI in this.m_Board.m_GambleItemList)
+        foreach (GambleItem item in this.m_Board.m_GambleItemList)
         {
-            if (GI.m_ItemId == id1)
+            if (item.m_ItemId == id1)
             {
-                pos1 = GI.m_PosIndex;
+                pos1 = item.m_PosIndex;
             }
-            if (result.Length == 2 && GI.m_ItemId == id2)
+            if (result.Length == 2 && item.m_ItemId == id2)
             {
-                pos2 = GI.m_PosIndex;
+                pos2 = item.m_PosIndex;
             }
         }
 
@@ -315,19 +315,19 @@ public class GambleManager
             return;
         }
 
-        int oddNum = 0;
+        int halfReward = 0;
         //如果是奇数，把多于的部分给用户
 
-        oddNum = m_RewardNum / 2;
-        m_RewardNum -= oddNum;
+        halfReward = m_RewardNum / 2;
+        m_RewardNum -= halfReward;
         if (this.m_CurrentGamebleMod == GAMBLE_MOD.GAMBLE_MOD_DIAMOND)
         {
-            PlayerData.getInstance().m_Diamond += oddNum;
+            PlayerData.getInstance().m_Diamond += halfReward;
             this.m_Board.m_SouceNumLabel.text = PlayerData.getInstance().m_Diamond.ToString();
         }
         else
         {
-            PlayerData.getInstance().m_Money += oddNum;
+            PlayerData.getInstance().m_Money += halfReward;
             this.m_Board.m_SouceNumLabel.text = PlayerData.getInstance().m_Money.ToString();
         }
         this.m_Board.m_RewardLabel.text = m_RewardNum.ToString();
@@ -357,8 +357,8 @@ public class GambleManager
 
         isHaveResult = false;
 
-        NetBase N_GuessBigOrSmall = new NetBase(NetConfig.GambleBeginGuessBigOrSmallAdress);
-        N_GuessBigOrSmall.AddValue("userId", PlayerData.getInstance().m_Guid);
+        NetBase guessRequest = new NetBase(NetConfig.GambleBeginGuessBigOrSmallAdress);
+        guessRequest.AddValue("userId", PlayerData.getInstance().m_Guid);
         string scores;
         if (m_CurrentGamebleMod == GAMBLE_MOD.GAMBLE_MOD_MONEY)
         {
@@ -369,12 +369,12 @@ public class GambleManager
             scores = m_RewardNum.ToString();
         }
 
-        N_GuessBigOrSmall.AddValue("scores", scores);
-        N_GuessBigOrSmall.AddValue("stakes", ((int)m_SeclectBigOrSmall).ToString());
-        N_GuessBigOrSmall.AddValue("type", ((int)m_CurrentGamebleMod).ToString());
+        guessRequest.AddValue("scores", scores);
+        guessRequest.AddValue("stakes", ((int)m_SeclectBigOrSmall).ToString());
+        guessRequest.AddValue("type", ((int)m_CurrentGamebleMod).ToString());
 
-        N_GuessBigOrSmall.m_func = this._GuessBigOrSmallCallBack;
-        N_GuessBigOrSmall.send();
+        guessRequest.m_func = this._GuessBigOrSmallCallBack;
+        guessRequest.send();
 
         BeginContect = true;
         ContectCurrentTime = 0f;

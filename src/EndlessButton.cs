@@ -17,9 +17,9 @@ public class EndlessButton : MonoBehaviour {
     /// </summary>
     void OnClick() {
 
-        GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/UI/ConstructBoard"));
-        go.GetComponent<ConstructBoard>().m_TittleKey = "Construct_01_name";
-        go.GetComponent<ConstructBoard>().m_TipsKey = "Construct_01_intro";
-        go.GetComponent<ConstructBoard>().Init("Construct_01_name", "Construct_01_intro");
+        GameObject constructBoard = (GameObject)Instantiate(Resources.Load("Prefabs/UI/ConstructBoard"));
+        constructBoard.GetComponent<ConstructBoard>().m_TittleKey = "Construct_01_name";
+        constructBoard.GetComponent<ConstructBoard>().m_TipsKey = "Construct_01_intro";
+        constructBoard.GetComponent<ConstructBoard>().Init("Construct_01_name", "Construct_01_intro");
     }
 }

@@ -9,14 +9,14 @@ public class FlashButton : MonoBehaviour
     public tk2dSprite m_FlashSpr;
     private float allTime = 1.5f;
     private float CurrentTime;
-    private string pname = string.Empty;
+    private string parentName = string.Empty;
 
     // Use this for initialization
     void Awake()
     {
         // The parent's name chooses which flag to watch, so renaming the parent object changes the
         // behaviour.
-        pname = transform.parent.name;
+        parentName = transform.parent.name;
     }
 
     void Start()
@@ -27,7 +27,7 @@ public class FlashButton : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (pname == "IntoStrengthButton")
+        if (parentName == "IntoStrengthButton")
         {
             if (StrengthenManager.getInstance().m_HaveOpen)
             {

@@ -21,7 +21,7 @@ public class InitMainBoard : MonoBehaviour {
         LoadingManager.getInstance().Show(false);
 
         UIManager.getInstance().m_CurrentUiState = GameUiState.GameUiState_MainBoard;
-        SoundController SCTemp = GameObject.Find("SoundManager").GetComponent<SoundController>();
+        SoundController soundManager = GameObject.Find("SoundManager").GetComponent<SoundController>();
 
         //解锁按钮缓存
         m_sence1.SetLock(false);
@@ -81,8 +81,8 @@ public class InitMainBoard : MonoBehaviour {
 	}
     private void invokeMusic1()
     {
-        SoundController SCTemp = GameObject.Find("SoundManager").GetComponent<SoundController>();
-        SCTemp.Loop_Music(SoundController.m_MapMusic1);
+        SoundController soundManager = GameObject.Find("SoundManager").GetComponent<SoundController>();
+        soundManager.Loop_Music(SoundController.m_MapMusic1);
     }
 
     public void SendLog()

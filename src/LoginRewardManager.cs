@@ -121,35 +121,35 @@ public class LoginRewardManager
 
         //发放奖品
 
-        foreach (LoginRewardItem LRI in m_board.m_LoginRewardItemList)
+        foreach (LoginRewardItem item in m_board.m_LoginRewardItemList)
         {
-            if (LRI.m_CurrentGetObj.activeSelf)
+            if (item.m_CurrentGetObj.activeSelf)
             {
-                switch (LRI.m_data.ItemID)
+                switch (item.m_data.ItemID)
                 {
                     //关都金币
                     case 100:
 
-                        PlayerData.getInstance().m_Money += LRI.m_data.RewardNum;
+                        PlayerData.getInstance().m_Money += item.m_data.RewardNum;
 
                         break;
                     //关都钻石
                     case 200:
 
-                        PlayerData.getInstance().m_Diamond += LRI.m_data.RewardNum;
+                        PlayerData.getInstance().m_Diamond += item.m_data.RewardNum;
 
                         break;
                     //关都植物种子
                     default:
 
-                        if (PlayerData.getInstance().m_PlantChipsItemDic.ContainsKey(LRI.m_data.ItemID))
+                        if (PlayerData.getInstance().m_PlantChipsItemDic.ContainsKey(item.m_data.ItemID))
                         {
-                            PlayerData.getInstance().m_PlantChipsItemDic[LRI.m_data.ItemID] += LRI.m_data.RewardNum;
+                            PlayerData.getInstance().m_PlantChipsItemDic[item.m_data.ItemID] += item.m_data.RewardNum;
 
                         }
                         else
                         {
-                            PlayerData.getInstance().m_PlantChipsItemDic.Add(LRI.m_data.ItemID, LRI.m_data.RewardNum);
+                            PlayerData.getInstance().m_PlantChipsItemDic.Add(item.m_data.ItemID, item.m_data.RewardNum);
                         }
 
                         break;

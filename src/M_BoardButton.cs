@@ -54,8 +54,8 @@ public class M_BoardButton : MonoBehaviour
             case "IntoGambleButton":
                 if (!UIManager.getInstance().m_nettesting)
                 {
-                    SoundController SCTemp=GameObject.Find("SoundManager").GetComponent<SoundController>();
-                    SCTemp.Stop_Music();
+                    SoundController musicManager=GameObject.Find("SoundManager").GetComponent<SoundController>();
+                    musicManager.Stop_Music();
                     
                     UIManager.getInstance().m_nettesting = true;
                     NetTool gambleTool = new NetTool();
@@ -64,11 +64,11 @@ public class M_BoardButton : MonoBehaviour
                 }
                 break;
         }
-        SoundController GC = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        GC.Play_A_Sound(SoundController.m_Click);
+        SoundController soundManager = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        soundManager.Play_A_Sound(SoundController.m_Click);
     }
 
-    private void AA(bool b)
+    private void ShowNotice(bool connected)
     {
         NoticeManager.getInstance().Show(true);
     }

@@ -40,12 +40,12 @@ public class M_UpBoard : MonoBehaviour
 
         // This is integer arithmetic before the float assignment: with 164, exp 50 and need 200 it
         // gives 41.
-        float scalenum = m_ExpSprMaxLength * (PlayerData.getInstance().m_Exp) / GlobalData.gLvData[PlayerData.getInstance().m_LevelUp - 1].Exp;
+        float barWidth = m_ExpSprMaxLength * (PlayerData.getInstance().m_Exp) / GlobalData.gLvData[PlayerData.getInstance().m_LevelUp - 1].Exp;
         // Kept at least 8 wide so an empty bar still draws.
-        if (scalenum < 8)
+        if (barWidth < 8)
         {
-            scalenum = 8;
+            barWidth = 8;
         }
-        m_ExpSpr.dimensions = new Vector2(scalenum, m_ExpSpr.dimensions.y);
+        m_ExpSpr.dimensions = new Vector2(barWidth, m_ExpSpr.dimensions.y);
     }
 }

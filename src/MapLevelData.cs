@@ -91,9 +91,9 @@ public class BuildMapLevelDataConfigurations
             MapLevelDataItem item = ConfigXml.Row<MapLevelDataItem>(node);
             foreach (XmlNode star in node.SelectNodes("Star"))
             {
-                StarData sd = ConfigXml.Row<StarData>(star);
-                ConfigXml.Fill(sd.m_ClipDropList, star, "ClipDrop");
-                item.m_StarDataList.Add(sd);
+                StarData starData = ConfigXml.Row<StarData>(star);
+                ConfigXml.Fill(starData.m_ClipDropList, star, "ClipDrop");
+                item.m_StarDataList.Add(starData);
             }
             MapLevelData.m_MapLevelDataDic.Add(item.m_ID, item);
         }

@@ -39,10 +39,10 @@ public class NewPlayerBoard : MonoBehaviour
 
         foreach (NewPlayerCardItemData item in NewPlayerCardData.ItemList)
         {//实例化listpanel中的每个listitem
-            tk2dUILayout _tUILayout = Instantiate(m_baseObj) as tk2dUILayout;
-            _tUILayout.gameObject.GetComponent<NewPlayerItem>().ReFresh(item);
+            tk2dUILayout itemLayout = Instantiate(m_baseObj) as tk2dUILayout;
+            itemLayout.gameObject.GetComponent<NewPlayerItem>().ReFresh(item);
             m_Area.ContentLayoutContainer.AddLayoutAtIndex(
-                                        _tUILayout,//视图
+                                        itemLayout,//视图
                                         tk2dUILayoutItem.FixedSizeLayoutItem(),//适配
                                         m_Area.ContentLayoutContainer.ItemCount );//相对位置
         }

@@ -55,11 +55,11 @@ public class NewPlayerCardManager
         // An empty code sends nothing, and the field is cleared as soon as the request goes out.
         if (m_board.m_InputLabel.text != string.Empty)
         {
-            NetBase _tNetBase = new NetBase(NetConfig.NewPlayerRewardAdress);
-            _tNetBase.AddValue("userId", PlayerData.getInstance().m_Guid);
-            _tNetBase.AddValue("code", m_board.m_InputLabel.text);
-            _tNetBase.m_func = (json) => { _GetNewCardCallback(json); };
-            _tNetBase.send();
+            NetBase request = new NetBase(NetConfig.NewPlayerRewardAdress);
+            request.AddValue("userId", PlayerData.getInstance().m_Guid);
+            request.AddValue("code", m_board.m_InputLabel.text);
+            request.m_func = (json) => { _GetNewCardCallback(json); };
+            request.send();
 
             m_board.m_InputLabel.text = string.Empty;
         }

@@ -39,10 +39,10 @@ public class NoticeBoard : MonoBehaviour
             m_BaseTextItem.transform.FindChild("title").GetComponent<tk2dTextMesh>().text = item.m_title;
             m_BaseTextItem.transform.FindChild("content").GetComponent<tk2dTextMesh>().text = item.m_content;
         
-            tk2dUILayout _tUILayout = Instantiate(m_BaseTextItem) as tk2dUILayout;
+            tk2dUILayout noticeLayout = Instantiate(m_BaseTextItem) as tk2dUILayout;
      
             m_NoticeArea.ContentLayoutContainer.AddLayoutAtIndex(
-                _tUILayout,//视图
+                noticeLayout,//视图
                 tk2dUILayoutItem.FixedSizeLayoutItem(),//适配
                 m_NoticeArea.ContentLayoutContainer.ItemCount);//相对位置
         }

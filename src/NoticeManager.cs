@@ -90,11 +90,11 @@ public class NoticeManager
             return;
         }
 
-        NetBase _tNetBase = new NetBase(NetConfig.NoticeAdress);
-        _tNetBase.AddValue("userId", PlayerData.getInstance().m_Guid);
-        _tNetBase.m_func = (json)=> {_GetNoticeSuc(json);};
+        NetBase request = new NetBase(NetConfig.NoticeAdress);
+        request.AddValue("userId", PlayerData.getInstance().m_Guid);
+        request.m_func = (json)=> {_GetNoticeSuc(json);};
         m_getting = true;
-        _tNetBase.send();
+        request.send();
     }
 
     private void _GetNoticeSuc(String json)
@@ -103,13 +103,13 @@ public class NoticeManager
         m_getting = false;
         m_NoticeList.Clear();
         var data = MiniJSON.Json.Deserialize(json) as List<object>;
-        NoticeData _tNoticeData;
-        foreach (object o in data)
+        NoticeData notice;
+        foreach (object entry in data)
         {
-            _tNoticeData = new NoticeData();
-            _tNoticeData.m_title = (o as Dictionary<string, object>)["title"].ToString();
-            _tNoticeData.m_content = (o as Dictionary<string , object>)["content"].ToString();
-            m_NoticeList.Add(_tNoticeData);
+            notice = new NoticeData();
+            notice.m_title = (entry as Dictionary<string, object>)["title"].ToString();
+            notice.m_content = (entry as Dictionary<string , object>)["content"].ToString();
+            m_NoticeList.Add(notice);
         }
 
         m_board.SetNoticeBoard();

@@ -42,9 +42,9 @@ public class SenceButton : MonoBehaviour
 
                 // The third region also opens an information board from Resources with its title
                 // and text keys before switching.
-                GameObject obj = Instantiate(Resources.Load("Prefabs/UI/ConstructBoard")) as GameObject;
-                obj.GetComponent<ConstructBoard>().m_TittleKey = "Construct_02_name";
-                obj.GetComponent<ConstructBoard>().m_TipsKey = "Construct_02_intro";
+                GameObject constructBoard = Instantiate(Resources.Load("Prefabs/UI/ConstructBoard")) as GameObject;
+                constructBoard.GetComponent<ConstructBoard>().m_TittleKey = "Construct_02_name";
+                constructBoard.GetComponent<ConstructBoard>().m_TipsKey = "Construct_02_intro";
                 
                 MapManager.getInstance().OpenMapSence(MAP_SENCE_TYPE.MAP_SENCE_TYPE_THREE);
 
@@ -52,8 +52,8 @@ public class SenceButton : MonoBehaviour
         }
 
         // Click sound plays even if the name matches no case.
-        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        sc.Play_A_Sound(SoundController.m_Click);
+        SoundController soundManager = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        soundManager.Play_A_Sound(SoundController.m_Click);
     }
 
     /// <summary>

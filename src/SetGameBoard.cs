@@ -56,9 +56,9 @@ public class SetGameBoard : MonoBehaviour {
         if (m_AboutScrollableArea.ContentLayoutContainer.ItemCount <= 0)
         {
             m_AboutLabel.text = UiProperties.GetDict("Copyright");
-            tk2dUILayout tmp1 = Instantiate(m_BaseObj) as tk2dUILayout;
+            tk2dUILayout aboutLayout = Instantiate(m_BaseObj) as tk2dUILayout;
 
-            m_AboutScrollableArea.ContentLayoutContainer.AddLayoutAtIndex(tmp1, tk2dUILayoutItem.FixedSizeLayoutItem(), m_AboutScrollableArea.ContentLayoutContainer.ItemCount);
+            m_AboutScrollableArea.ContentLayoutContainer.AddLayoutAtIndex(aboutLayout, tk2dUILayoutItem.FixedSizeLayoutItem(), m_AboutScrollableArea.ContentLayoutContainer.ItemCount);
         }
 
         // Scroll length is remeasured on every open to fit the content.

@@ -18,8 +18,8 @@ public class SetGameButton : MonoBehaviour {
     void OnClick()
     {
 
-        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        sc.Play_A_Sound(SoundController.m_Click);
+        SoundController soundManager = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        soundManager.Play_A_Sound(SoundController.m_Click);
 
         SetGameManager.getInstance().Show(false);
     }

@@ -109,12 +109,12 @@ public class ShopRoleItem : ShopItemBase {
                     _ChipConditionObj.SetActive(true);
                     // A chip ID the player has never collected counts as 0. For example, needing
                     // 30 chips shows "0/30".
-                    int num = 0;
+                    int ownedChips = 0;
                     if (PlayerData.getInstance().m_PlantChipsItemDic.ContainsKey(m_data.ChipID))
                     {
-                        num = PlayerData.getInstance().m_PlantChipsItemDic[m_data.ChipID];
+                        ownedChips = PlayerData.getInstance().m_PlantChipsItemDic[m_data.ChipID];
                     }
-                    _ChipNumLabel.text = num.ToString() + "/" + m_data.ChipCount.ToString();
+                    _ChipNumLabel.text = ownedChips.ToString() + "/" + m_data.ChipCount.ToString();
                     break;
                 }
             case ROLEGOODS_UNLOCKTYPE.ROLEGOODS_UNLOCKTYPE_STAR:

@@ -34,8 +34,8 @@ public class StrengthenButton : MonoBehaviour
         {
             return;
         }
-        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        sc.Play_A_Sound(SoundController.m_Click);
+        SoundController soundManager = GameObject.Find("/SoundManager").GetComponent<SoundController>();
+        soundManager.Play_A_Sound(SoundController.m_Click);
         if (transform.name == "ClostButton")
         {
             StrengthenManager.getInstance().Show(false);

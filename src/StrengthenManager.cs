@@ -147,8 +147,8 @@ public class StrengthenManager
     }
     public void GuideStudyCardSlot()
     {
-        StrengthenButton sb = m_board.transform.FindChild("StudyButton").GetComponent<StrengthenButton>();
-        sb.OnClick();
+        StrengthenButton studyButton = m_board.transform.FindChild("StudyButton").GetComponent<StrengthenButton>();
+        studyButton.OnClick();
         // Advances the guide id by one.
         PlayerData.getInstance().m_GuideID++;
     }

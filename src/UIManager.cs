@@ -83,15 +83,15 @@ public class UIManager
         F_UpManager.getInstance().Show(true);
         F_GroudManger.getInstance().Show(true);
 
-        foreach (GameObject go in F_LeftManager.getInstance().m_board.m_LeftGameObjList)
+        foreach (GameObject slot in F_LeftManager.getInstance().m_board.m_LeftGameObjList)
         {
-            go.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetComponentEnabled(true);
+            slot.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetComponentEnabled(true);
             // Through guide step 20 plant icons can't be dragged.
             if (PlayerData.getInstance().m_GuideID <=20)
             {
-                go.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetUIDragItemEnabled(false);
+                slot.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetUIDragItemEnabled(false);
             }else
-            go.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetUIDragItemEnabled(true);
+            slot.transform.FindChild("Basefrontobj(Clone)/moveIcon").GetComponent<MovePlantIcon>().SetUIDragItemEnabled(true);
         }
         SeclectPlantManager.getInstance().m_CurrentSeclectObj = null;
         GameObject.Find("SceneManager").GetComponent<PlaceOnGround>().DisableGroundClipFinger();

@@ -90,7 +90,7 @@ public class BeginAnimation : MonoBehaviour {
         else
         {
             currentTime += Time.deltaTime;
-            if (_fadeHode == false)
+            if (!_fadeHode)
             {
                 if (currentTime > _textTime+_startTime)
                 {

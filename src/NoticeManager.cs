@@ -103,10 +103,9 @@ public class NoticeManager
         m_getting = false;
         m_NoticeList.Clear();
         var data = MiniJSON.Json.Deserialize(json) as List<object>;
-        NoticeData notice;
         foreach (object entry in data)
         {
-            notice = new NoticeData();
+            NoticeData notice = new NoticeData();
             notice.m_title = (entry as Dictionary<string, object>)["title"].ToString();
             notice.m_content = (entry as Dictionary<string , object>)["content"].ToString();
             m_NoticeList.Add(notice);

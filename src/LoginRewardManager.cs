@@ -10,8 +10,8 @@ public class LoginRewardManager
     public LoginRewardBoard m_board;
     public int m_CorrectIndex;
     public bool m_Show;
-    private NetBase ngetRewardIndex;
-    private NetBase ngetGMRewardIndex;
+    private NetBase _rewardIndexRequest;
+    private NetBase _gmRewardRequest;
     private LoginRewardManager()
     {
     }
@@ -79,12 +79,12 @@ public class LoginRewardManager
         }
 
 
-        ngetRewardIndex = new NetBase(NetConfig.LoginRewardAdress);
-        ngetRewardIndex.AddValue("userId", PlayerData.getInstance().m_Guid);
-        ngetRewardIndex.AddValue("channel", UiProperties.ChannelNum);
-        ngetRewardIndex.m_func = this._GetRewardIndexSuc;
-        ngetRewardIndex.m_failfunc = this._GetRewardIndexFailed;
-        ngetRewardIndex.send();
+        _rewardIndexRequest = new NetBase(NetConfig.LoginRewardAdress);
+        _rewardIndexRequest.AddValue("userId", PlayerData.getInstance().m_Guid);
+        _rewardIndexRequest.AddValue("channel", UiProperties.ChannelNum);
+        _rewardIndexRequest.m_func = this._GetRewardIndexSuc;
+        _rewardIndexRequest.m_failfunc = this._GetRewardIndexFailed;
+        _rewardIndexRequest.send();
 
     }
     private void _GetRewardIndexFailed(string json)
@@ -164,11 +164,11 @@ public class LoginRewardManager
     //获取GM的登录奖励
     public void GetGMReward()
     {
-        ngetGMRewardIndex = new NetBase(NetConfig.GetGMRewardAdress);
-        ngetGMRewardIndex.AddValue("userId",PlayerData.getInstance().m_Guid);
-        ngetGMRewardIndex.m_func = this.GetGMReardSuc;
+        _gmRewardRequest = new NetBase(NetConfig.GetGMRewardAdress);
+        _gmRewardRequest.AddValue("userId",PlayerData.getInstance().m_Guid);
+        _gmRewardRequest.m_func = this.GetGMReardSuc;
 
-        ngetGMRewardIndex.send();
+        _gmRewardRequest.send();
     }
 
     private void GetGMReardSuc(string json)

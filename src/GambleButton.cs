@@ -46,8 +46,8 @@ public class GambleButton : MonoBehaviour {
 			}
 			GambleManager.getInstance().RecycleBet();
 			GambleManager.getInstance().Show(false);
-			SoundController sounderManager1 = GameObject.Find("SoundManager").GetComponent<SoundController>();
-			sounderManager1.Play_A_Music(SoundController.m_MapMusic1);
+			SoundController musicManager = GameObject.Find("SoundManager").GetComponent<SoundController>();
+			musicManager.Play_A_Music(SoundController.m_MapMusic1);
 			break;
 		case "SeclectBigButton":
 			GambleManager.getInstance().m_SeclectBigOrSmall = BIGORSMALL.BIGORSMALL_BIG;

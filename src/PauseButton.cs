@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Handles every pause-related button, chosen by the GameObject's name, so renaming a button in the
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class PauseButton : MonoBehaviour
 { 
-    static Dictionary<string, int> hz;
     // Use this for initialization
     void Start ()
     {

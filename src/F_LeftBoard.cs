@@ -45,24 +45,22 @@ public class F_LeftBoard : MonoBehaviour
         float distance = 0.75f;
         int level = (int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_CARDSLOT);
         // A level of zero builds no slots and leaves the list empty.
-        int num = level;
-
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < level; ++i)
         {
           
-            GameObject emobj = Instantiate(m_BaseSlot) as GameObject;
+            GameObject slot = Instantiate(m_BaseSlot) as GameObject;
             // The template is hidden after the first show, so each copy is shown itself.
-            emobj.SetActive(true);
+            slot.SetActive(true);
             // Copies share the template's parent so their local positions are in the same space.
-            emobj.transform.parent = m_BaseSlot.transform.parent;
-            emobj.transform.localPosition = new Vector3(m_BaseSlot.transform.localPosition.x,
-                                                        m_BaseSlot.transform.localPosition.y - distance * i,
-                                                        m_BaseSlot.transform.localPosition.z);
+            slot.transform.parent = m_BaseSlot.transform.parent;
+            slot.transform.localPosition = new Vector3(m_BaseSlot.transform.localPosition.x,
+                                                       m_BaseSlot.transform.localPosition.y - distance * i,
+                                                       m_BaseSlot.transform.localPosition.z);
 
-            m_LeftGameObjList.Add(emobj);
+            m_LeftGameObjList.Add(slot);
         }
         //有几个计数
-        F_LeftManager.getInstance().m_SlotNum = num;
+        F_LeftManager.getInstance().m_SlotNum = level;
         // The template is hidden after cloning so only the copies show.
         m_BaseSlot.SetActive(false);
     }

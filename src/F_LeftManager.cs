@@ -48,18 +48,18 @@ public class F_LeftManager
     }
 
     //-----------------Add Gameobj----
-    public bool AddGameObj(GameObject g)
+    public bool AddGameObj(GameObject card)
     {
-        foreach (GameObject i in m_board.m_LeftGameObjList)//遍历列表
+        foreach (GameObject slot in m_board.m_LeftGameObjList)//遍历列表
         {
             // A slot counts as empty only when it has no child with the cloned card's exact name.
-            if (i.transform.FindChild("Basefrontobj(Clone)") == null)//就是没有animal
+            if (slot.transform.FindChild("Basefrontobj(Clone)") == null)//就是没有animal
             {
-                g.transform.parent = i.transform;//先采用继承
-                g.GetComponent<SeclectPlantItem>().index = (m_board.m_LeftGameObjList.IndexOf(i));//设定其自身的编号
-                MoveObj emobj = new MoveObj(g, Vector3.zero);//构建一个ModeObj
+                card.transform.parent = slot.transform;//先采用继承
+                card.GetComponent<SeclectPlantItem>().index = m_board.m_LeftGameObjList.IndexOf(slot);//设定其自身的编号
+                MoveObj move = new MoveObj(card, Vector3.zero);//构建一个ModeObj
 
-                m_board.m_MoveTools.GetComponent<MoveTools>().AddMoveObj(emobj);//添加
+                m_board.m_MoveTools.GetComponent<MoveTools>().AddMoveObj(move);//添加
                 // The value 0 is passed here and 1 on removal.
                 SeclectPlantManager.getInstance().SeclectChange(0);//标记一个全选
                 return true;
@@ -69,11 +69,11 @@ public class F_LeftManager
         return false;
     }
     //------------Delete Gameobj-----
-    public void DeleteGameObj(GameObject g)
+    public void DeleteGameObj(GameObject card)
     {
         SeclectPlantManager.getInstance().SeclectChange(1);//取消标记
-        g.transform.parent = g.GetComponent<SeclectPlantItem>().m_myParent.transform;
-        g.transform.localPosition = g.GetComponent<SeclectPlantItem>().m_myShadow.transform.localPosition;//恢复原位置
+        card.transform.parent = card.GetComponent<SeclectPlantItem>().m_myParent.transform;
+        card.transform.localPosition = card.GetComponent<SeclectPlantItem>().m_myShadow.transform.localPosition;//恢复原位置
         for (int i = 0; i < m_board.m_LeftGameObjList.Count; ++i)
         {
             // A gap is filled from the next slot; the loop stops at the first empty neighbour, so
@@ -83,16 +83,16 @@ public class F_LeftManager
                 // The last slot has no next slot to pull from.
                 if (i != m_board.m_LeftGameObjList.Count - 1)//防止越界
                 {
-                    Transform emobj = m_board.m_LeftGameObjList[i + 1].transform.FindChild("Basefrontobj(Clone)");
-                    if (emobj == null)
+                    Transform nextCard = m_board.m_LeftGameObjList[i + 1].transform.FindChild("Basefrontobj(Clone)");
+                    if (nextCard == null)
                     {
                         break;
                     }
-                    emobj.parent = m_board.m_LeftGameObjList[i].transform;//继承
-                    emobj.GetComponent<SeclectPlantItem>().index = i;//替换其index
-                    MoveObj m_outobj = new MoveObj(emobj.gameObject, Vector3.zero);//构建一个Mmoveobj向目标点移动
+                    nextCard.parent = m_board.m_LeftGameObjList[i].transform;//继承
+                    nextCard.GetComponent<SeclectPlantItem>().index = i;//替换其index
+                    MoveObj move = new MoveObj(nextCard.gameObject, Vector3.zero);//构建一个Mmoveobj向目标点移动
                     // Added straight to the move list, not through AddMoveObj as in AddGameObj.
-                    m_board.m_MoveTools.GetComponent<MoveTools>().m_MoveObjList.Add(m_outobj);
+                    m_board.m_MoveTools.GetComponent<MoveTools>().m_MoveObjList.Add(move);
                 }
             }
         }
@@ -125,10 +125,10 @@ public class F_LeftManager
     public void GuidLeftPutPlant(int row, int col)
     {
 
-        GameObject objPlaceGround = GameObject.Find("SceneManager");
+        GameObject sceneManager = GameObject.Find("SceneManager");
         // Energy and cooldown are charged only when placement succeeds; the guide step still
         // advances either way.
-        if (objPlaceGround.GetComponent<PlaceOnGround>().PlacePlant(row, col))
+        if (sceneManager.GetComponent<PlaceOnGround>().PlacePlant(row, col))
         {
             //UI加载能量
             F_UpManager.getInstance().AddEnergy(-SeclectPlantManager.getInstance().m_CurrentSeclectObj.GetComponent<SeclectPlantItem>().m_data.m_Cost);

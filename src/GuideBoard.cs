@@ -51,9 +51,9 @@ public class GuideBoard : MonoBehaviour
     {
         GuideManger.getInstance().m_board = this;
 
-        foreach (GameObject i in m_GuideObjList)
+        foreach (GameObject guideObj in m_GuideObjList)
         {
-            i.SetActive(false);
+            guideObj.SetActive(false);
         }
 
     }
@@ -78,9 +78,9 @@ public class GuideBoard : MonoBehaviour
     }
     public void CloseGuide()
     {
-        foreach (GameObject i in m_GuideObjList)
+        foreach (GameObject guideObj in m_GuideObjList)
         {
-            i.SetActive(false);
+            guideObj.SetActive(false);
         }
     }
 

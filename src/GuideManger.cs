@@ -37,9 +37,9 @@ public class GuideManger
         }
 
 
-        foreach (GameObject i in m_board.m_GuideObjList)
+        foreach (GameObject guideObj in m_board.m_GuideObjList)
         {
-            i.SetActive(false);
+            guideObj.SetActive(false);
         }
         m_board.ShowGuidObj(id);
         GameData._PlayerPause = true;
@@ -61,9 +61,9 @@ public class GuideManger
         {
             m_board.m_Guide10EX.SetActive(false);
         }
-        foreach (GameObject i in m_board.m_GuideObjList)
+        foreach (GameObject guideObj in m_board.m_GuideObjList)
         {
-            i.SetActive(false);
+            guideObj.SetActive(false);
         }
       
         if (PlayerData.getInstance().m_GuideID < 14)//教学模式进行中

@@ -34,21 +34,18 @@ public class GuideObjItem : MonoBehaviour
         {
             tipslabel = transform.FindChild("GuideLabel").GetComponent<tk2dTextMesh>();
         }
-            // The key is built as "Guide_tips_<index>_tips"; index 101 gives the same key as the
-            // fixed string below.
-            System.Text.StringBuilder __sb = new System.Text.StringBuilder("Guide_tips_");
-            __sb.Append(m_Index);
-        __sb.Append("_tips");
-        string ss;
+        // The key is built as "Guide_tips_<index>_tips"; index 101 gives the same key as the
+        // fixed string below.
+        string tips;
          if (m_Index == 101)
         {
-            ss = UiProperties.GetDict("Guide_tips_101_tips");
+            tips = UiProperties.GetDict("Guide_tips_101_tips");
         }
         else
         {
-        ss = UiProperties.GetDict(__sb.ToString());
+        tips = UiProperties.GetDict("Guide_tips_" + m_Index + "_tips");
         }
-        tipslabel.text = ss;
+        tipslabel.text = tips;
     }
     void OnClick()
     {
@@ -85,7 +82,7 @@ public class GuideObjItem : MonoBehaviour
                 // not advanced again here.
                 gameObject.SetActive(false);
                 GameData._PlayerPause = false;
-                if (GuideManger.getInstance().m_Jump == true)
+                if (GuideManger.getInstance().m_Jump)
                 {
                     Debug.Log(PlayerData.getInstance().m_GuideID.ToString() + "jump");
                 }
@@ -134,8 +131,8 @@ public class GuideObjItem : MonoBehaviour
             case 15:
                 // Buys the first role item in the shop by its scene path; the lookup returns null
                 // if the shop has no such item.
-                GameObject emobj = GameObject.Find("ShopBoard/RoleShop/RoleShopScrollableArea/Contect/RoleItem(Clone)");
-                emobj.GetComponent<ShopRoleItem>().BuySelf();
+                GameObject roleItem = GameObject.Find("ShopBoard/RoleShop/RoleShopScrollableArea/Contect/RoleItem(Clone)");
+                roleItem.GetComponent<ShopRoleItem>().BuySelf();
                 PlayerData.getInstance().m_GuideID = 16;
                 GuideManger.getInstance().ContinueGuide();
                 // Saved after the purchase so a restart does not repeat this buy.
@@ -186,8 +183,7 @@ public class GuideObjItem : MonoBehaviour
                 // Step 23 is set before firing the skill, which ends the guide and unlocks the
                 // top-bar buttons.
                 PlayerData.getInstance().m_GuideID = 23;
-                SpecialSKillButton emobj500 = GameObject.Find("SpecialSkillC").GetComponent<SpecialSKillButton>();
-                emobj500.OnClick();
+                GameObject.Find("SpecialSkillC").GetComponent<SpecialSKillButton>().OnClick();
                 PlayerData.getInstance().SaveGuide();
                 
                 GuideManger.getInstance().CloseAllGuide();

@@ -53,9 +53,9 @@ public class SeclectPlantManager {
 		m_board.Init();
 	}
 
-	public GameObject CurrentSeclectObj(GameObject s)
+	public GameObject CurrentSeclectObj(GameObject selected)
 	{
-		m_CurrentSeclectObj = s;
+		m_CurrentSeclectObj = selected;
 		Debug.Log("Seclected......");
 		return m_CurrentSeclectObj;
 	}
@@ -108,10 +108,10 @@ public class SeclectPlantManager {
 		GuideManger.getInstance().ContinueGuide();
 	}
 	
-	public void GuideFuncBeginFight(GameObject g)
+	public void GuideFuncBeginFight(GameObject guideObj)
 	{
 		m_board.transform.FindChild("Anchor (MiddleCenter)/BeginButton").GetComponent<SeclectPlantButton>().OnClick();
-		g.SetActive(false);
+		guideObj.SetActive(false);
 		PlayerData.getInstance().m_GuideID++;
 		// Resumes the guide after a 3.5 s delay.
 		GuideManger.getInstance().m_board.waitContinueGuide(3.5f);

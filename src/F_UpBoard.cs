@@ -16,8 +16,8 @@ public class F_UpBoard : MonoBehaviour
     public GameObject m_WaveObj;
     public tk2dTextMesh m_labelbg;
     public GameObject m_WaveManagerObj;
-    private int currentLevel;
-    private int MaxLevel;
+    private int currentWave;
+    private int MaxWave;
 
 	public GameObject m_ReadyGo;
     // Use this for initialization
@@ -41,11 +41,11 @@ public class F_UpBoard : MonoBehaviour
     {
         m_WaveObj = transform.FindChild("WaveLabel/WaveText").gameObject;
         m_WaveManagerObj = GameObject.Find("WaveManager");
-        currentLevel = m_WaveManagerObj.GetComponent<WaveContorller>().CurWaveID;
-        MaxLevel = m_WaveManagerObj.GetComponent<WaveContorller>().WaveCount;
+        currentWave = m_WaveManagerObj.GetComponent<WaveContorller>().CurWaveID;
+        MaxWave = m_WaveManagerObj.GetComponent<WaveContorller>().WaveCount;
         // Shows the total as WaveCount minus one, so ten waves reads "3 / 9" on wave 3.
-        m_WaveObj.GetComponent<tk2dTextMesh>().text = "波次: " + currentLevel.ToString() + " / " + (MaxLevel - 1).ToString();
-        m_labelbg.text = "波次: " + currentLevel.ToString() + " / " + (MaxLevel - 1).ToString();
+        m_WaveObj.GetComponent<tk2dTextMesh>().text = "波次: " + currentWave.ToString() + " / " + (MaxWave - 1).ToString();
+        m_labelbg.text = "波次: " + currentWave.ToString() + " / " + (MaxWave - 1).ToString();
 
 		// Loaded from Resources only when no object was assigned in the scene.
 		if (m_ReadyGo == null) 
@@ -89,11 +89,11 @@ public class F_UpBoard : MonoBehaviour
         {
             return;
         }
-        currentLevel = m_WaveManagerObj.GetComponent<WaveContorller>().CurWaveID;
-        MaxLevel = m_WaveManagerObj.GetComponent<WaveContorller>().WaveCount;
-        m_WaveObj.GetComponent<tk2dTextMesh>().text = "波次: " + currentLevel.ToString() + " / " + (MaxLevel - 1).ToString();
+        currentWave = m_WaveManagerObj.GetComponent<WaveContorller>().CurWaveID;
+        MaxWave = m_WaveManagerObj.GetComponent<WaveContorller>().WaveCount;
+        m_WaveObj.GetComponent<tk2dTextMesh>().text = "波次: " + currentWave.ToString() + " / " + (MaxWave - 1).ToString();
         
-        m_labelbg.text = "波次: " + currentLevel.ToString() + " / " + (MaxLevel - 1).ToString();
+        m_labelbg.text = "波次: " + currentWave.ToString() + " / " + (MaxWave - 1).ToString();
     }
 
 	void DestroyReadyGo()

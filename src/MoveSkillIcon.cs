@@ -82,13 +82,13 @@ public class MoveSkillIcon : tk2dUIBaseDemoController {
 		{
 			m_icon.color = Color.white;
 			gameObject.GetComponent<BoxCollider>().enabled = true;
-			gameObject.GetComponent<tk2dUIDragItem>().enabled = true;;
+			gameObject.GetComponent<tk2dUIDragItem>().enabled = true;
 		}
 		else
 		{
 			m_icon.color = new Color(0.6f,0.6f,0.6f);
 			gameObject.GetComponent<BoxCollider>().enabled = false;
-			gameObject.GetComponent<tk2dUIDragItem>().enabled = false;;
+			gameObject.GetComponent<tk2dUIDragItem>().enabled = false;
 		}
 	}
 }

@@ -39,22 +39,21 @@ public class SkillBarBoard : MonoBehaviour {
 		m_SugarItemList = new List<SugarItem>();
 		m_SugarItemList.Add(m_InstanceObj.GetComponent<SugarItem>());
 		// For example, strength 2 gives 3 slots, and the background grows by 2 × 24.5 in width.
-		int Space = 1+(int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR);
+		int slotCount = 1+(int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_MAGICSUGAR);
 
-		if(Space>1)
+		if(slotCount>1)
 		{
 			// Clones are placed at 0.24 steps to the right of the template, under the same parent.
-			for(int i = 1;i<Space;i++)
+			for(int i = 1;i<slotCount;i++)
 			{
 				GameObject sugarInstance = Instantiate (m_InstanceObj) as GameObject;
 				sugarInstance.transform.parent = m_InstanceObj.transform.parent;
 				sugarInstance.transform.localPosition = new Vector3( m_InstanceObj.transform.localPosition.x + offset*i, m_InstanceObj.transform.localPosition.y, m_InstanceObj.transform.localPosition.z);
-				sugarInstance.GetComponent<SugarItem>();
 				m_SugarItemList.Add(sugarInstance.GetComponent<SugarItem>());
 			}
 
-			m_barbgspr.dimensions += new Vector2(barBGWith * (Space-1),0);
-			m_barAddspr.transform.localPosition = new Vector3(m_barAddspr.transform.localPosition.x + addOffset * (Space - 1), m_barAddspr.transform.localPosition.y, m_barAddspr.transform.localPosition.z);
+			m_barbgspr.dimensions += new Vector2(barBGWith * (slotCount-1),0);
+			m_barAddspr.transform.localPosition = new Vector3(m_barAddspr.transform.localPosition.x + addOffset * (slotCount - 1), m_barAddspr.transform.localPosition.y, m_barAddspr.transform.localPosition.z);
 		}
 
 		moveicon.GetComponent<MoveSkillIcon>().CheckSugarIsHave ();
@@ -67,7 +66,7 @@ public class SkillBarBoard : MonoBehaviour {
 	{
 		for(int i = 0 ; i < m_SugarItemList.Count;i++)
 		{
-			if(m_SugarItemList[i].m_HaveSugar==false)
+			if(!m_SugarItemList[i].m_HaveSugar)
 			{
 				m_SugarItemList[i].AddSugar();
 				moveicon.GetComponent<MoveSkillIcon>().CheckSugarIsHave();
@@ -85,7 +84,7 @@ public class SkillBarBoard : MonoBehaviour {
 		// Charges are spent from the rightmost filled slot, which frees room to buy again.
 		for(int i = m_SugarItemList.Count;i>0;i--)
 		{
-			if(m_SugarItemList[i-1].m_HaveSugar==true)
+			if(m_SugarItemList[i-1].m_HaveSugar)
 			{
 				m_SugarItemList[i-1].UseSugar();
 				m_SkillAddButton.SetEnable();

@@ -40,7 +40,7 @@ public class SkillBarManager {
     public bool CheckHaveSugar() {
         foreach (SugarItem sugarItem in m_board.m_SugarItemList)
         {
-            if (sugarItem.m_HaveSugar==true)
+            if (sugarItem.m_HaveSugar)
             {
                 return true;
             }

@@ -17,7 +17,7 @@ public class MovePlantIcon : tk2dUIBaseDemoController
     GameObject m_senceManager;
     GameObject m_movetools;
     // Use this for initialization
-    private static float m_Current = 0;
+    private static float m_SinceLastPress = 0;
     private static float m_LastStep = -1;
 	void Start () 
     {
@@ -37,7 +37,7 @@ public class MovePlantIcon : tk2dUIBaseDemoController
             return;
         }
         m_LastStep = Time.time;
-        m_Current += Time.deltaTime;
+        m_SinceLastPress += Time.deltaTime;
     }
     void RleaseFunc()
     {
@@ -62,12 +62,10 @@ public class MovePlantIcon : tk2dUIBaseDemoController
         m_icon.color = Color.white;
         
         m_senceManager = GameObject.Find("SceneManager");
-        int index = m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_id;
-        SPRITE_INFO type = m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_SpriteType;
 
         
         // Energy and cooldown are charged only after a successful placement.
-        if (m_senceManager.GetComponent<PlaceOnGround>().PlacePlant() == true)
+        if (m_senceManager.GetComponent<PlaceOnGround>().PlacePlant())
         {
             //UI加载能量
             F_UpManager.getInstance().AddEnergy(-m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_Cost);
@@ -87,16 +85,16 @@ public class MovePlantIcon : tk2dUIBaseDemoController
             return;
         }
         // Presses inside 0.5 seconds of the last accepted press are ignored.
-        if (m_Current < m_PublicPressCD)
+        if (m_SinceLastPress < m_PublicPressCD)
         {
             return;
         }
         // Selects only when the card is not blocked and energy covers its cost.
-        if (m_selectitem.GetComponent<SeclectPlantItem>().m_ForbidOPME == false && PlayerData.getInstance().m_Energy >= m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_Cost)
+        if (!m_selectitem.GetComponent<SeclectPlantItem>().m_ForbidOPME && PlayerData.getInstance().m_Energy >= m_selectitem.GetComponent<SeclectPlantItem>().m_data.m_Cost)
         {
 
             
-            m_Current = 0;
+            m_SinceLastPress = 0;
             Debug.Log("Down.....");
             GetComponent<BoxCollider>().enabled = false;
 

@@ -46,7 +46,7 @@ public class SoundController : MonoBehaviour
 	public static bool HasInit = false;
 	// Use this for initialization
 	void Start () {
-		if(HasInit == false)
+		if(!HasInit)
 		{
 			HasInit = true;
 			
@@ -90,7 +90,7 @@ public class SoundController : MonoBehaviour
 	void Update () {
 		// The flags are polled every frame, so the Disable_ and Enable_ calls take effect on the
 		// next Update. Disabling an AudioSource stops what is playing on it.
-		if(NoMusic == true)
+		if(NoMusic)
 		{
 			m_AS_Music.enabled = false;	
 		}
@@ -98,7 +98,7 @@ public class SoundController : MonoBehaviour
 		{
 			m_AS_Music.enabled = true;	
 		}
-		if(NoSound == true)
+		if(NoSound)
 		{
 			m_AS_Effect.enabled = false;	
 		}

@@ -41,10 +41,10 @@ public class WaveContorller : MonoBehaviour {
 		{
 			//creat the prefab
 			GameObject myPrefab = Resources.Load("Prefabs/Wave/WaveOne", typeof(GameObject)) as GameObject;
-			GameObject myMonsterClone = (GameObject)Instantiate(myPrefab, Vector3.zero, Quaternion.identity);
-			Waves[i] = myMonsterClone;
+			GameObject waveObj = (GameObject)Instantiate(myPrefab, Vector3.zero, Quaternion.identity);
+			Waves[i] = waveObj;
 			
-			WaveOneController cWave = myMonsterClone.GetComponent<WaveOneController>();
+			WaveOneController cWave = waveObj.GetComponent<WaveOneController>();
 			// Kept disabled so the wave's OnEnable runs only when this controller starts it, after
 			// the fields below are set.
 			cWave.enabled = false;
@@ -58,13 +58,13 @@ public class WaveContorller : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		if(true == GameData._PlayerPause)
+		if(GameData._PlayerPause)
 		{
 			return;
 		}
 		
 		// Before the battle only wave 0, the preview group, is running.
-		if(false == GameData._StartWar && CurWaveID == 0)
+		if(!GameData._StartWar && CurWaveID == 0)
 		{
 			if(!RunOnce01)
 			{
@@ -83,9 +83,9 @@ public class WaveContorller : MonoBehaviour {
             GameObject[] oldEnemys = GameObject.FindGameObjectsWithTag("ShowEnemys");
             if(oldEnemys.Length > 0)
             {
-				foreach(GameObject eb in oldEnemys)
+				foreach(GameObject oldEnemy in oldEnemys)
 				{
-					Destroy(eb);
+					Destroy(oldEnemy);
 				}
             }
 			
@@ -94,7 +94,7 @@ public class WaveContorller : MonoBehaviour {
 		
 		if(!RunOnce)
 		{
-			if(true == GameData._StartWar)
+			if(GameData._StartWar)
 			{
 				ChangeWave = true;
 				RunOnce = true;
@@ -105,7 +105,7 @@ public class WaveContorller : MonoBehaviour {
 		bool Finished = true;
 		for(i = 0; i < WaveOneFinished.Length; i++)
 		{
-			if(false == WaveOneFinished[i])
+			if(!WaveOneFinished[i])
 			{
 				Finished = false;
 				break;
@@ -117,12 +117,12 @@ public class WaveContorller : MonoBehaviour {
 		// clear field.
 		for(int j = 1; j < 6; j++)
 		{
-			GameObject[] eb = GameObject.FindGameObjectsWithTag("EnemyRow_" + j);
-			if(eb.Length > 0)
+			GameObject[] rowEnemies = GameObject.FindGameObjectsWithTag("EnemyRow_" + j);
+			if(rowEnemies.Length > 0)
 			{
-				foreach(GameObject g in eb)
+				foreach(GameObject enemy in rowEnemies)
 				{
-					if(g.GetComponent<SpriteInfo>().EnemyType != "Pupa")
+					if(enemy.GetComponent<SpriteInfo>().EnemyType != "Pupa")
 					{
 						AllCleared = false;
 						break;
@@ -134,13 +134,13 @@ public class WaveContorller : MonoBehaviour {
 		}
 		
 		// A win needs every wave flagged finished and no non-Pupa enemy left in any row.
-		if(true == Finished && true == AllCleared)
+		if(Finished && AllCleared)
 		{
 			GameData._Win = true;
 		}
 		
 		// The next wave starts only when the field is clear and a wave has raised ChangeWave.
-		if(true == AllCleared && true == ChangeWave && false == Finished && CurWaveID < WaveCount - 1)
+		if(AllCleared && ChangeWave && !Finished && CurWaveID < WaveCount - 1)
 		{
 			//wait 1 sec
 			StartCoroutine("WaitOneSecond");

@@ -30,20 +30,20 @@ public class WaveOneController : MonoBehaviour {
 	void OnEnable()
 	{	
 		// ID indexes WaveDList directly, so it must match the wave's position in that list.
-		LevelData.LevelWaveData tempData = BuildLevelConfigurations.CurrentLevelData.WaveDList[ID];
-		StartTime = tempData.Time;
+		LevelData.LevelWaveData waveData = BuildLevelConfigurations.CurrentLevelData.WaveDList[ID];
+		StartTime = waveData.Time;
 		
-		int num = tempData.WaveEnemyList.Count;
-		WaveEnemyFinished = new bool[num];
+		int groupCount = waveData.WaveEnemyList.Count;
+		WaveEnemyFinished = new bool[groupCount];
 		
 		//初始化组数据
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < groupCount; i++)
 		{
 			WaveEnemyFinished[i] = false;	
 		}
 		
-		WaveEnemys = new GameObject[num];
-		for(int i = 0; i < num; i++)
+		WaveEnemys = new GameObject[groupCount];
+		for(int i = 0; i < groupCount; i++)
 		{
 			//创建Prefab
 			GameObject myPrefab = Resources.Load("Prefabs/Wave/WaveOneEnemy", typeof(GameObject)) as GameObject;
@@ -54,16 +54,16 @@ public class WaveOneController : MonoBehaviour {
 			// Groups stay disabled until the wave starts, so their OnEnable reads the fields
 			// assigned below.
 			cWaveEnemy.enabled = false;
-            LevelData.WaveEnemyData tempWED = tempData.WaveEnemyList[i];
-			cWaveEnemy.ID = tempData.WaveEnemyList[i].ID;
-			cWaveEnemy.EnemyID = tempWED.EnemyID;
-			cWaveEnemy.EnemyName = tempWED.EnemyName;
-			cWaveEnemy.CreateRow = tempWED.CreateRow;
-			cWaveEnemy.EnemyCount = tempWED.TotalCounts;
-			cWaveEnemy.StartTime = tempWED.StartTime;
-			cWaveEnemy.EndTime = tempWED.EndTime;
-            cWaveEnemy.BeanCount = tempWED.BeanCount;
-			cWaveEnemy.Golds = tempWED.Golds;
+            LevelData.WaveEnemyData enemyData = waveData.WaveEnemyList[i];
+			cWaveEnemy.ID = waveData.WaveEnemyList[i].ID;
+			cWaveEnemy.EnemyID = enemyData.EnemyID;
+			cWaveEnemy.EnemyName = enemyData.EnemyName;
+			cWaveEnemy.CreateRow = enemyData.CreateRow;
+			cWaveEnemy.EnemyCount = enemyData.TotalCounts;
+			cWaveEnemy.StartTime = enemyData.StartTime;
+			cWaveEnemy.EndTime = enemyData.EndTime;
+            cWaveEnemy.BeanCount = enemyData.BeanCount;
+			cWaveEnemy.Golds = enemyData.Golds;
 			cWaveEnemy.WaveOne = gameObject;
 		}
 		
@@ -73,9 +73,9 @@ public class WaveOneController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		if(true == GameData._PlayerPause)
+		if(GameData._PlayerPause)
 		{
-			if(false == _Pause)
+			if(!_Pause)
 			{
 				_PauseStartTime = Time.time;
 			}
@@ -92,7 +92,7 @@ public class WaveOneController : MonoBehaviour {
 			_StartTime += _PauseEndTime - _PauseStartTime;
 		}
 		
-		if(true != GameData._StartWar)
+		if(!GameData._StartWar)
 		{
 			// Wave 0 is the preview. Its groups are enabled before the battle, without waiting for
 			// StartTime.
@@ -111,7 +111,7 @@ public class WaveOneController : MonoBehaviour {
 			}
 		}
 		
-		if(true == GameData._StartWar)
+		if(GameData._StartWar)
 		{
 			if(0 == ID)
 			{
@@ -125,7 +125,7 @@ public class WaveOneController : MonoBehaviour {
 			}
 		}
 		
-		if((Time.time - _StartTime) > StartTime && false == Started)
+		if((Time.time - _StartTime) > StartTime && !Started)
 		{
 			Started = true;
 			float now = Time.time;
@@ -138,20 +138,20 @@ public class WaveOneController : MonoBehaviour {
 			}
 		}
 		
-		if(true == Started)
+		if(Started)
 		{
 			//检测组中的敌人是否全部清除
 			bool WaveEnemysFinished = true;
 			for(int i = 0; i < WaveEnemyFinished.Length; i++)
 			{
-				if(WaveEnemyFinished[i] == false)
+				if(!WaveEnemyFinished[i])
 				{
 					WaveEnemysFinished = false;
 					break;
 				}
 			}
 			//若组中的敌人全部消失
-			if(WaveEnemysFinished == true)
+			if(WaveEnemysFinished)
 			{
 				//将WaveContor里的该组的Finish值设为true，并解除对该组的引用
 				WaveManager.GetComponent<WaveContorller>().WaveOneFinished[ID] = true;

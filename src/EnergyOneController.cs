@@ -54,17 +54,17 @@ public class EnergyOneController : MonoBehaviour
 			  
 			for(int i=0;i<GlobalData.gEnergyData.Count;i++)
 			{
-				GlobalData.EnergyData Temp_EnergyData = GlobalData.gEnergyData[i];
-				if(Temp_EnergyData.ID == ID)
+				GlobalData.EnergyData energyData = GlobalData.gEnergyData[i];
+				if(energyData.ID == ID)
 				{
-					Name = Temp_EnergyData.Name;
-					PrefabName = Temp_EnergyData.PrefabName;
-					Value = Temp_EnergyData.Value;
-					Max_Velocity = Temp_EnergyData.Max_Velocity;
-					StayTime = Temp_EnergyData.StayTime;
-					Mass = Temp_EnergyData.Mass;
-					Drag = Temp_EnergyData.Drag;
-					MoveTime = Temp_EnergyData.MoveTime;
+					Name = energyData.Name;
+					PrefabName = energyData.PrefabName;
+					Value = energyData.Value;
+					Max_Velocity = energyData.Max_Velocity;
+					StayTime = energyData.StayTime;
+					Mass = energyData.Mass;
+					Drag = energyData.Drag;
+					MoveTime = energyData.MoveTime;
 				}
 			}	
 			
@@ -209,15 +209,14 @@ public class EnergyOneController : MonoBehaviour
 	{
 		if (null != gesture && null != gesture.Selection)
 		{
-			if(gesture.Selection.gameObject == gameObject &&(TakeSun == false))
+			if(gesture.Selection.gameObject == gameObject && !TakeSun)
 			{							
 				TouchCount++;
 				
 				animation.Play(PrefabName + "2");
 				// Requires a child named "Energy2" with a tk2dSpriteAnimator; otherwise this
 				// throws.
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 			}
 		}
@@ -228,13 +227,12 @@ public class EnergyOneController : MonoBehaviour
 	{
 		if (null != gesture && null != gesture.Selection)
 		{
-			if(gesture.Selection.gameObject == gameObject&&(TakeSun == false))
+			if(gesture.Selection.gameObject == gameObject && !TakeSun)
 			{
 			TouchCount++;
 			
 				animation.Play(PrefabName + "2");
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 			}
 		}
@@ -245,13 +243,12 @@ public class EnergyOneController : MonoBehaviour
 	{
 		if (null != e && null != e.Selection)
 		{
-			if(e.Selection.gameObject == gameObject&&(TakeSun == false))
+			if(e.Selection.gameObject == gameObject && !TakeSun)
 			{
 			TouchCount++;
 			
 				animation.Play(PrefabName + "2");
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 			}
 		}	

@@ -82,18 +82,18 @@ public class SceneEnergyController : MonoBehaviour
 	
 	void DoProduct()
 	{		
-		Vector3 Temp = EnergyPoint.transform.position;
+		Vector3 pointPos = EnergyPoint.transform.position;
 		GameObject NewEnergy;
 		// The first drop spawns exactly at EnergyPoint and is marked Trainning; later ones scatter
 		// up to 2 units right.
 		if(Counter == 0)
 		{		
-			NewEnergy = (GameObject)Instantiate(EnergyPrefab, new Vector3(Temp.x,Temp.y,-8.0f), Quaternion.identity);	
+			NewEnergy = (GameObject)Instantiate(EnergyPrefab, new Vector3(pointPos.x,pointPos.y,-8.0f), Quaternion.identity);	
 			NewEnergy.GetComponent<SceneOneEnergyController>().Trainning = true;
 		}
 		else
 		{
-			NewEnergy = (GameObject)Instantiate(EnergyPrefab, new Vector3(Temp.x + Random.value * 2,Temp.y,-8.0f), Quaternion.identity);
+			NewEnergy = (GameObject)Instantiate(EnergyPrefab, new Vector3(pointPos.x + Random.value * 2,pointPos.y,-8.0f), Quaternion.identity);
 		}
 		int Produe = (int)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_SYSPRODUCE);
 		// With no produce strength, the first energy row's Value is used.

@@ -48,13 +48,13 @@ public class SceneOneEnergyController : MonoBehaviour
 			  
 			for(int i=0;i<GlobalData.gEnergyData.Count;i++)
 			{
-				GlobalData.EnergyData Temp_EnergyData = GlobalData.gEnergyData[i];
-				if(Temp_EnergyData.ID == ID)
+				GlobalData.EnergyData energyData = GlobalData.gEnergyData[i];
+				if(energyData.ID == ID)
 				{
-					Name = Temp_EnergyData.Name;
-					PrefabName = Temp_EnergyData.PrefabName;
-					Max_Velocity = Temp_EnergyData.Max_Velocity;
-					StayTime = Temp_EnergyData.StayTime;
+					Name = energyData.Name;
+					PrefabName = energyData.PrefabName;
+					Max_Velocity = energyData.Max_Velocity;
+					StayTime = energyData.StayTime;
 					Mass = 1.0f;
 					Drag = 15.0f;
 					// Normal drops fall 5–10 s; the training drop always falls 6 s.
@@ -186,13 +186,12 @@ public class SceneOneEnergyController : MonoBehaviour
 	{
 		if (null != gesture && null != gesture.Selection)
 		{
-			if(gesture.Selection.gameObject == gameObject &&(TakeSun == false))
+			if(gesture.Selection.gameObject == gameObject && !TakeSun)
 			{				
 				TouchCount++;
 				
 				animation.Play("Energy2");
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 
 				// Each touch notifies the guide, also for swipe and hover.
@@ -206,13 +205,12 @@ public class SceneOneEnergyController : MonoBehaviour
 	{
 		if (null != gesture && null != gesture.Selection)
 		{
-			if(gesture.Selection.gameObject == gameObject&&(TakeSun == false))
+			if(gesture.Selection.gameObject == gameObject && !TakeSun)
 			{
 			TouchCount++;
 			
 				animation.Play("Energy2");
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 
 				GuideManger.getInstance().CheckGuideSix();
@@ -225,13 +223,12 @@ public class SceneOneEnergyController : MonoBehaviour
 	{
 		if (null != e && null != e.Selection)
 		{
-			if(e.Selection.gameObject == gameObject&&(TakeSun == false))
+			if(e.Selection.gameObject == gameObject && !TakeSun)
 			{
 				TouchCount++;
 			
 				animation.Play("Energy2");
-				Transform tempTransform = gameObject.transform.FindChild("Energy2");
-				tempTransform.gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
+				gameObject.transform.FindChild("Energy2").gameObject.GetComponent<tk2dSpriteAnimator>().Play();				
 				SoundManager.GetComponent<SoundController>().Play_A_Sound(SoundController.m_Water);
 				
 				GuideManger.getInstance().CheckGuideSix();

@@ -97,9 +97,9 @@ public class GroundClipController : MonoBehaviour {
 		// Tiles that block, forbid planting or hold a tool keep their own colour.
 		if(!NoAcross && !NoPlant && !ToolClip)
 		{
-			Color32 t= Color.white;
-			t.a = 200;
-			this.gameObject.GetComponent<tk2dSlicedSprite>().color = (Color)t;
+			Color32 color= Color.white;
+			color.a = 200;
+			this.gameObject.GetComponent<tk2dSlicedSprite>().color = color;
 		}
 	}
 
@@ -107,9 +107,9 @@ public class GroundClipController : MonoBehaviour {
 	{
 		if(!NoAcross && !NoPlant && !ToolClip)
 		{
-			Color32 t= Color.white;
-			t.a = 10;
-			this.gameObject.GetComponent<tk2dSlicedSprite>().color = (Color)t;
+			Color32 color= Color.white;
+			color.a = 10;
+			this.gameObject.GetComponent<tk2dSlicedSprite>().color = color;
 		}
 	}
 	void OnFingerHover(FingerHoverEvent e)
@@ -118,7 +118,7 @@ public class GroundClipController : MonoBehaviour {
 		{
 			if(null != gc)
 			{
-				if(((FingerEvent)e).Selection.gameObject == this.gameObject)
+				if(e.Selection.gameObject == this.gameObject)
 				{
 					HoverFlag = true;
 
@@ -207,9 +207,9 @@ public class GroundClipController : MonoBehaviour {
 				// afterwards training ends.
 				if(GameData.Row == Row && GameData.Col == Col)
 				{
-					PlaceOnGround p = GameObject.Find("SceneManager").GetComponent<PlaceOnGround>();
-					p.Placed = true;
-					if(p.PlacePlant(Row,Col))
+					PlaceOnGround placer = GameObject.Find("SceneManager").GetComponent<PlaceOnGround>();
+					placer.Placed = true;
+					if(placer.PlacePlant(Row,Col))
 					{
 						UIManager.getInstance().CostEnergy();
 						UIManager.getInstance().IntoCD();
@@ -219,7 +219,7 @@ public class GroundClipController : MonoBehaviour {
 					GameData.Col = 0;
 					GameData._Trainning = false;
 					GameData._Trainning = false;
-					p.DisableGroundClipFinger();
+					placer.DisableGroundClipFinger();
 				}
 			}
 		}
@@ -231,11 +231,11 @@ public class GroundClipController : MonoBehaviour {
 		Vector3 pos1 = _EnemyRowManager[Row-1].transform.position;
 		Vector3 pos2 = this.gameObject.transform.position;
 		GameObject prefab = Resources.Load("Prefabs/Enemys/Pupa", typeof(GameObject)) as GameObject;
-		GameObject obj = (GameObject)Instantiate(prefab, new Vector3(pos2.x,pos2.y - 0.25f,0), Quaternion.identity);
-		EnemyObj = obj;
-		obj.tag =  "EnemyRow_"+Row;
-		obj.layer = 12;
-		SpriteInfo spriteInfo = obj.GetComponent<SpriteInfo>();
+		GameObject pupa = (GameObject)Instantiate(prefab, new Vector3(pos2.x,pos2.y - 0.25f,0), Quaternion.identity);
+		EnemyObj = pupa;
+		pupa.tag =  "EnemyRow_"+Row;
+		pupa.layer = 12;
+		SpriteInfo spriteInfo = pupa.GetComponent<SpriteInfo>();
 		spriteInfo.Row = Row;
 		spriteInfo.OrderInLayer = PlantZController.GetRowZPos(Row-1,Col - 1);
 		// Setting ID enables the controller through StartScipt.
@@ -246,7 +246,7 @@ public class GroundClipController : MonoBehaviour {
 		
 		if(spriteInfo.SpriteControllerName == "EnemyBase")
 		{
-			EnemyBase enemyBase = obj.GetComponent<EnemyBase>();
+			EnemyBase enemyBase = pupa.GetComponent<EnemyBase>();
 			// The EnemyBase is disabled, given its ID and enabled again so its enable handling
 			// runs with the new ID.
 			enemyBase.enabled = false;

@@ -141,12 +141,12 @@ public class PlaceOnGround : MonoBehaviour
                             return false;
                         }
 
-                        Vector3 vTemp = _GroundManager.GetComponent<GroundController>().RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].transform.position;
-                        Vector3 vTempRow = _PlantManager.GetComponent<PlantController>().RowManager[CurRow - 1].transform.position;
-                        float PosX = vTemp.x;
+                        Vector3 clipPos = _GroundManager.GetComponent<GroundController>().RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].transform.position;
+                        Vector3 rowPos = _PlantManager.GetComponent<PlantController>().RowManager[CurRow - 1].transform.position;
+                        float PosX = clipPos.x;
                         // X comes from the tile, but Y comes from the plant manager's row, so
                         // units line up with that row's baseline.
-                        float PosY = vTempRow.y;
+                        float PosY = rowPos.y;
                         float PosZ = 0;
 
                         PlantObj = (GameObject)Instantiate(PlantPrefab, new Vector3(PosX, PosY, PosZ), Quaternion.identity);
@@ -214,10 +214,10 @@ public class PlaceOnGround : MonoBehaviour
                             return false;
                         }
 
-                        Vector3 vTemp = _GroundManager.GetComponent<GroundController>().RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].transform.position;
-                        Vector3 vTempRow = _PlantManager.GetComponent<PlantController>().RowManager[CurRow - 1].transform.position;
-                        float PosX = vTemp.x;
-                        float PosY = vTempRow.y;
+                        Vector3 clipPos = _GroundManager.GetComponent<GroundController>().RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].transform.position;
+                        Vector3 rowPos = _PlantManager.GetComponent<PlantController>().RowManager[CurRow - 1].transform.position;
+                        float PosX = clipPos.x;
+                        float PosY = rowPos.y;
                         float PosZ = 0;
 
                         PlantObj = (GameObject)Instantiate(PlantPrefab, new Vector3(PosX, PosY, PosZ), Quaternion.identity);
@@ -274,11 +274,11 @@ public class PlaceOnGround : MonoBehaviour
             // Only columns 1 to 9 get input. The tool-clip column stays disabled.
             for (int j = 0; j < 9; j++)
             {
-                GameObject obj = _GroundManager.GetComponent<GroundController>().RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
-                obj.GetComponent<FingerHoverDetector>().enabled = true;
-                obj.GetComponent<TapRecognizer>().enabled = true;
-                obj.GetComponent<FingerUpDetector>().enabled = true;
-                obj.GetComponent<ScreenRaycaster>().enabled = true;
+                GameObject clip = _GroundManager.GetComponent<GroundController>().RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
+                clip.GetComponent<FingerHoverDetector>().enabled = true;
+                clip.GetComponent<TapRecognizer>().enabled = true;
+                clip.GetComponent<FingerUpDetector>().enabled = true;
+                clip.GetComponent<ScreenRaycaster>().enabled = true;
             }
         }
     }
@@ -289,11 +289,11 @@ public class PlaceOnGround : MonoBehaviour
         {
             for (int j = 0; j < 10; j++)
             {
-                GameObject obj = _GroundManager.GetComponent<GroundController>().RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
-                obj.GetComponent<FingerHoverDetector>().enabled = false;
-                obj.GetComponent<TapRecognizer>().enabled = false;
-                obj.GetComponent<FingerUpDetector>().enabled = false;
-                obj.GetComponent<ScreenRaycaster>().enabled = false;
+                GameObject clip = _GroundManager.GetComponent<GroundController>().RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
+                clip.GetComponent<FingerHoverDetector>().enabled = false;
+                clip.GetComponent<TapRecognizer>().enabled = false;
+                clip.GetComponent<FingerUpDetector>().enabled = false;
+                clip.GetComponent<ScreenRaycaster>().enabled = false;
             }
         }
     }

@@ -216,11 +216,11 @@ public class GroundController : MonoBehaviour
         {
             for (int j = 0; j < 10; j++)
             {
-                GameObject obj = RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
-                obj.GetComponent<FingerHoverDetector>().enabled = false;
-                obj.GetComponent<TapRecognizer>().enabled = false;
-                obj.GetComponent<FingerUpDetector>().enabled = false;
-                obj.GetComponent<ScreenRaycaster>().enabled = false;
+                GameObject clip = RowManager[i].GetComponent<GroundRowController>().GroundRow[j];
+                clip.GetComponent<FingerHoverDetector>().enabled = false;
+                clip.GetComponent<TapRecognizer>().enabled = false;
+                clip.GetComponent<FingerUpDetector>().enabled = false;
+                clip.GetComponent<ScreenRaycaster>().enabled = false;
             }
         }
     }
@@ -233,7 +233,7 @@ public class GroundController : MonoBehaviour
             return;
         }
 
-        bool _FingerInClip = false;
+        bool inClip = false;
         // The hover scan runs once per change of FingerDragging while not dragging. If no playable
         // tile (columns 1 to 9) is hovered, all highlights are cleared.
         if (!RunOnce && !FingerDragging)
@@ -245,21 +245,21 @@ public class GroundController : MonoBehaviour
                 {
                     if (objList[j].GetComponent<GroundClipController>().HoverFlag)
                     {
-                        _FingerInClip = true;
+                        inClip = true;
                         break;
                     }
                 }
-                if (_FingerInClip)
+                if (inClip)
                 {
                     break;
                 }
             }
-            if (!_FingerInClip)
+            if (!inClip)
             {
                 SetDarkColor();
             }
-            // The local variable hides the field, so the result is copied to the field here.
-            this._FingerInClip = _FingerInClip;
+            // The scan's result is copied to the field here.
+            _FingerInClip = inClip;
             RunOnce = true;
         }
 
@@ -356,7 +356,7 @@ public class GroundController : MonoBehaviour
     {
         // This returns true when the tile is already occupied, despite the name. It needs CurRow
         // and CurCol to be at least 1.
-        return RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].GetComponent<GroundClipController>().PlantObj != null ? true : false;
+        return RowManager[CurRow - 1].GetComponent<GroundRowController>().GroundRow[CurCol - 1].GetComponent<GroundClipController>().PlantObj != null;
     }
 
     /// <summary>
@@ -364,7 +364,7 @@ public class GroundController : MonoBehaviour
     /// </summary>
     public bool FingerInClip()
     {
-        bool _FingerInClip = false;
+        bool inClip = false;
         for (int i = 0; i < 5; i++)
         {
             GameObject[] objList = RowManager[i].GetComponent<GroundRowController>().GroundRow;
@@ -372,16 +372,16 @@ public class GroundController : MonoBehaviour
             {
                 if (objList[j].GetComponent<GroundClipController>().HoverFlag)
                 {
-                    _FingerInClip = true;
+                    inClip = true;
                     break;
                 }
             }
-            if (_FingerInClip)
+            if (inClip)
             {
                 break;
             }
         }
-        this._FingerInClip = _FingerInClip;
-        return this._FingerInClip;
+        _FingerInClip = inClip;
+        return _FingerInClip;
     }
 }

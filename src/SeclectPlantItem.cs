@@ -232,7 +232,7 @@ public class SeclectPlantItem : MonoBehaviour {
 				m_moveIcon.GetComponent<tk2dUIDragItem>().enabled = true;
 			}
 		
-		if (m_CdFinish == false) {
+		if (!m_CdFinish) {
 			// Cooldown time does not advance while the player has paused.
 			if(!GameData._PlayerPause)
 			{

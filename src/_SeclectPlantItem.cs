@@ -164,7 +164,7 @@ public class _SeclectPlantItem : MonoBehaviour {
 			}
 
 		// Unlike the main card, this cooldown also advances while the game is paused.
-		if (m_CdFinish == false) {
+		if (!m_CdFinish) {
 				m_CDbar.gameObject.SetActive(true);
 						m_ForbidOPME = true;
 						m_CurrentCDTime += Time.deltaTime;

@@ -204,10 +204,10 @@ public class GameData : MonoBehaviour {
 		{
 			GameObject row = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[1];
 			GameObject clip = row.GetComponent<GroundRowController>().GroundRow[1];
-			GameObject obj = clip.GetComponent<GroundClipController>().PlantObj;
-			if(obj != null)
+			GameObject plant = clip.GetComponent<GroundClipController>().PlantObj;
+			if(plant != null)
 			{
-				obj.GetComponent<SpriteInfo>().TrainningCrazy();
+				plant.GetComponent<SpriteInfo>().TrainningCrazy();
 			}
 		}
 	}

@@ -100,9 +100,9 @@ public class WaveEnemyController : MonoBehaviour {
 	void FixedUpdate () {
 		// While paused, _StartTime is later pushed forward by the paused span, so elapsed time
 		// leaves out the pause. A pause from 12.0 to 15.0 adds 3.0.
-		if(true == GameData._PlayerPause)
+		if(GameData._PlayerPause)
 		{
-			if(false == _Pause)
+			if(!_Pause)
 			{
 				_PauseStartTime = Time.time;
 			}
@@ -159,14 +159,14 @@ public class WaveEnemyController : MonoBehaviour {
 		if(Counter > 0)
 		{
 			NowTime = Time.time - _StartTime;
-			float a = (float)EnemyCount;
-			float b = (float)Counter;
+			float total = EnemyCount;
+			float left = Counter;
 			// Spawn times are spread evenly. With EnemyCount 5, StartTime 0 and EndTime 20,
 			// Counter 5,4,3,2,1 gives times 0,5,10,15,20. With EnemyCount 1 this is 0/0 (NaN), the
 			// test below fails, and the RandTime branch above spawns the enemy.
-			CreatTime = StartTime + (EndTime - StartTime) * (a - b)/(a - 1.0f);
+			CreatTime = StartTime + (EndTime - StartTime) * (total - left)/(total - 1.0f);
 			
-			if(Mathf.Abs(NowTime - CreatTime) < 0.3f && true == ChangeCounter)
+			if(Mathf.Abs(NowTime - CreatTime) < 0.3f && ChangeCounter)
 			{
 				ChangeCounter = false;
 				if(CreateRow == 0)
@@ -202,25 +202,25 @@ public class WaveEnemyController : MonoBehaviour {
 	{
 		for(int i = 0; i < GlobalData.gEnemyData.Count; i++)
 		{
-			GlobalData.EnemyData ed = GlobalData.gEnemyData[i];
-			if(ed.ID == EnemyID)
+			GlobalData.EnemyData enemyData = GlobalData.gEnemyData[i];
+			if(enemyData.ID == EnemyID)
 			{
-				HP = ed.HP;
-				Force = ed.Force;
-				PrefabName = ed.PrefabName;
-				MoveSpeed = ed.MoveSpeed;
-				EatSpeed = ed.EatSpeed;
-				ParentID = ed.ParentID;
-				ToolID = ed.ToolID;
-				SkillCount = ed.SkillCount;
-				Skill01ID = ed.Skill01ID;
-				Skill01Name = ed.Skill01Name;
-				Skill02ID = ed.Skill02ID;
-				Skill02Name = ed.Skill02Name;
-				Skill03ID = ed.Skill03ID;
-				Skill03Name = ed.Skill03Name;
-				ShowName = ed.ShowName;
-				Description = ed.Description;
+				HP = enemyData.HP;
+				Force = enemyData.Force;
+				PrefabName = enemyData.PrefabName;
+				MoveSpeed = enemyData.MoveSpeed;
+				EatSpeed = enemyData.EatSpeed;
+				ParentID = enemyData.ParentID;
+				ToolID = enemyData.ToolID;
+				SkillCount = enemyData.SkillCount;
+				Skill01ID = enemyData.Skill01ID;
+				Skill01Name = enemyData.Skill01Name;
+				Skill02ID = enemyData.Skill02ID;
+				Skill02Name = enemyData.Skill02Name;
+				Skill03ID = enemyData.Skill03ID;
+				Skill03Name = enemyData.Skill03Name;
+				ShowName = enemyData.ShowName;
+				Description = enemyData.Description;
 			}			
 		}
 		
@@ -235,26 +235,25 @@ public class WaveEnemyController : MonoBehaviour {
 	//About Creat Row
 	void CreateEnemy(int row)
 	{
-		Vector3 tempPos = _EnemyRowManager[row - 1].transform.position;
-		GameObject temp = Instantiate(EnemyPrefab, _EnemyRowManager[row - 1].transform.position, Quaternion.identity) as GameObject;
-        temp.tag = "EnemyRow_" + row;
+		GameObject enemy = Instantiate(EnemyPrefab, _EnemyRowManager[row - 1].transform.position, Quaternion.identity) as GameObject;
+        enemy.tag = "EnemyRow_" + row;
 		// Layer 12 is the layer projectiles check on contact.
-		temp.layer = 12;
+		enemy.layer = 12;
 		
-		SpriteInfo tempSpriteInfo = temp.GetComponent<SpriteInfo>();
-		tempSpriteInfo.Row = row;
+		SpriteInfo spriteInfo = enemy.GetComponent<SpriteInfo>();
+		spriteInfo.Row = row;
 		// Row 3 with a counter of 42 gives order 242. Each row keeps its own band of 100.
-		tempSpriteInfo.OrderInLayer = (row - 1) * 100 + EnemyZController.GetRowZPos(row - 1);
+		spriteInfo.OrderInLayer = (row - 1) * 100 + EnemyZController.GetRowZPos(row - 1);
 		
-		tempSpriteInfo.ID = EnemyID;
-        tempSpriteInfo.Golds = Golds;
-        tempSpriteInfo.BeanCount = BeanCount;
-		if(tempSpriteInfo.SpriteControllerName == "EnemyBase")
+		spriteInfo.ID = EnemyID;
+        spriteInfo.Golds = Golds;
+        spriteInfo.BeanCount = BeanCount;
+		if(spriteInfo.SpriteControllerName == "EnemyBase")
 		{
-			EnemyBase temp01 = temp.GetComponent<EnemyBase>();
-			temp01.enabled = false;
-			temp.GetComponent<EnemyBase>().ID = EnemyID;
-			temp.GetComponent<EnemyBase>().enabled = true;
+			EnemyBase enemyBase = enemy.GetComponent<EnemyBase>();
+			enemyBase.enabled = false;
+			enemy.GetComponent<EnemyBase>().ID = EnemyID;
+			enemy.GetComponent<EnemyBase>().enabled = true;
 		}
 		
 		Counter--;
@@ -263,22 +262,22 @@ public class WaveEnemyController : MonoBehaviour {
 	//Create to ShowTime
 	void CreateEnemy()
 	{
-		GameObject ShowTime = GameObject.Find("/TransObj/ShowEnemys");
-		Vector3 pos = ShowTime.transform.position;
+		GameObject showArea = GameObject.Find("/TransObj/ShowEnemys");
+		Vector3 pos = showArea.transform.position;
 		float x = Random.Range(-0.9f, 0.9f);
 		float y = Random.Range(-1.5f, 1.5f);
-		GameObject temp = Instantiate(EnemyPrefab, new Vector3(pos.x + x, pos.y + y, 0), Quaternion.identity) as GameObject;
-		SpriteInfo tempSpriteInfo = temp.GetComponent<SpriteInfo>();
+		GameObject enemy = Instantiate(EnemyPrefab, new Vector3(pos.x + x, pos.y + y, 0), Quaternion.identity) as GameObject;
+		SpriteInfo spriteInfo = enemy.GetComponent<SpriteInfo>();
 		// Lower spots draw in front. At x 0, y -1.5 gives 300 and y 1.5 gives 0.
-		tempSpriteInfo.OrderInLayer = (int)(-(y-1.5f)*100 + x*10);
-		tempSpriteInfo.ShowIdleMode = true;
+		spriteInfo.OrderInLayer = (int)(-(y-1.5f)*100 + x*10);
+		spriteInfo.ShowIdleMode = true;
 		
-		temp.tag = "ShowEnemys";
-		temp.layer = 12;
+		enemy.tag = "ShowEnemys";
+		enemy.layer = 12;
 		
-		tempSpriteInfo.enabled = false;
-		tempSpriteInfo.ID = EnemyID;
-		tempSpriteInfo.enabled = true;
+		spriteInfo.enabled = false;
+		spriteInfo.ID = EnemyID;
+		spriteInfo.enabled = true;
 		
 		Counter--;
 	}
@@ -287,24 +286,24 @@ public class WaveEnemyController : MonoBehaviour {
 	{
 		// Each 1000-wide band maps to one of rows 1 to 5. Exact boundary values fall through to
 		// row 1.
-		float i = Random.Range(0f, 5000f);
-		if(i < 1000)
+		float roll = Random.Range(0f, 5000f);
+		if(roll < 1000)
 		{
 			return 1;
 		}
-		else if(i > 1000 && i < 2000)
+		else if(roll > 1000 && roll < 2000)
 		{
 			return 2;
 		}
-		else if(i > 2000 && i < 3000)
+		else if(roll > 2000 && roll < 3000)
 		{
 			return 3;
 		}
-		else if(i > 3000 && i < 4000)
+		else if(roll > 3000 && roll < 4000)
 		{
 			return 4;
 		}
-		else if(i > 4000 && i < 5000)
+		else if(roll > 4000 && roll < 5000)
 		{
 			return 5;
 		}

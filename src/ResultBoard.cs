@@ -136,16 +136,16 @@ public class ResultBoard : MonoBehaviour
             PlayerData.getInstance().m_CrossLevelDic.Add(_CurrentId, _factstar);
         }
 
-        UseLevelInformation u1 = PlayerData.getInstance().GetMapDataByIDAndFactStar(_CurrentId, _factstar);
+        UseLevelInformation levelInfo = PlayerData.getInstance().GetMapDataByIDAndFactStar(_CurrentId, _factstar);
         m_item1.SetSprite("icn_exp");
         m_item1.color = Color.white;
         m_item1.GetComponent<ResultItemButton>().m_TipsKey = "Exp_Intro";
-        m_itemNumLabel1.text = u1.m_StarData.m_HaveExp.ToString();
-        PlayerData.getInstance().AddExp(u1.m_StarData.m_HaveExp);
+        m_itemNumLabel1.text = levelInfo.m_StarData.m_HaveExp.ToString();
+        PlayerData.getInstance().AddExp(levelInfo.m_StarData.m_HaveExp);
         m_itemNumLabel1.color = UiStyle.DepthColor;
         // The string "0" in the chip name means this star tier drops no chip, so that slot is
         // hidden.
-        if (u1.m_StarData.m_HaveClipsName == "0")
+        if (levelInfo.m_StarData.m_HaveClipsName == "0")
         {
             m_item4.color = Color.clear;
             m_itemNumLabel4.color = Color.clear;
@@ -155,14 +155,14 @@ public class ResultBoard : MonoBehaviour
         {
             m_item4.color = Color.white;
             m_itemNumLabel4.color = UiStyle.DepthColor;
-            m_item4.SetSprite(u1.m_StarData.m_HaveClipsName);
+            m_item4.SetSprite(levelInfo.m_StarData.m_HaveClipsName);
             m_item4.GetComponent<BoxCollider>().enabled = true;
-            m_item4.GetComponent<ResultItemButton>().m_TipsKey = "Chip_Intro_" + u1.m_StarData.m_ClipID.ToString();
+            m_item4.GetComponent<ResultItemButton>().m_TipsKey = "Chip_Intro_" + levelInfo.m_StarData.m_ClipID.ToString();
             int _CipsNum = 0;
             int Sum = 0;
             int _Min = 0;
             int _Max = 0;
-            foreach (ClipDrop Drop in u1.m_StarData.m_ClipDropList)
+            foreach (ClipDrop Drop in levelInfo.m_StarData.m_ClipDropList)
             {
                 Sum += Drop.DropWeight;
             }
@@ -170,37 +170,37 @@ public class ResultBoard : MonoBehaviour
             // the list is empty or Sum is 0, the range is 0 to 0 and no slot matches, so the drop
             // is 0 chips.
             int _Value = Random.Range(0, Sum);
-            for (int i = 0; i < u1.m_StarData.m_ClipDropList.Count; i++)
+            for (int i = 0; i < levelInfo.m_StarData.m_ClipDropList.Count; i++)
             {
                 if (i == 0)
                 {
                     _Min = 0;
                 }
-                _Max = _Min + u1.m_StarData.m_ClipDropList[i].DropWeight;
+                _Max = _Min + levelInfo.m_StarData.m_ClipDropList[i].DropWeight;
                 // The range check excludes the upper end, so each slot holds exactly its weight.
                 // Example: weights 3 and 2 give slots [0,3) and [3,5), so a 3 picks the second one.
                 if (_CheckValueIsInAround(_Value, _Min, _Max))
                 {
-                    _CipsNum = u1.m_StarData.m_ClipDropList[i].DropNum;
+                    _CipsNum = levelInfo.m_StarData.m_ClipDropList[i].DropNum;
                     break;
                 }
                 _Min = _Max;
             }
             m_itemNumLabel4.text = "X" + _CipsNum.ToString();
-            if (PlayerData.getInstance().m_PlantChipsItemDic.ContainsKey(u1.m_StarData.m_ClipID))
+            if (PlayerData.getInstance().m_PlantChipsItemDic.ContainsKey(levelInfo.m_StarData.m_ClipID))
             {
-                PlayerData.getInstance().m_PlantChipsItemDic[u1.m_StarData.m_ClipID] += _CipsNum;
+                PlayerData.getInstance().m_PlantChipsItemDic[levelInfo.m_StarData.m_ClipID] += _CipsNum;
             }
             else
             {
-                PlayerData.getInstance().m_PlantChipsItemDic.Add(u1.m_StarData.m_ClipID, _CipsNum);
+                PlayerData.getInstance().m_PlantChipsItemDic.Add(levelInfo.m_StarData.m_ClipID, _CipsNum);
             }
         }
         // Mark is true only when the star record grew, so diamonds and gold are paid once per
         // newly earned star.
         if (Mark)
         {
-            _SetDandG(m_item2, m_item3, m_itemNumLabel2, m_itemNumLabel3, u1.m_StarData.m_HaveDiamonds, u1.m_StarData.m_HaveGold);
+            _SetDandG(m_item2, m_item3, m_itemNumLabel2, m_itemNumLabel3, levelInfo.m_StarData.m_HaveDiamonds, levelInfo.m_StarData.m_HaveGold);
         }
         else //必须要有初始的金钱和钻石，因为通过开场关和以前通过的一样
         {
@@ -212,9 +212,9 @@ public class ResultBoard : MonoBehaviour
             m_item3.GetComponent<BoxCollider>().enabled = false;
         }
         // Adding the next level with 0 stars is what unlocks it on the map.
-        if (!PlayerData.getInstance().m_CrossLevelDic.ContainsKey(u1.m_NextID))
+        if (!PlayerData.getInstance().m_CrossLevelDic.ContainsKey(levelInfo.m_NextID))
         {
-            PlayerData.getInstance().m_CrossLevelDic.Add(u1.m_NextID, 0);
+            PlayerData.getInstance().m_CrossLevelDic.Add(levelInfo.m_NextID, 0);
         }
         PlayerData.getInstance().SaveData();
     }

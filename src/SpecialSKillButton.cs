@@ -40,21 +40,21 @@ public class SpecialSKillButton : MonoBehaviour {
     {
         // The shared cooldown greys out every special button; a button also stays grey while its
         // own cooldown _cd is running.
-        if (UIManager.getInstance().m_SpecialSkillPublicCD == true)
+        if (UIManager.getInstance().m_SpecialSkillPublicCD)
         {
             transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = GameColors.unenableColor();
-            (gameObject.GetComponent<BoxCollider>()).enabled = false;
+            gameObject.GetComponent<BoxCollider>().enabled = false;
         }
-        else if (UIManager.getInstance().m_SpecialSkillPublicCD == false && _cd == false)
+        else if (!UIManager.getInstance().m_SpecialSkillPublicCD && !_cd)
         {
             transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = new Color(1,1,1);
-            (gameObject.GetComponent<BoxCollider>()).enabled = true;
+            gameObject.GetComponent<BoxCollider>().enabled = true;
         }
     }
 
     void FixedUpdate()
     {
-        if (_lerpAlpha == true)
+        if (_lerpAlpha)
         {
             _LerpPosisonAlpha();
         }
@@ -194,7 +194,7 @@ public class SpecialSKillButton : MonoBehaviour {
         Invoke("SetPublicCD", 8);
         _cd = true;
          transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = GameColors.unenableColor();
-        (gameObject.GetComponent<BoxCollider>()).enabled = false;
+        gameObject.GetComponent<BoxCollider>().enabled = false;
         UIManager.getInstance().m_SpecialSkillPublicCD = true;
     }
 
@@ -204,10 +204,10 @@ public class SpecialSKillButton : MonoBehaviour {
     private void SetPublicCD()
     {
         UIManager.getInstance().m_SpecialSkillPublicCD = false;
-        if (_cd == false)
+        if (!_cd)
         {
             transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color = new Color(1, 1, 1);
-            (gameObject.GetComponent<BoxCollider>()).enabled = true;
+            gameObject.GetComponent<BoxCollider>().enabled = true;
         }
     }
 
@@ -215,7 +215,7 @@ public class SpecialSKillButton : MonoBehaviour {
     {
         _cd = false;
         transform.FindChild("Sprite1").GetComponent<tk2dSprite>().color =new Color (1,1,1);
-        (gameObject.GetComponent<BoxCollider>()).enabled = true;
+        gameObject.GetComponent<BoxCollider>().enabled = true;
     }
 
     /// <summary>
@@ -241,8 +241,8 @@ public class SpecialSKillButton : MonoBehaviour {
 
     private void _BottonUnenble()
     {
-        GameObject go = _poison.transform.FindChild("Magipoison_bottle").gameObject;
-        go.SetActive(false);
+        GameObject bottle = _poison.transform.FindChild("Magipoison_bottle").gameObject;
+        bottle.SetActive(false);
     }
 
     private void _Destory()
@@ -286,8 +286,8 @@ public class SpecialSKillButton : MonoBehaviour {
 
     private void _BoomUnenble()
     {
-        GameObject go = _boom1.transform.FindChild("MagiBoom_01").gameObject;
-        go.SetActive(false);
+        GameObject blast = _boom1.transform.FindChild("MagiBoom_01").gameObject;
+        blast.SetActive(false);
     }
 
     private void _DestoryBoom()

@@ -75,24 +75,23 @@ public class SeclectPlantBoard : MonoBehaviour
         m_itemObjList.Clear();
         m_itemBackObjList.Clear();
 
-        // Rows of 4: m full rows plus n leftover slots. Example: 10 entries give 2 full rows and 2
-        // slots in a third row.
-        int num = GlobalData.gProductorData.Count + GlobalData.gFighterData.Count;
-        int x = 4;     
-        int m = num / x;
-        int n = num % x;
+        // Rows of 4: fullRows full rows plus leftover slots. Example: 10 entries give 2 full rows
+        // and 2 slots in a third row.
+        int itemCount = GlobalData.gProductorData.Count + GlobalData.gFighterData.Count;
+        int rowSize = 4;     
+        int fullRows = itemCount / rowSize;
+        int leftover = itemCount % rowSize;
 
-        // The names are swapped: itemHeith (1.54) is the column step along x and itemWedth (0.8)
-        // is the row step along y.
-        float itemWedth = 0.8f;
-        float itemHeith = 1.54f;
+        // columnStep (1.54) is the column step along x and rowStep (0.8) is the row step along y.
+        float rowStep = 0.8f;
+        float columnStep = 1.54f;
 
         int i,j;
 
-        for(i=0;i<m;i++)
+        for(i=0;i<fullRows;i++)
         {
             
-            for(j=0;j<x;j++)
+            for(j=0;j<rowSize;j++)
             {
                 // 克隆一个
                 GameObject frontObj = Instantiate(m_baseFrontObj) as GameObject;
@@ -100,7 +99,7 @@ public class SeclectPlantBoard : MonoBehaviour
                 frontObj.transform.parent = m_FrontParentObj.transform;
                 // 定义坐标
                 Vector3 Position = new Vector3
-                    (m_baseFrontObj.transform.localPosition.x + (float)(itemHeith * j), m_baseFrontObj.transform.localPosition.y - (float)(itemWedth * i), m_baseFrontObj.transform.localPosition.z);
+                    (m_baseFrontObj.transform.localPosition.x + columnStep * j, m_baseFrontObj.transform.localPosition.y - rowStep * i, m_baseFrontObj.transform.localPosition.z);
                 // 设置坐标
                 frontObj.transform.localPosition = Position;
 
@@ -117,7 +116,7 @@ public class SeclectPlantBoard : MonoBehaviour
             }
         }
 
-        for (int t = 0; t < n; t++)
+        for (int t = 0; t < leftover; t++)
         {
             // 克隆一个
             GameObject frontObj = Instantiate(m_baseFrontObj) as GameObject;
@@ -125,7 +124,7 @@ public class SeclectPlantBoard : MonoBehaviour
             frontObj.transform.parent = m_FrontParentObj.transform;
             // 定义坐标
             Vector3 Position = new Vector3
-                (m_baseFrontObj.transform.localPosition.x + (float)(itemHeith * t), m_baseFrontObj.transform.localPosition.y - (float)(itemWedth * i), m_baseFrontObj.transform.localPosition.z);
+                (m_baseFrontObj.transform.localPosition.x + columnStep * t, m_baseFrontObj.transform.localPosition.y - rowStep * i, m_baseFrontObj.transform.localPosition.z);
             ////克隆背景
             GameObject backObj = Instantiate(m_baseBackObj) as GameObject;
             ////作为背景UI的子节点
@@ -202,12 +201,12 @@ public class SeclectPlantBoard : MonoBehaviour
         m_selectPlantIntroduce.gameObject.SetActive(true);
         m_selectHalo.gameObject.SetActive(true);
         // The detail icon uses the sprite name without its "icn_" prefix.
-        string temp = spriteName.Replace("icn_", string.Empty);
+        string detailSprite = spriteName.Replace("icn_", string.Empty);
         //设置名字
         m_selectPlantName.text = iconName;   
 
         //设置icon
-        m_selectPlantIcon.SetSprite(temp);
+        m_selectPlantIcon.SetSprite(detailSprite);
 
         //设置介绍
         m_selectPlantIntroduce.text = introduce;    

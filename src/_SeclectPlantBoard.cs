@@ -56,7 +56,7 @@ public class _SeclectPlantBoard : MonoBehaviour {
 		int productor_fighter_count =  GlobalData.gProductorData.Count+GlobalData.gFighterData.Count;
 		int initByLineNum = 4;
 		float initWidth = 0.8f;
-		float initHeight = 1.54f;
+		float columnStep = 1.54f;
 		// Row count rounds up with a minimum of one. For example, 10 items give 3 rows, the last
 		// holding the remainder of 2.
 		int lineNum = (productor_fighter_count + initByLineNum - 1)/initByLineNum;
@@ -64,7 +64,7 @@ public class _SeclectPlantBoard : MonoBehaviour {
 		{
 			lineNum = 1;
 		}
-		int lastLineProductorFinger = productor_fighter_count%initByLineNum;
+		int lastLineCount = productor_fighter_count%initByLineNum;
 		int i,j;
 		int SeclectItemIndex = 0;
 		for(i = 0 ;i < lineNum; i++)
@@ -78,7 +78,7 @@ public class _SeclectPlantBoard : MonoBehaviour {
 			{
 				// On the last row, only the remainder's columns are built (all four when there is
 				// none). With a remainder of 2 that row gets columns 0 and 1.
-				if(i == lineNum - 1 && lastLineProductorFinger != 0 && j >= lastLineProductorFinger)
+				if(i == lineNum - 1 && lastLineCount != 0 && j >= lastLineCount)
 				{
 					break;
 				}
@@ -89,8 +89,8 @@ public class _SeclectPlantBoard : MonoBehaviour {
 				
 				GameObject plantItem = Instantiate(m_BasePlantItemObj) as GameObject;
 				plantItem.transform.parent = Linecontext.transform;
-				// Cards are spaced by initHeight along x; initWidth is not used for layout.
-				plantItem.transform.localPosition = new Vector3(initHeight * j , 0.0f, 0);
+				// Cards are spaced by columnStep along x; initWidth is not used for layout.
+				plantItem.transform.localPosition = new Vector3(columnStep * j , 0.0f, 0);
 				
 				Transform fronObj = plantItem.transform.FindChild("Basefrontobj");
 				Transform backObj = plantItem.transform.FindChild("BasebackObj");

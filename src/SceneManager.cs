@@ -121,8 +121,7 @@ public class SceneManager : MonoBehaviour {
 			if(GameData._Stars != 0)
 			{
 				RunOnce = true;
-				GameObject[] _Energys;
-				_Energys = GameObject.FindGameObjectsWithTag("Energy");
+				GameObject[] _Energys = GameObject.FindGameObjectsWithTag("Energy");
 				foreach(GameObject _Energy in _Energys)
 				{	
 					Object.Destroy(_Energy);
@@ -139,8 +138,7 @@ public class SceneManager : MonoBehaviour {
 			GameData._Lost = true;
 			
 			// find all the enengy and clear
-			GameObject[] _Energys;
-			_Energys = GameObject.FindGameObjectsWithTag("Energy");
+			GameObject[] _Energys = GameObject.FindGameObjectsWithTag("Energy");
 			foreach(GameObject _Energy in _Energys)
 			{
 				Object.Destroy(_Energy);

@@ -70,22 +70,22 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
     {
         this._Init();
 
-        UseLevelInformation usetmp = PlayerData.getInstance().GetMapDataByID(MapID);
+        UseLevelInformation levelInfo = PlayerData.getInstance().GetMapDataByID(MapID);
 
         // The required star target is one more than what is already earned, capped at 3: 0 earned
         // gives 1, 2 gives 3, 3 stays 3.
-        if (usetmp.m_StarNum < 3)
+        if (levelInfo.m_StarNum < 3)
         {
-            GameData._NeedStars = usetmp.m_StarNum + 1;
+            GameData._NeedStars = levelInfo.m_StarNum + 1;
         }
         else
         {
-            GameData._NeedStars = usetmp.m_StarNum;
+            GameData._NeedStars = levelInfo.m_StarNum;
         }
 
         // Shows at least one star even with none earned, so 0 and 1 both light one more star than
         // earned; 2 or more lights all three.
-        switch (usetmp.m_StarNum)
+        switch (levelInfo.m_StarNum)
         {
             case 0:
                 this.m_OneStar.gameObject.SetActive(true);
@@ -105,7 +105,7 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
 
         // A zero amount hides the reward sprite and shows its "no" counterpart, and clears the
         // number so it does not remain from an earlier map.
-        if(usetmp.m_StarData.m_HaveGold == 0)
+        if(levelInfo.m_StarData.m_HaveGold == 0)
         {
             this.m_RewardItem1.gameObject.SetActive(false);
             this.m_RewardItem1no.gameObject.SetActive(true);
@@ -115,10 +115,10 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
         else
         {
             m_RewardItem1.GetComponent<ReadyIntoLevelItemButton>().m_TipsKey = "Gold_Intro";
-            m_RewardItem1.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = usetmp.m_StarData.m_HaveGold.ToString();           
+            m_RewardItem1.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = levelInfo.m_StarData.m_HaveGold.ToString();           
         }
 
-        if (usetmp.m_StarData.m_HaveExp == 0)
+        if (levelInfo.m_StarData.m_HaveExp == 0)
         {
             this.m_RewardItem2.gameObject.SetActive(false);
             this.m_RewardItem2no.gameObject.SetActive(true);
@@ -129,11 +129,11 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
         else
         {
             m_RewardItem2.GetComponent<ReadyIntoLevelItemButton>().m_TipsKey = "Exp_Intro";
-            m_RewardItem2.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = usetmp.m_StarData.m_HaveExp.ToString(); 
+            m_RewardItem2.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = levelInfo.m_StarData.m_HaveExp.ToString(); 
         }
 
         // Clip rewards use the string "0" as the empty marker, not a number.
-        if (usetmp.m_StarData.m_HaveClipsName == "0")
+        if (levelInfo.m_StarData.m_HaveClipsName == "0")
         {
             this.m_RewardItem3.gameObject.SetActive(false);
             this.m_RewardItem3no.gameObject.SetActive(true);
@@ -142,21 +142,21 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
         }
         else
         {
-            this.m_RewardItem3.SetSprite(usetmp.m_StarData.m_HaveClipsName);
-            m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_TipsKey = "Chip_Intro_" + usetmp.m_StarData.m_ClipID;
+            this.m_RewardItem3.SetSprite(levelInfo.m_StarData.m_HaveClipsName);
+            m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_TipsKey = "Chip_Intro_" + levelInfo.m_StarData.m_ClipID;
             // One drop entry shows a single count; several show first and last as a range, e.g.
             // entries 2, 3, 5 give "2~5". An empty drop list would throw here.
-            if (usetmp.m_StarData.m_ClipDropList.Count == 1)
+            if (levelInfo.m_StarData.m_ClipDropList.Count == 1)
             {
-                m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = usetmp.m_StarData.m_ClipDropList[0].DropNum.ToString();
+                m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = levelInfo.m_StarData.m_ClipDropList[0].DropNum.ToString();
             }
             else
             {
-                m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = usetmp.m_StarData.m_ClipDropList[0].DropNum.ToString() + "~" + usetmp.m_StarData.m_ClipDropList[usetmp.m_StarData.m_ClipDropList.Count - 1].DropNum.ToString();
+                m_RewardItem3.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = levelInfo.m_StarData.m_ClipDropList[0].DropNum.ToString() + "~" + levelInfo.m_StarData.m_ClipDropList[levelInfo.m_StarData.m_ClipDropList.Count - 1].DropNum.ToString();
             }
         }
 
-        if (usetmp.m_StarData.m_HaveDiamonds == 0)
+        if (levelInfo.m_StarData.m_HaveDiamonds == 0)
         {
             this.m_RewardItem4.gameObject.SetActive(false);            
             this.m_RewardItem4no.gameObject.SetActive(true);
@@ -166,12 +166,12 @@ public class ReadyIntoLevelBoard : MonoBehaviour {
         else
         {
             m_RewardItem4.GetComponent<ReadyIntoLevelItemButton>().m_TipsKey = "Diamond_Intro";
-            m_RewardItem4.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = usetmp.m_StarData.m_HaveDiamonds.ToString();
+            m_RewardItem4.GetComponent<ReadyIntoLevelItemButton>().m_Numlabel.text = levelInfo.m_StarData.m_HaveDiamonds.ToString();
         }
 
         // Tip text is also kept on the manager so other screens can read the current target.
-        this.m_Tips.text = usetmp.m_StarData.m_Tips;
-        ReadyIntoLevelManager.getInstance().m_CurrentStarTips = usetmp.m_StarData.m_Tips;
+        this.m_Tips.text = levelInfo.m_StarData.m_Tips;
+        ReadyIntoLevelManager.getInstance().m_CurrentStarTips = levelInfo.m_StarData.m_Tips;
     }
 
     /// <summary>

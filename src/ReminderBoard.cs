@@ -78,16 +78,16 @@ public class ReminderBoard : MonoBehaviour {
         }
         for (int i = 0; i < HelpData.m_MonsterHelpList.Count; i++)
         {
-            tk2dUILayout tmp = Instantiate(_BaseMonsterItem) as tk2dUILayout;
+            tk2dUILayout item = Instantiate(_BaseMonsterItem) as tk2dUILayout;
 
-            tmp.gameObject.GetComponent<ReminderMonsterItem>().ReFresh(HelpData.m_MonsterHelpList[i]);
+            item.gameObject.GetComponent<ReminderMonsterItem>().ReFresh(HelpData.m_MonsterHelpList[i]);
 
-            _MonsterArea.ContentLayoutContainer.AddLayoutAtIndex(tmp, tk2dUILayoutItem.FixedSizeLayoutItem(), _MonsterArea.ContentLayoutContainer.ItemCount);
+            _MonsterArea.ContentLayoutContainer.AddLayoutAtIndex(item, tk2dUILayoutItem.FixedSizeLayoutItem(), _MonsterArea.ContentLayoutContainer.ItemCount);
 
             // Selects the first entry so the detail pane is not empty on first open.
             if (i == 0)
             {
-                tmp.gameObject.GetComponent<ReminderMonsterItem>().OnClick();
+                item.gameObject.GetComponent<ReminderMonsterItem>().OnClick();
             }
         }
 
@@ -105,7 +105,7 @@ public class ReminderBoard : MonoBehaviour {
         }
         for (int i = 0; i < count; i++)
         {
-            tk2dUILayout tmp = Instantiate(_BasePlantItem) as tk2dUILayout;
+            tk2dUILayout item = Instantiate(_BasePlantItem) as tk2dUILayout;
 
             PlantHelpData plant1 = HelpData.m_PlantHelpList[i * 3];
 
@@ -123,13 +123,13 @@ public class ReminderBoard : MonoBehaviour {
                 }
             }
 
-            tmp.gameObject.GetComponent<ReminderPlantItem>().ReFresh(plant1, plant2, plant3);
+            item.gameObject.GetComponent<ReminderPlantItem>().ReFresh(plant1, plant2, plant3);
 
-            _PlantArea.ContentLayoutContainer.AddLayoutAtIndex(tmp, tk2dUILayoutItem.FixedSizeLayoutItem(), _PlantArea.ContentLayoutContainer.ItemCount);
+            _PlantArea.ContentLayoutContainer.AddLayoutAtIndex(item, tk2dUILayoutItem.FixedSizeLayoutItem(), _PlantArea.ContentLayoutContainer.ItemCount);
 
             if (i == 0)
             {
-                tmp.gameObject.GetComponent<ReminderPlantItem>().m_Plant1.OnClick();
+                item.gameObject.GetComponent<ReminderPlantItem>().m_Plant1.OnClick();
             }   
         }
 

@@ -20,8 +20,7 @@ public class PauseButton : MonoBehaviour
 
     void OnClick()
     {
-        SoundController s1 = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        s1.Play_A_Sound(SoundController.m_Click);
+        GameObject.Find("/SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_Click);
         
         switch(transform.name)
         {

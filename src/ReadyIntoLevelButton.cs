@@ -38,8 +38,7 @@ public class ReadyIntoLevelButton : MonoBehaviour
         }
 
         // Click sound plays for any button name under the board, including unmatched ones.
-        SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        sc.Play_A_Sound(SoundController.m_Click);
+        GameObject.Find("/SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_Click);
     }
 
 }

@@ -46,8 +46,7 @@ public class ReminderButton : MonoBehaviour
                     break;
             }
 
-            SoundController sc = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-            sc.Play_A_Sound(SoundController.m_Click);
+            GameObject.Find("/SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_Click);
         }
     }
 

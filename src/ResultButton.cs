@@ -29,8 +29,7 @@ public class ResultButton : MonoBehaviour
         UIManager.getInstance().m_LockMap = false;
 
         PlayerData.getInstance().SaveData();
-        SoundController s1 = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        s1.Play_A_Sound(SoundController.m_Click);        
+        GameObject.Find("/SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_Click);        
         
         // The choice is made by the button name; any name other than "ReBeginButton" returns to
         // the map (scene 3).

@@ -27,8 +27,7 @@ public class SeclectPlantButton : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        SoundController s1 = GameObject.Find("/SoundManager").GetComponent<SoundController>();
-        s1.Play_A_Sound(SoundController.m_Click);
+        GameObject.Find("/SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_Click);
         if (gameObject.transform.name == "BeginButton")
         {
             movetool.GetComponent<MoveTools>().SeclectHalo(movetool.transform);
@@ -43,8 +42,7 @@ public class SeclectPlantButton : MonoBehaviour
 
 
             GameData._BeforeStartWar = true;
-            SoundController s3 = GameObject.Find("SoundManager").GetComponent<SoundController>();
-            s3.Play_A_Sound(SoundController.m_ReadyGo);
+            GameObject.Find("SoundManager").GetComponent<SoundController>().Play_A_Sound(SoundController.m_ReadyGo);
             Invoke("doanything", 3.5f);
 
 

@@ -35,8 +35,8 @@ public class CleanBoard : MonoBehaviour
     /// <summary>
     /// Takes a 0-based index, unlike CleanManager, which takes a 1-based one.
     /// </summary>
-    public void SetCleanBgActiveByIndex(int index, bool b)
+    public void SetCleanBgActiveByIndex(int index, bool active)
     {
-        m_ClearList[index].SetActive(b);
+        m_ClearList[index].SetActive(active);
     }
 }

@@ -19,10 +19,10 @@ public class CleanManager
         return m_manager;
     }
 
-    public void SetCleanBgActiveByIndex(int index, bool b)
+    public void SetCleanBgActiveByIndex(int index, bool active)
     {
         // Converts the 1-based button index to the board's 0-based list index.
         index--;
-        m_board.SetCleanBgActiveByIndex(index,b);
+        m_board.SetCleanBgActiveByIndex(index,active);
     }
 }

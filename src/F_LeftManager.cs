@@ -144,10 +144,10 @@ public class F_LeftManager
         }
     }
     //--控制左边的操作性
-    public void ContrlBanOp(bool b)
+    public void ContrlBanOp(bool enable)
     {
         //如果要禁止或允许光标的操作性
-        m_board.gameObject.GetComponent<BoxCollider>().enabled = b;
+        m_board.gameObject.GetComponent<BoxCollider>().enabled = enable;
     }
     /// <summary>
     /// Same as the first selection but for slot 1, with the target cell fixed at row 2, column 2.

@@ -113,18 +113,18 @@ public class MovePlantIcon : tk2dUIBaseDemoController
 
     }
 
-    public void SetComponentEnabled(bool b)
+    public void SetComponentEnabled(bool enable)
     {
-        gameObject.GetComponent<tk2dUIDragItem>().enabled = b;
-        gameObject.GetComponent<BoxCollider>().enabled = b;
+        gameObject.GetComponent<tk2dUIDragItem>().enabled = enable;
+        gameObject.GetComponent<BoxCollider>().enabled = enable;
         // Handlers are added on every call, so calling this twice runs each handler twice.
         gameObject.GetComponent<tk2dUIItem>().OnRelease += RleaseFunc;
         gameObject.GetComponent<tk2dUIItem>().OnDown += DownFunc;
     }
 
-    public void SetUIDragItemEnabled(bool b)
+    public void SetUIDragItemEnabled(bool enable)
     {
-        gameObject.GetComponent<tk2dUIDragItem>().enabled = b;
+        gameObject.GetComponent<tk2dUIDragItem>().enabled = enable;
     }
     void OnEnable()
     {

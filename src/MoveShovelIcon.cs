@@ -73,10 +73,10 @@ public class MoveShovelIcon : tk2dUIBaseDemoController
     /// Each call adds the release and down handlers again, so calling it more than once makes them
     /// fire several times per touch.
     /// </summary>
-    public void SetComponentEnabled(bool b)
+    public void SetComponentEnabled(bool enable)
     {
-        GetComponent<tk2dUIDragItem>().enabled = b;
-        GetComponent<BoxCollider>().enabled = b;
+        GetComponent<tk2dUIDragItem>().enabled = enable;
+        GetComponent<BoxCollider>().enabled = enable;
         GetComponent<tk2dUIItem>().OnRelease += RleaseFunc;
         GetComponent<tk2dUIItem>().OnDown += DownFunc;
     }

@@ -49,10 +49,10 @@ public class MoveSkillIcon : tk2dUIBaseDemoController {
 	/// Each call adds the release and down handlers again, so calling it more than once fires them
 	/// more than once.
 	/// </summary>
-	public void SetComponentEnabled(bool b)
+	public void SetComponentEnabled(bool enable)
 	{
-		GetComponent<tk2dUIDragItem>().enabled = b;
-		GetComponent<BoxCollider>().enabled = b;
+		GetComponent<tk2dUIDragItem>().enabled = enable;
+		GetComponent<BoxCollider>().enabled = enable;
 		gameObject.GetComponent<tk2dUIItem>().OnRelease += RleaseFunc;
 		gameObject.GetComponent<tk2dUIItem>().OnDown += DownFunc;
 	}

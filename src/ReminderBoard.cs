@@ -140,22 +140,22 @@ public class ReminderBoard : MonoBehaviour {
     /// <summary>
     /// Shows the chosen enemy; the icon was transparent until the first selection.
     /// </summary>
-    public void SetMonsterHelpData(MonsterHelpData m)
+    public void SetMonsterHelpData(MonsterHelpData monster)
     {
-        _CurrentMonsterSeclectIcon.SetSprite(m.m_MonsterSpr);
+        _CurrentMonsterSeclectIcon.SetSprite(monster.m_MonsterSpr);
         _CurrentMonsterSeclectIcon.color = Color.white;
 		
-        _CurrentMonsterNameLabel.text = m.m_MonsterName;
-        _CurrentMonsterTips.text = m.m_MonsterTips;
+        _CurrentMonsterNameLabel.text = monster.m_MonsterName;
+        _CurrentMonsterTips.text = monster.m_MonsterTips;
     }
 
     
-    public void SetPlantHelpData(PlantHelpData p)
+    public void SetPlantHelpData(PlantHelpData plant)
     {
-        _CurrentFightSeclectIcon.SetSprite(p.m_PlantSpr);
+        _CurrentFightSeclectIcon.SetSprite(plant.m_PlantSpr);
         _CurrentFightSeclectIcon.color = Color.white;
 
-        _CurrentFightNameLabel.text = p.m_PlantName;
-        _CurrentFightTips.text = p.m_PlantTips;
+        _CurrentFightNameLabel.text = plant.m_PlantName;
+        _CurrentFightTips.text = plant.m_PlantTips;
     }
 }

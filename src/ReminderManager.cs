@@ -92,13 +92,13 @@ public class ReminderManager
     /// <summary>
     /// Assumes the board is registered; no null check here.
     /// </summary>
-    public void SetMonsterData(MonsterHelpData m)
+    public void SetMonsterData(MonsterHelpData monster)
     {
-        m_board.SetMonsterHelpData(m);
+        m_board.SetMonsterHelpData(monster);
     }
 
-    public void SetPlantData(PlantHelpData p)
+    public void SetPlantData(PlantHelpData plant)
     {
-        m_board.SetPlantHelpData(p);
+        m_board.SetPlantHelpData(plant);
     }
 }

@@ -18,11 +18,11 @@ public class ReminderMonsterItem : MonoBehaviour {
     {	
 	}
 
-    public void ReFresh(MonsterHelpData m)
+    public void ReFresh(MonsterHelpData monster)
     {
-        m_data = m;
+        m_data = monster;
 
-        m_icon.SetSprite(m.m_MonsterSpr);
+        m_icon.SetSprite(monster.m_MonsterSpr);
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public class ResultManager
 
         return m_Manager;
     }
-    public void show(F_Result r)
+    public void show(F_Result result)
     {
         if(m_Board == null)
         {
@@ -30,7 +30,7 @@ public class ResultManager
 
         // A win through this path passes 0 stars, and _showReward still records at least 1 for a
         // new level.
-        if(r == F_Result.F_Result_CLIENT_WIN)
+        if(result == F_Result.F_Result_CLIENT_WIN)
         {
 
             MapManager.getInstance().m_NextLevelID = PlayerData.getInstance().GetMapDataByID(ReadyIntoLevelManager.getInstance().m_CurrentID).m_NextID;

@@ -146,20 +146,20 @@ public class SeclectPlantBoard : MonoBehaviour
             // take fighters. The fighter index only lines up when there are exactly two producers.
             if(t == 0)
             {
-                GlobalData.ProductorData p1 = GlobalData.gProductorData[t];
-                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
-                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
+                GlobalData.ProductorData productor = GlobalData.gProductorData[t];
+                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(productor);
+                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(productor);
             }else if(t != (m_itemObjList.Count-1))
             {
-                GlobalData.FighterData p1 = GlobalData.gFighterData[t + 1 - GlobalData.gProductorData.Count];
-                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
-                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
+                GlobalData.FighterData fighter = GlobalData.gFighterData[t + 1 - GlobalData.gProductorData.Count];
+                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(fighter);
+                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(fighter);
             }
             else
             {
-                GlobalData.ProductorData p1 = GlobalData.gProductorData[1];
-                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
-                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(p1);
+                GlobalData.ProductorData productor = GlobalData.gProductorData[1];
+                m_itemObjList[t].GetComponent<SeclectPlantItem>().ReFresh(productor);
+                m_itemBackObjList[t].GetComponent<SeclectPlantItem>().ReFresh(productor);
             }
             // Each front slot is linked to its back copy. The back copy is made display-only by
             // turning off its input, collider and sound.

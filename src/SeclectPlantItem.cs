@@ -36,11 +36,11 @@ public class SeclectPlantItem : MonoBehaviour {
 	/// Rebuilds the card for a producer; a null argument leaves the card as it was and returns it
 	/// unchanged.
 	/// </summary>
-	public GameObject ReFresh(GlobalData.ProductorData p)
+	public GameObject ReFresh(GlobalData.ProductorData productor)
 	{
-		if(p==null)
+		if(productor==null)
 			return this.gameObject;
-		m_data = new PlantData(p);
+		m_data = new PlantData(productor);
 		
 		m_icon.gameObject.SetActive(false);
 		m_iconbg.gameObject.SetActive(false);
@@ -51,16 +51,16 @@ public class SeclectPlantItem : MonoBehaviour {
 		// right sprite when a drag later shows it.
 		if (m_iconDrag != null) {
 			m_iconDrag.gameObject.SetActive (true);
-			m_iconDrag.SetSprite("icn_"+p.IconName);
+			m_iconDrag.SetSprite("icn_"+productor.IconName);
 			m_iconDrag.gameObject.SetActive (false);
 		}
 		
-		m_icon.SetSprite("icn_"+p.IconName);
-		m_iconbg.SetSprite("icn_"+p.IconName);
+		m_icon.SetSprite("icn_"+productor.IconName);
+		m_iconbg.SetSprite("icn_"+productor.IconName);
 		m_icon.gameObject.SetActive(true);
 		m_iconbg.gameObject.SetActive(true);
 		
-		m_cost.text = p.Cost.ToString();
+		m_cost.text = productor.Cost.ToString();
 		
 		m_lock.SetActive(false);
 		
@@ -100,31 +100,31 @@ public class SeclectPlantItem : MonoBehaviour {
 	/// <summary>
 	/// Same rebuild as the producer overload, for a fighter.
 	/// </summary>
-	public GameObject ReFresh(GlobalData.FighterData f)
+	public GameObject ReFresh(GlobalData.FighterData fighter)
 	{
-		if(f==null)
+		if(fighter==null)
 			return this.gameObject;
 
-		m_data = new PlantData(f);
+		m_data = new PlantData(fighter);
 
 		m_icon.gameObject.SetActive(false);
 		m_iconbg.gameObject.SetActive(false);
 		m_cost.gameObject.SetActive(false);
 		m_blackbg.gameObject.SetActive(false);
 		
-		m_icon.SetSprite("icn_"+f.IconName);
-		m_iconbg.SetSprite("icn_"+f.IconName);
+		m_icon.SetSprite("icn_"+fighter.IconName);
+		m_iconbg.SetSprite("icn_"+fighter.IconName);
 		m_icon.gameObject.SetActive(true);
 		m_iconbg.gameObject.SetActive(true);
 
 		
 		if (m_iconDrag != null) {
 			m_iconDrag.gameObject.SetActive (true);
-			m_iconDrag.SetSprite("icn_"+f.IconName);
+			m_iconDrag.SetSprite("icn_"+fighter.IconName);
 			m_iconDrag.gameObject.SetActive (false);
 		}
 		
-		m_cost.text = f.Cost.ToString();
+		m_cost.text = fighter.Cost.ToString();
 		
 		m_lock.SetActive(false);
 		

@@ -27,20 +27,20 @@ public class _SeclectPlantItem : MonoBehaviour {
 	void Start () {
 	}
 	
-	public GameObject ReFresh(GlobalData.ProductorData p)
+	public GameObject ReFresh(GlobalData.ProductorData productor)
 	{
-		if(p==null)
+		if(productor==null)
 			return this.gameObject;
-		m_data = new PlantData(p);
+		m_data = new PlantData(productor);
 		
 		m_icon.gameObject.SetActive(false);
 		m_cost.gameObject.SetActive(false);
 		m_blackbg.gameObject.SetActive(false);
 		
-		m_icon.SetSprite(p.IconName);
+		m_icon.SetSprite(productor.IconName);
 		m_icon.gameObject.SetActive(true);
 		
-		m_cost.text = p.Cost.ToString();
+		m_cost.text = productor.Cost.ToString();
 		
 		m_lock.gameObject.SetActive(false);
 		
@@ -66,21 +66,21 @@ public class _SeclectPlantItem : MonoBehaviour {
 	/// <summary>
 	/// Same as the producer overload, for a fighter; the icon name is used without a prefix.
 	/// </summary>
-	public GameObject ReFresh(GlobalData.FighterData f)
+	public GameObject ReFresh(GlobalData.FighterData fighter)
 	{
-		if(f==null)
+		if(fighter==null)
 			return this.gameObject;
 		
-		m_data = new PlantData(f);
+		m_data = new PlantData(fighter);
 		
 		m_icon.gameObject.SetActive(false);
 		m_cost.gameObject.SetActive(false);
 		m_blackbg.gameObject.SetActive(false);
 		
-		m_icon.SetSprite(f.IconName);
+		m_icon.SetSprite(fighter.IconName);
 		m_icon.gameObject.SetActive(true);
 		
-		m_cost.text = f.Cost.ToString();
+		m_cost.text = fighter.Cost.ToString();
 		
 		m_lock.gameObject.SetActive(false);
 		

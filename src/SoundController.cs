@@ -167,17 +167,17 @@ public class SoundController : MonoBehaviour
 	{
 		NoSound = true;
 	}
-	public void Set_Music_Volumn(float v)
+	public void Set_Music_Volumn(float volume)
 	{
 		// Clamped to 0..1, so 1.4 becomes 1.0 and -0.2 becomes 0.
-		if(v > 1.0f) v = 1.0f;
-		if(v < 0.0f) v = 0.0f;
-		m_AS_Music.volume = v;
+		if(volume > 1.0f) volume = 1.0f;
+		if(volume < 0.0f) volume = 0.0f;
+		m_AS_Music.volume = volume;
 	}
-	public void Set_Sound_Volumn(float v)
+	public void Set_Sound_Volumn(float volume)
 	{
-		if(v > 1.0f) v = 1.0f;
-		if(v < 0.0f) v = 0.0f;
-		m_AS_Effect.volume = v;
+		if(volume > 1.0f) volume = 1.0f;
+		if(volume < 0.0f) volume = 0.0f;
+		m_AS_Effect.volume = volume;
 	}
 }

@@ -12,9 +12,9 @@ public class MoveTools : MonoBehaviour
     // Share of the remaining way covered per second.
     public float m_Speed = 10f;
 
-    public void AddMoveObj(MoveObj obj)
+    public void AddMoveObj(MoveObj move)
     {
-        m_MoveObjList.Add(obj);
+        m_MoveObjList.Add(move);
     }
 
     /// <summary>
@@ -31,27 +31,27 @@ public class MoveTools : MonoBehaviour
     {
         for (int i = m_MoveObjList.Count - 1; i >= 0; i--)
         {
-            MoveObj m = m_MoveObjList[i];
+            MoveObj move = m_MoveObjList[i];
             // A destroyed card drops out of the list.
-            if (m.m_obj == null)
+            if (move.m_obj == null)
             {
                 m_MoveObjList.RemoveAt(i);
                 continue;
             }
-            Vector3 pos = m.m_obj.transform.localPosition;
-            float k = Time.deltaTime * m_Speed;
+            Vector3 pos = move.m_obj.transform.localPosition;
+            float step = Time.deltaTime * m_Speed;
             // Arrived (or one step away): snap to the target and drop the entry.
-            if (k >= 1 || Vector3.Distance(pos, m.m_target) < 0.01f)
+            if (step >= 1 || Vector3.Distance(pos, move.m_target) < 0.01f)
             {
-                m.m_obj.transform.localPosition = m.m_target;
+                move.m_obj.transform.localPosition = move.m_target;
                 m_MoveObjList.RemoveAt(i);
                 // A card that arrived in its slot takes clicks again (SeclectPlantItem.m_move).
-                SeclectPlantItem card = m.m_obj.GetComponent<SeclectPlantItem>();
+                SeclectPlantItem card = move.m_obj.GetComponent<SeclectPlantItem>();
                 if (card != null) card.m_move = false;
             }
             else
             {
-                m.m_obj.transform.localPosition = pos + (m.m_target - pos) * k;
+                move.m_obj.transform.localPosition = pos + (move.m_target - pos) * step;
             }
         }
     }

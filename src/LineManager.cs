@@ -56,7 +56,7 @@ public class LineManager : MonoBehaviour
 
             // The red line hides once the enemy attack column goes strictly below the red column.
             // A value of 0 means no attack yet.
-            if (GameData._EnemyAttackCol != 0 && RedLineObj != null && (GameData._EnemyAttackCol) < RedLineObj.GetComponent<RedLineController>().RedLineCol)
+            if (GameData._EnemyAttackCol != 0 && RedLineObj != null && GameData._EnemyAttackCol < RedLineObj.GetComponent<RedLineController>().RedLineCol)
             {
                 RedLineObj.GetComponent<RedLineController>().HideRedLine();
             }

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ResultButton : MonoBehaviour
 {
-    public ResultButton()
-    {
-    }
-
 	// Use this for initialization
 	void Start ()
 	{

@@ -8,9 +8,6 @@ public class ResultItemButton : MonoBehaviour
     public GameObject m_TipsObj;
     public tk2dTextMesh m_label;
     public string m_TipsKey = string.Empty;
-    public ResultItemButton()
-    {
-    }
 
     // Use this for initialization
     void Start()

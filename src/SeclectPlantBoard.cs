@@ -38,10 +38,6 @@ public class SeclectPlantBoard : MonoBehaviour
 
     public GameObject m_BeginButton;
 
-	public SeclectPlantBoard()
-	{
-	}
-	
 	void Awake()
 	{
 		SeclectPlantManager.getInstance().m_board = this;

@@ -5,10 +5,6 @@ public class SeclectPlantButton : MonoBehaviour
 
     private GameObject movetool;
 
-	public SeclectPlantButton()
-	{
-	}
-	
 	// Use this for initialization
 	void Start ()
 	{

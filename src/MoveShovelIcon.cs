@@ -41,8 +41,6 @@ public class MoveShovelIcon : tk2dUIBaseDemoController
         
         Debug.ClearDeveloperConsole();
         Debug.Log("Shoveling!");
-
-        return;
     }
 
     /// <summary>

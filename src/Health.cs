@@ -66,12 +66,12 @@ public class Health : MonoBehaviour {
 		}
 
 	}
-	public void DoDamage(int hp)
+	public void DoDamage(int damage)
 	{
 		// In crazy mode damage is ignored, but the death check and bar still run.
 		if(!CrazyFlag)
 		{
-			HealthPoint -= hp;
+			HealthPoint -= damage;
 		}
 
 		if (HealthPoint <= 0)
@@ -85,11 +85,11 @@ public class Health : MonoBehaviour {
 		Invoke("HideBloodBar",5);
 	}
 
-	public void DoDamage01(int hp)
+	public void DoDamage01(int damage)
 	{
 		if(!CrazyFlag)
 		{
-			HealthPoint -= hp;
+			HealthPoint -= damage;
 		}
 		
 		if (HealthPoint <= 0)
@@ -106,8 +106,8 @@ public class Health : MonoBehaviour {
 		if(null != BloodBar && GameData._ShowBloodBar)
 		{
 			// Gives the fill ratio, e.g. 40 of 100 shows 0.4; HP of 0 would divide by zero.
-			float curHp = (float)HealthPoint;
-			float totalHp = (float)HP;
+			float curHp = HealthPoint;
+			float totalHp = HP;
 			BloodBar.GetComponent<tk2dUIProgressBar>().Value = curHp / totalHp;
 			BloodBar.SetActive(true);
 		}

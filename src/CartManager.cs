@@ -53,17 +53,17 @@ public class CartManager : MonoBehaviour
         {
             StartTime = Time.time;
         }
-        bool flag = false;
+        bool anyCartLost = false;
         for (int i = 0; i < 5; i++)
         {
             if (null == Carts[i])
             {
-                flag = true;
+                anyCartLost = true;
                 break;
             }
         }
         // Set when any of the five rows has no cart.
-        LoseCarts = flag;
+        LoseCarts = anyCartLost;
     }
 
     /// <summary>

@@ -83,10 +83,9 @@ public class WeaponBase : MonoBehaviour {
 			{
 				Name = fd.Name;
 				PrefabName = fd.PrefabName;
-				int temp = fd.Force;
 				// Base force is scaled by the player's attack strength and truncated. 10 × 1.25
 				// gives 12.
-				Force = (int)(temp * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(fd.Force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				UseGravity = fd.UseGravity;
 				Mass = fd.Mass;
 				Drag = fd.Drag;

@@ -106,10 +106,9 @@ public class Weapon_FiredEggg_Z : MonoBehaviour
 			{
 				Name = _FighterWeaponData.Name;
 				PrefabName = _FighterWeaponData.PrefabName; // 표시될 이미지 이름
-				int PlayerAttribute = _FighterWeaponData.Force;
 				// The table value is scaled by the player's attack strength and truncated, for
 				// example 10 × 1.25 gives 12.
-				Force = (int)(PlayerAttribute * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK)); // 공격력
+				Force = (int)(_FighterWeaponData.Force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK)); // 공격력
 				UseGravity = _FighterWeaponData.UseGravity; // 중력 사용 여부
 				Mass = _FighterWeaponData.Mass; // 질량
 				Drag = _FighterWeaponData.Drag; // 공기저항

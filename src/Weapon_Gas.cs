@@ -82,11 +82,9 @@ public class Weapon_Gas : MonoBehaviour {
 				Name = weaponData.Name;
 				PrefabName = weaponData.PrefabName;
 				
-				int _force = weaponData.Force;
-				
 				// Damage is the base force times the attack upgrade, truncated toward zero: base
 				// 15 with a multiplier of 1.3 gives 19, not 19.5.
-				Force = (int)(_force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(weaponData.Force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				
 				UseGravity = weaponData.UseGravity;
 				Mass = weaponData.Mass;

@@ -69,9 +69,7 @@ public class Weapon_Reibe : MonoBehaviour {
 				Name = weaponData.Name;
 				PrefabName = weaponData.PrefabName;
 				
-				int _force = weaponData.Force;
-				
-				Force = (int)(_force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
+				Force = (int)(weaponData.Force * (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
 				
 				UseGravity = weaponData.UseGravity;
 				Mass = weaponData.Mass;

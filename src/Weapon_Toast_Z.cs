@@ -79,10 +79,9 @@ public class Weapon_Toast_Z : MonoBehaviour
 
             Name = data.Name;
             PrefabName = data.PrefabName;
-            int force = data.Force;
             // Base force is scaled by the player's attack strength and truncated, e.g. 10 * 1.25
             // gives 12.
-            Force = (int)((float)force *
+            Force = (int)(data.Force *
                           (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_ATTACK));
             UseGravity = data.UseGravity;
             Mass = data.Mass;

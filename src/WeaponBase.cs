@@ -113,7 +113,7 @@ public class WeaponBase : MonoBehaviour {
 			gameObject.rigidbody.drag = Drag;
 			
 			GameObject[] targetList = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
-			int testId = 0;
+			int index = 0;
 			for(int i = 0; i < targetList.Length; i++)
 			{
 				if(null != targetList[i])
@@ -126,28 +126,28 @@ public class WeaponBase : MonoBehaviour {
 			// keeps the nearest enemy ahead (smallest x above the weapon's own).
 			if(Target.gameObject.GetComponent<SpriteInfo>().EnemyType == "Pupa" || Target.transform.position.x < gameObject.transform.position.x)
 			{
-				testId = 1;
+				index = 1;
 			    
-				for(; testId < targetList.Length; testId ++)
+				for(; index < targetList.Length; index ++)
 				{
-					if(targetList[testId].GetComponent<SpriteInfo>().EnemyType != "Pupa")
+					if(targetList[index].GetComponent<SpriteInfo>().EnemyType != "Pupa")
 					{
-						if(targetList[testId].transform.position.x > gameObject.transform.position.x)
+						if(targetList[index].transform.position.x > gameObject.transform.position.x)
 						{
-							Target = targetList[testId].transform;
+							Target = targetList[index].transform;
 							break;
 						}
 					}
 				}
 			}
 			
-			for(int testId2 = 0; testId2 < targetList.Length; testId2++)
+			for(int i = 0; i < targetList.Length; i++)
 			{
-				if(Target.position.x > targetList[testId2].transform.position.x && (targetList[testId2].GetComponent<SpriteInfo>().EnemyType != "Pupa"))
+				if(Target.position.x > targetList[i].transform.position.x && (targetList[i].GetComponent<SpriteInfo>().EnemyType != "Pupa"))
 				{
-					if(targetList[testId2].transform.position.x > gameObject.transform.position.x)
+					if(targetList[i].transform.position.x > gameObject.transform.position.x)
 					{
-						Target = targetList[testId2].transform;
+						Target = targetList[i].transform;
 					}					
 				}
 			}
@@ -166,10 +166,10 @@ public class WeaponBase : MonoBehaviour {
 			// Distance 4, MoveForwardSpeed 2 and SpeedDown 1 give 8.
 			MoveSpeed = MoveForwardSpeed * (Mathf.Abs(Target.position.x - Fighter.position.x) / SpeedDown);
 			//设置计时
-			float r1T = (Target.position.x - Fighter.position.x) / (MoveSpeed + Target.gameObject.GetComponent<SpriteInfo>().MoveSpeed);
+			float flightTime = (Target.position.x - Fighter.position.x) / (MoveSpeed + Target.gameObject.GetComponent<SpriteInfo>().MoveSpeed);
 			// Initial vertical speed g·t/2 brings the arc back to launch height after t seconds. t
 			// = 0.5 gives about 2.45.
-			float upSpeed = 9.81f * r1T / 2.0f;
+			float upSpeed = 9.81f * flightTime / 2.0f;
 			//物体运行速度为(x:MoveSpeed, y:JumpSpeed, z:0)
 			gameObject.rigidbody.velocity = new Vector3(MoveSpeed, upSpeed, 0);
             gameObject.animation.Play(PrefabName + "_01");
@@ -249,9 +249,9 @@ public class WeaponBase : MonoBehaviour {
 	#endregion
 	
 	#region
-	public void SetRandomSpeed(float s)
+	public void SetRandomSpeed(float speed)
 	{
-		this.RandomSpeed = s;
+		this.RandomSpeed = speed;
 	}
 	#endregion
 	

@@ -149,7 +149,7 @@ public class Weapon_Gas_Z : MonoBehaviour {
 		
 	}
 	
-	public void SetCrazyTime(float ct){
-		CrazyTime = ct;
+	public void SetCrazyTime(float crazyTime){
+		CrazyTime = crazyTime;
 	}
 }

@@ -155,9 +155,9 @@ public class Weapon_H_ShooterBullet : MonoBehaviour {
 		SetState(0);
 	}
 	
-	public void SetRandomSpeed(float s)
+	public void SetRandomSpeed(float speed)
 	{
-		RandomSpeed = s;
+		RandomSpeed = speed;
 	}
 	void Init()
 	{
@@ -221,14 +221,14 @@ public class Weapon_H_ShooterBullet : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	public void SetState(int s)
+	public void SetState(int newState)
 	{
-		state = s;
+		state = newState;
 	}
 	
-	public void SetEuler(int e)
+	public void SetEuler(int angle)
 	{
-		Euler = e;
+		Euler = angle;
 	}
 	
 	public void SetFireUp(float up)
@@ -241,9 +241,9 @@ public class Weapon_H_ShooterBullet : MonoBehaviour {
 		FireDown = down;
 	}
 	
-	public void SetCrazy(bool c)
+	public void SetCrazy(bool crazy)
 	{
-		IsCrazy = c;
+		IsCrazy = crazy;
 	}
 	
 }

@@ -85,9 +85,9 @@ public class Weapon_M_ShooterBullet : MonoBehaviour {
 
 	}
 	
-	public void SetRandomSpeed(float s)
+	public void SetRandomSpeed(float speed)
 	{
-		RandomSpeed = s;
+		RandomSpeed = speed;
 	}
 	
 	void Init()
@@ -143,14 +143,14 @@ public class Weapon_M_ShooterBullet : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	public void SetState(int s)
+	public void SetState(int newState)
 	{
 		// Only state 1 flips the sprite 180 degrees around Y; setting 0 later does not flip it
 		// back.
-		if(s == 1){
+		if(newState == 1){
 			transform.rotation = Quaternion.Euler(0,180,0);
 		}
-		state = s;
+		state = newState;
 	}
 	
 	

@@ -82,9 +82,9 @@ public class Weapon_MelonKnife : MonoBehaviour {
 		SendPosition = FatherMelon.transform.position;
 	}
 	
-	public void SetStartEndPoint(Vector3 b,Vector3 d){
-		BackPoint = b;
-		DestryPoint = d;
+	public void SetStartEndPoint(Vector3 backPoint,Vector3 destroyPoint){
+		BackPoint = backPoint;
+		DestryPoint = destroyPoint;
 	}
 	
 	void Init()
@@ -129,9 +129,9 @@ public class Weapon_MelonKnife : MonoBehaviour {
 		
 	private int state;
 	
-	public void SetState(int s)
+	public void SetState(int newState)
 	{
-		state = s;
+		state = newState;
 	}
 	
 	void FixedUpdate()

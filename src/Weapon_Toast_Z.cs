@@ -241,8 +241,8 @@ public class Weapon_Toast_Z : MonoBehaviour
     /// <summary>
     /// Overload taking an object switches the shot to homing.
     /// </summary>
-    public void SetTager(GameObject y)
+    public void SetTager(GameObject target)
     {
-        Target = y;
+        Target = target;
     }
 }

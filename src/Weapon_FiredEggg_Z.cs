@@ -78,16 +78,14 @@ public class Weapon_FiredEggg_Z : MonoBehaviour
 		if (!FindCrazyEnemy ())
 		{
 			// 만약에 폭주적을 못찾으면 랜덤으로 위치 설정
-			float TRow = Random.Range (0, 5f);
-			int FRow = (int)TRow;
-			float TCol = Random.Range (2.0f, 7f);
-			int FCol = (int)TCol;
+			int randomRow = (int)Random.Range (0, 5f);
+			int randomCol = (int)Random.Range (2.0f, 7f);
 			
-			Transform ObjPos = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[FRow].GetComponent<GroundRowController>().GroundRow[FCol].transform;
+			Transform tile = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[randomRow].GetComponent<GroundRowController>().GroundRow[randomCol].transform;
 			
-			TargetX = ObjPos.position.x;
-			TargetY = ObjPos.position.y;
-			TargetZ = ObjPos.position.z;
+			TargetX = tile.position.x;
+			TargetY = tile.position.y;
+			TargetZ = tile.position.z;
 		}
 		SoundManager = GameObject.Find ("SoundManager");
 	} // Start
@@ -223,9 +221,8 @@ public class Weapon_FiredEggg_Z : MonoBehaviour
 	{
 		// A starting row from 1 to 5 is picked at random; the search runs from it down to row 5,
 		// then wraps round to rows above it, so any row with enemies is found.
-		float TRow = Random.Range (1, 6f);
-		int FRow = (int)TRow;
-		for (int i = FRow; i <= 5; i++) // 일단 타겟된 열의 아래 부터 찾는다
+		int startRow = (int)Random.Range (1, 6f);
+		for (int i = startRow; i <= 5; i++) // 일단 타겟된 열의 아래 부터 찾는다
 		{
 			GameObject[] EnemyList = GameObject.FindGameObjectsWithTag ("EnemyRow_"+i);
 			if (EnemyList.Length > 0)
@@ -236,7 +233,7 @@ public class Weapon_FiredEggg_Z : MonoBehaviour
 				return true;
 			}
 		}
-		for (int i = 1; i < FRow; i++) // 타겟된 열의 위 (0이상) 부터 찾는다
+		for (int i = 1; i < startRow; i++) // 타겟된 열의 위 (0이상) 부터 찾는다
 		{
 			GameObject[] EnemyList = GameObject.FindGameObjectsWithTag ("EnemyRow_"+i);
 			if (EnemyList.Length > 0)

@@ -118,11 +118,9 @@ public class Weapon_MelonKnife : MonoBehaviour {
 			_EnemyRowManager = _EnemyManager.GetComponent<EnemyController>().RowManager;
 		}
 		
-		var tEnemiesByTag = GameObject.FindGameObjectsWithTag("EnemyRow_"+Row);
-		
 		// Enemy count is taken once at Init; enemies that spawn or die later do not change the
 		// turnaround threshold.
-		EnemyCount = tEnemiesByTag.Length;
+		EnemyCount = GameObject.FindGameObjectsWithTag("EnemyRow_"+Row).Length;
 		
 		HasInit = true;
 	}

@@ -201,8 +201,7 @@ public class Weapon_Toast_Z : MonoBehaviour
     {
         // Random.Range with floats can return 6, so start lies in 1..6; the two loops scan from
         // start to row 5, then wrap to rows below start.
-        float random = UnityEngine.Random.Range(1f, 6f);
-        int start = (int)random;
+        int start = (int)UnityEngine.Random.Range(1f, 6f);
         for (int i = start; i <= 5; i++ )
         {
             GameObject[] enemys = GameObject.FindGameObjectsWithTag("EnemyRow_" + i);

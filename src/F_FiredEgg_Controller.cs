@@ -31,7 +31,7 @@ public class F_FiredEgg_Controller : FighterBase {
 	
 	//根据状态穿件子弹
 	void FixedUpdate () {
-		if(GameData._PlayerPause == true)
+		if(GameData._PlayerPause)
 			return;
 		//只有当前时间大于开始时间才会执行
 		if(Time.time - StartTime < 0.3f)
@@ -47,7 +47,7 @@ public class F_FiredEgg_Controller : FighterBase {
 			gameObject.GetComponent<SpriteInfo>().Row = Row;
 		}
 		
-		if(health.Dead == true)
+		if(health.Dead)
 		{
 			Fighter_State = FIGHTER_STATE.DEAD;
 		}
@@ -74,7 +74,7 @@ public class F_FiredEgg_Controller : FighterBase {
 			// waits in IDLE.
 			if(Time.time - FiredEgg_FireStartTime > FireRate)
 				Fighter_State = FIGHTER_STATE.FIGHT;
-			else if(FiredEgg_OKForNext == true)
+			else if(FiredEgg_OKForNext)
 				Fighter_State = FIGHTER_STATE.IDLE;
 		}
 		
@@ -84,7 +84,7 @@ public class F_FiredEgg_Controller : FighterBase {
 		
 		// The end of crazy mode is consumed here and cleared, so IDLE is set only once per crazy
 		// run.
-		if(GetComponent<CrazyController>().FlagFinishCrazy == true)
+		if(GetComponent<CrazyController>().FlagFinishCrazy)
 		{
 			GetComponent<CrazyController>().FlagFinishCrazy = false;
 			Fighter_State = FIGHTER_STATE.IDLE;
@@ -96,10 +96,10 @@ public class F_FiredEgg_Controller : FighterBase {
 	//**************************全部函数***************************************
 	void Action()
 	{
-		if(GameData._Win == true || GameData._Lost == true)
+		if(GameData._Win || GameData._Lost)
 			return;
 		//乱画解决方案
-		if(gameObject.GetComponent<SpriteInfo>().ShowIdleMode == true)
+		if(gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
 		{
 			Idle();
 			return;
@@ -137,7 +137,7 @@ public class F_FiredEgg_Controller : FighterBase {
 	
 	void FiredEgg_Fire()
 	{
-		if(GameData._Win == true || GameData._Lost == true)
+		if(GameData._Win || GameData._Lost)
 			return;
 		// The cooldown counts from the shot.
 		FiredEgg_FireStartTime = Time.time;
@@ -194,6 +194,5 @@ public class F_FiredEgg_Controller : FighterBase {
 		
 		// Every destroyed fighter raises _GameLostMarks, whether it was killed or removed.
 		GameData._GameLostMarks++;
-		return;
 	}
 }

@@ -40,7 +40,7 @@ public class F_Gas_Controller : FighterBase {
 	
 	//根据状态穿件子弹
 	void FixedUpdate () {
-		if(GameData._PlayerPause == true)
+		if(GameData._PlayerPause)
 			return;
 		//只有当前时间大于开始时间才会执行
 		if(Time.time - StartTime < 0.3f)
@@ -54,7 +54,7 @@ public class F_Gas_Controller : FighterBase {
 			gameObject.GetComponent<SpriteInfo>().Row = Row;
 		}
 		
-		if(health.Dead == true)
+		if(health.Dead)
 		{
 			Fighter_State = FIGHTER_STATE.DEAD;
 		}
@@ -71,25 +71,25 @@ public class F_Gas_Controller : FighterBase {
 		
 		// FindEnemy runs twice and each call scans up to three tag queries; the result could
 		// change between calls only if enemies move in between.
-		if(FindEnemy() == false)
+		if(!FindEnemy())
 		{
 			Fighter_State = FIGHTER_STATE.IDLE;
 		}
 		
-		if(FindEnemy() == true)
+		if(FindEnemy())
 		{
 			// Firing restarts only once FireRate seconds pass since Gas_FireStartTime; before
 			// that, once a shot ends, the state falls back to IDLE.
 			if(Time.time - Gas_FireStartTime > FireRate)
 				Fighter_State = FIGHTER_STATE.FIGHT;
-			else if(Gas_OKForNext == true)
+			else if(Gas_OKForNext)
 				Fighter_State = FIGHTER_STATE.IDLE;
 		}
 		
 		//疯狂
 		if(GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.CRAZY)
 			Fighter_State = FIGHTER_STATE.CRAZY;
-		if(GetComponent<CrazyController>().FlagFinishCrazy == true)
+		if(GetComponent<CrazyController>().FlagFinishCrazy)
 		{
 			GetComponent<CrazyController>().FlagFinishCrazy = false;
 			Fighter_State = FIGHTER_STATE.IDLE;
@@ -143,10 +143,10 @@ public class F_Gas_Controller : FighterBase {
 	
 	void Action()
 	{
-		if(GameData._Win == true || GameData._Lost == true)
+		if(GameData._Win || GameData._Lost)
 			return;
 		//乱画解决方案
-		if(gameObject.GetComponent<SpriteInfo>().ShowIdleMode == true)
+		if(gameObject.GetComponent<SpriteInfo>().ShowIdleMode)
 		{
 			Idle();
 			return;
@@ -184,7 +184,7 @@ public class F_Gas_Controller : FighterBase {
 	
 	void Fire_Gas()
 	{
-		if(GameData._Win == true || GameData._Lost == true)
+		if(GameData._Win || GameData._Lost)
 			return;
 		// The cooldown counts from the shot.
 		Gas_FireStartTime = Time.time;
@@ -393,6 +393,5 @@ public class F_Gas_Controller : FighterBase {
 			Destroy(gameObject.GetComponent<CrazyController>().CrazyObj);
 		
 		GameData._GameLostMarks++;
-		return;
 	}
 }

@@ -14,16 +14,16 @@ public class F_FiredEgg_Controller : FighterBase {
 		// FixedUpdate waits 0.3 s after this time before acting.
 		StartTime = Time.time;
 		StatusChange = true;
-		foreach(Transform temp in gameObject.GetComponentsInChildren<Transform>())
+		foreach(Transform child in gameObject.GetComponentsInChildren<Transform>())
 		{
-			if(temp.gameObject.name == "FirePoint")
+			if(child.gameObject.name == "FirePoint")
 			{
-				FireEgg_FirePoint = temp;
+				FireEgg_FirePoint = child;
 				continue;
 			}
-			if(temp.gameObject.name == "CrazyFirePoint")
+			if(child.gameObject.name == "CrazyFirePoint")
 			{
-				FireEgg_CrazyFirePoint = temp;
+				FireEgg_CrazyFirePoint = child;
 				continue;
 			}
 		}
@@ -141,14 +141,14 @@ public class F_FiredEgg_Controller : FighterBase {
 			return;
 		// The cooldown counts from the shot.
 		FiredEgg_FireStartTime = Time.time;
-		Vector3 temp_v3 = FireEgg_FirePoint.position;
-		float temp_float = 0.1f;
+		Vector3 firePoint = FireEgg_FirePoint.position;
+		float spacing = 0.1f;
 		
-		for(int cnts = 0; cnts < WeaponCountOneTime; cnts++)
+		for(int i = 0; i < WeaponCountOneTime; i++)
 		{
 			// Each extra egg is shifted 0.1 in x and y and 0.1 nearer in z, so a three-egg volley
 			// is spread from +0.0 to +0.2.
-			GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(temp_v3.x + cnts*temp_float, temp_v3.y+cnts*temp_float, temp_v3.z-0.1f - cnts*temp_float), Quaternion.identity);
+			GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(firePoint.x + i*spacing, firePoint.y+i*spacing, firePoint.z-0.1f - i*spacing), Quaternion.identity);
 			WeaponObj.GetComponent<WeaponBase>().Row = Row;
 			WeaponObj.GetComponent<WeaponInfo>().Row = Row;
 			WeaponObj.GetComponent<WeaponBase>().ID = WeaponID;
@@ -169,13 +169,13 @@ public class F_FiredEgg_Controller : FighterBase {
 	{
 		// These random offsets are computed but not passed to Instantiate, which always uses the
 		// crazy fire point.
-		float temp_float = Random.value*0.05f;
-		float temp_float2 = Random.value*0.2f;
+		float randomSpeed = Random.value*0.05f;
+		float deviation = Random.value*0.2f;
 		
-		float temp_v = Random.value;
-		temp_v = Random.value;
-		if(temp_v < 0.5) 
-			temp_float2 = -temp_float2;
+		float randomUp = Random.value;
+		randomUp = Random.value;
+		if(randomUp < 0.5) 
+			deviation = -deviation;
 		
 		GameObject NewObj = (GameObject)Instantiate(CrazyWeaponPrefab,FireEgg_CrazyFirePoint.transform.position, Quaternion.identity);
 		NewObj.GetComponent<Weapon_FiredEggg_Z>().Row = Row;

@@ -14,23 +14,23 @@ public class F_Gas_Controller : FighterBase {
 		// StartTime is used by FixedUpdate, which does nothing for 0.3 s after spawn.
 		StartTime = Time.time;
 		
-		foreach(Transform temp in gameObject.GetComponentsInChildren<Transform>())
+		foreach(Transform child in gameObject.GetComponentsInChildren<Transform>())
 		{
-			if(temp.gameObject.name == "FirePoint1")
+			if(child.gameObject.name == "FirePoint1")
 			{
 				// Fire points are taken once as world positions, so they do not follow the fighter
 				// if it moves after Start.
-				FirePoint1 = temp.position;
+				FirePoint1 = child.position;
 				continue;
 			}
-			if(temp.gameObject.name == "FirePoint2")
+			if(child.gameObject.name == "FirePoint2")
 			{
-				FirePoint2 = temp.position;
+				FirePoint2 = child.position;
 				continue;
 			}
-			if(temp.gameObject.name == "FirePoint3")
+			if(child.gameObject.name == "FirePoint3")
 			{
-				FirePoint3 = temp.position;
+				FirePoint3 = child.position;
 				continue;
 			}
 		}
@@ -104,11 +104,11 @@ public class F_Gas_Controller : FighterBase {
 		GameObject[] enemyObjs = GameObject.FindGameObjectsWithTag("EnemyRow_"+Row);
 		if(enemyObjs.Length > 0)
 		{
-			foreach(GameObject temp in enemyObjs)
+			foreach(GameObject enemy in enemyObjs)
 			{
 				// Only enemies left of x + 2.1 count, which limits the gas to a short range ahead;
 				// enemies further right are ignored even in this lane.
-				if(temp.transform.position.x < gameObject.transform.position.x + 2.1f)
+				if(enemy.transform.position.x < gameObject.transform.position.x + 2.1f)
 					return true;
 			}
 		}
@@ -118,9 +118,9 @@ public class F_Gas_Controller : FighterBase {
 			GameObject[] enemyObjs2 = GameObject.FindGameObjectsWithTag("EnemyRow_"+(Row-1));
 			if(enemyObjs2.Length > 0)
 			{
-				foreach(GameObject temp in enemyObjs2)
+				foreach(GameObject enemy in enemyObjs2)
 				{
-					if(temp.transform.position.x < gameObject.transform.position.x + 2.1f)
+					if(enemy.transform.position.x < gameObject.transform.position.x + 2.1f)
 						return true;
 				}
 			}
@@ -131,9 +131,9 @@ public class F_Gas_Controller : FighterBase {
 			GameObject[] enemyObjs2 = GameObject.FindGameObjectsWithTag("EnemyRow_"+(Row+1));
 			if(enemyObjs2.Length > 0)
 			{
-				foreach(GameObject temp in enemyObjs2)
+				foreach(GameObject enemy in enemyObjs2)
 				{
-					if(temp.transform.position.x < gameObject.transform.position.x + 2.1f)
+					if(enemy.transform.position.x < gameObject.transform.position.x + 2.1f)
 						return true;
 				}
 			}
@@ -190,15 +190,15 @@ public class F_Gas_Controller : FighterBase {
 		Gas_FireStartTime = Time.time;
 		// With a zero step every projectile in a volley spawns at the same point, offset only by
 		// the fixed -0.1 in z.
-		float temp_float = 0.0f;
+		float spacing = 0.0f;
 		
 		
 		//发送给上一行
 		if(Row != 5)
 		{
-			for(int cnts = 0; cnts < WeaponCountOneTime; cnts++)
+			for(int i = 0; i < WeaponCountOneTime; i++)
 			{
-				GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x + cnts*temp_float, FirePoint3.y+cnts*temp_float, FirePoint3.z-0.1f - cnts*temp_float), Quaternion.identity);
+				GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x + i*spacing, FirePoint3.y+i*spacing, FirePoint3.z-0.1f - i*spacing), Quaternion.identity);
 				// Weapon_Gas and WeaponInfo both carry Row and must agree, or the projectile is
 				// tracked in one lane and acts in another.
 				WeaponObj.GetComponent<Weapon_Gas>().Row = Row + 1;
@@ -210,9 +210,9 @@ public class F_Gas_Controller : FighterBase {
 		//发送给下一行
 		if(Row != 1)
 		{
-			for(int cnts = 0; cnts < WeaponCountOneTime; cnts++)
+			for(int i = 0; i < WeaponCountOneTime; i++)
 			{
-				GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x + cnts*temp_float, FirePoint1.y+cnts*temp_float, FirePoint1.z-0.1f - cnts*temp_float), Quaternion.identity);
+				GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x + i*spacing, FirePoint1.y+i*spacing, FirePoint1.z-0.1f - i*spacing), Quaternion.identity);
 				WeaponObj.GetComponent<Weapon_Gas>().Row = Row - 1;
 				WeaponObj.GetComponent<WeaponInfo>().Row = Row - 1;
 				WeaponObj.GetComponent<Weapon_Gas>().ID = WeaponID;
@@ -221,9 +221,9 @@ public class F_Gas_Controller : FighterBase {
 		}
 		
 		//给当前行发送
-		for(int cnts = 0; cnts < WeaponCountOneTime; cnts++)
+		for(int i = 0; i < WeaponCountOneTime; i++)
 		{
-			GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x + cnts*temp_float, FirePoint2.y+cnts*temp_float, FirePoint2.z-0.1f - cnts*temp_float), Quaternion.identity);
+			GameObject WeaponObj = (GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x + i*spacing, FirePoint2.y+i*spacing, FirePoint2.z-0.1f - i*spacing), Quaternion.identity);
 			WeaponObj.GetComponent<Weapon_Gas>().Row = Row;
 			WeaponObj.GetComponent<WeaponInfo>().Row = Row;
 			WeaponObj.GetComponent<Weapon_Gas>().ID = WeaponID;
@@ -240,7 +240,7 @@ public class F_Gas_Controller : FighterBase {
 	
 	void Gas_Crazy_Fire()
 	{
-		GameObject GroundController = GameObject.Find("GroundManager");
+		GameObject groundManager = GameObject.Find("GroundManager");
 		//其他行的地图
 		if(Row != 1)
 		{
@@ -250,11 +250,11 @@ public class F_Gas_Controller : FighterBase {
 			{
 				// Row is 1-based while RowManager is 0-based, so Row-2 is the row above (Row-1);
 				// the Row != 1 guard keeps this index at 0 or more.
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row-2].GetComponent<GroundRowController>().GroundRow[Col].transform.position;
 				// The area takes the ground cell's x and y but this fighter's z, so it shares the
 				// fighter's depth layer instead of the ground's.
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row-1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row-1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -264,9 +264,9 @@ public class F_Gas_Controller : FighterBase {
 			}
 			if(Col+2 < 10)
 			{
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row-2].GetComponent<GroundRowController>().GroundRow[Col+1].transform.position;
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row-1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row-1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -277,9 +277,9 @@ public class F_Gas_Controller : FighterBase {
 			}
 			if(Col+3 < 10)
 			{
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row-2].GetComponent<GroundRowController>().GroundRow[Col+2].transform.position;
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row-1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row-1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -292,9 +292,9 @@ public class F_Gas_Controller : FighterBase {
 		//当前行
 		if(Col+1 < 10)
 		{
-			Vector3 temp_EnemyPosition = GroundController.
+			Vector3 tilePosition = groundManager.
 				GetComponent<GroundController>().RowManager[Row-1].GetComponent<GroundRowController>().GroundRow[Col].transform.position;
-			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 			BombObj.GetComponent<Weapon_Gas_Z>().Row = Row;
 			BombObj.GetComponent<WeaponInfo>().Row = Row;
 			BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -304,9 +304,9 @@ public class F_Gas_Controller : FighterBase {
 		}
 		if(Col+2 < 10)
 		{
-			Vector3 temp_EnemyPosition = GroundController.
+			Vector3 tilePosition = groundManager.
 				GetComponent<GroundController>().RowManager[Row-1].GetComponent<GroundRowController>().GroundRow[Col+1].transform.position;
-			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 			BombObj.GetComponent<Weapon_Gas_Z>().Row = Row;
 			BombObj.GetComponent<WeaponInfo>().Row = Row;
 			BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -316,9 +316,9 @@ public class F_Gas_Controller : FighterBase {
 		}
 		if(Col+3 < 10)
 		{
-			Vector3 temp_EnemyPosition = GroundController.
+			Vector3 tilePosition = groundManager.
 				GetComponent<GroundController>().RowManager[Row-1].GetComponent<GroundRowController>().GroundRow[Col+2].transform.position;
-			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+			GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 			BombObj.GetComponent<Weapon_Gas_Z>().Row = Row;
 			BombObj.GetComponent<WeaponInfo>().Row = Row;
 			BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -333,9 +333,9 @@ public class F_Gas_Controller : FighterBase {
 			{
 				// RowManager[Row] is the row below (Row+1) in 0-based terms; the Row != 5 guard
 				// keeps the index inside a five-row manager.
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row].GetComponent<GroundRowController>().GroundRow[Col].transform.position;
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row+1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row+1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -345,9 +345,9 @@ public class F_Gas_Controller : FighterBase {
 			}
 			if(Col+2 < 10)
 			{
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row].GetComponent<GroundRowController>().GroundRow[Col+1].transform.position;
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row+1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row+1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;
@@ -357,9 +357,9 @@ public class F_Gas_Controller : FighterBase {
 			}
 			if(Col+3 < 10)
 			{
-				Vector3 temp_EnemyPosition = GroundController.
+				Vector3 tilePosition = groundManager.
 					GetComponent<GroundController>().RowManager[Row].GetComponent<GroundRowController>().GroundRow[Col+2].transform.position;
-				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(temp_EnemyPosition.x,temp_EnemyPosition.y,gameObject.transform.position.z), Quaternion.identity);
+				GameObject BombObj = (GameObject)Instantiate(CrazyWeaponPrefab, new Vector3(tilePosition.x,tilePosition.y,gameObject.transform.position.z), Quaternion.identity);
 				BombObj.GetComponent<Weapon_Gas_Z>().Row = Row+1;
 				BombObj.GetComponent<WeaponInfo>().Row = Row+1;
 				BombObj.GetComponent<Weapon_Gas_Z>().ID = CrazyWeaponID;

@@ -14,17 +14,17 @@ public class F_BurShooter_Controller : FighterBase {
 	void Start () {
         StartTime = Time.time;
 
-        foreach (Transform FTransform in gameObject.GetComponentsInChildren<Transform>())
+        foreach (Transform child in gameObject.GetComponentsInChildren<Transform>())
         {
-            if (FTransform.gameObject.name == "FirePoint")
+            if (child.gameObject.name == "FirePoint")
             {
                 // Vector3 is a struct, so these are world positions copied once at Start. If the
                 // fighter moves later, the shots still spawn from the old points.
-                F_BurShooter_FirePoint = FTransform.position;
+                F_BurShooter_FirePoint = child.position;
             }
-            else if (FTransform.gameObject.name == "CrazyFirePoint")
+            else if (child.gameObject.name == "CrazyFirePoint")
             {
-                F_BurShooter_CrazyFirePoint = FTransform.position;
+                F_BurShooter_CrazyFirePoint = child.position;
             }
         }
 
@@ -73,13 +73,13 @@ public class F_BurShooter_Controller : FighterBase {
         // after the state is recomputed.
         Action();
 
-        GameObject[] FEnemy = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
-        if (FEnemy.Length == 0)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
+        if (enemies.Length == 0)
         {
             Fighter_State = FIGHTER_STATE.IDLE;
         }
 
-        if (FEnemy.Length > 0)
+        if (enemies.Length > 0)
         {
             // FIGHT is entered only after FireRate seconds since the last shot. A weapon with
             // WeaponUseGravity keeps the shooter idle.
@@ -196,12 +196,12 @@ public class F_BurShooter_Controller : FighterBase {
         // = z+0.3, and i = 0 spawns at the fire point with z-0.1.
         for (int i = 0; i < WeaponCountOneTime; i++)
         {
-            GameObject _ = (GameObject)Instantiate(WeaponPrefab, new Vector3(Pos.x + i * SpaceUD, Pos.y + i * SpaceUD, Pos.z - 0.1f - i * SpaceUD), Quaternion.identity);
-            _.GetComponent<WeaponBase>().Row = Row;
-            _.GetComponent<WeaponInfo>().Row = Row;
-            _.GetComponent<WeaponBase>().ID = WeaponID;
+            GameObject weapon = (GameObject)Instantiate(WeaponPrefab, new Vector3(Pos.x + i * SpaceUD, Pos.y + i * SpaceUD, Pos.z - 0.1f - i * SpaceUD), Quaternion.identity);
+            weapon.GetComponent<WeaponBase>().Row = Row;
+            weapon.GetComponent<WeaponInfo>().Row = Row;
+            weapon.GetComponent<WeaponBase>().ID = WeaponID;
             // Activated only after Row and ID are set.
-            _.SetActive(true);
+            weapon.SetActive(true);
         }
     }
 
@@ -227,12 +227,12 @@ public class F_BurShooter_Controller : FighterBase {
             Deviation = -Deviation;
         }
 
-        GameObject _ = (GameObject)Instantiate(WeaponPrefab, F_BurShooter_FirePoint + Vector3.back * 0.1f + Vector3.down * Deviation + Vector3.down * 0.2f, Quaternion.identity);
-        _.GetComponent<WeaponBase>().Row = Row;
-        _.GetComponent<WeaponInfo>().Row = Row;
-        _.GetComponent<WeaponBase>().ID = WeaponID;
-        _.GetComponent<WeaponBase>().SetRandomSpeed(RandomForce);
-        _.SetActive(true);
+        GameObject weapon = (GameObject)Instantiate(WeaponPrefab, F_BurShooter_FirePoint + Vector3.back * 0.1f + Vector3.down * Deviation + Vector3.down * 0.2f, Quaternion.identity);
+        weapon.GetComponent<WeaponBase>().Row = Row;
+        weapon.GetComponent<WeaponInfo>().Row = Row;
+        weapon.GetComponent<WeaponBase>().ID = WeaponID;
+        weapon.GetComponent<WeaponBase>().SetRandomSpeed(RandomForce);
+        weapon.SetActive(true);
     }
 
     private void F_BurShooter_Crazying1()
@@ -247,11 +247,11 @@ public class F_BurShooter_Controller : FighterBase {
 
     private void F_BurShooter_Crazying2()
     {
-        GameObject _ = (GameObject)Instantiate(CrazyWeaponPrefab, F_BurShooter_CrazyFirePoint, Quaternion.identity);
-        _.GetComponent<WeaponBase>().Row = Row;
-        _.GetComponent<WeaponInfo>().Row = Row;
-        _.GetComponent<WeaponBase>().ID = CrazyWeaponID;
-        _.SetActive(true);
+        GameObject weapon = (GameObject)Instantiate(CrazyWeaponPrefab, F_BurShooter_CrazyFirePoint, Quaternion.identity);
+        weapon.GetComponent<WeaponBase>().Row = Row;
+        weapon.GetComponent<WeaponInfo>().Row = Row;
+        weapon.GetComponent<WeaponBase>().ID = CrazyWeaponID;
+        weapon.SetActive(true);
     }
 
     /// <summary>

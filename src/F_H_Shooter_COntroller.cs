@@ -17,7 +17,7 @@ public class F_H_Shooter_COntroller : FighterBase
 	
 	private int FireCrazyAngle=5;
 	private int FireCrazyAngleStep=5;
-	private int BulletController;
+	private int CrazyVolleyCount;
 
 
 	// Use this for initialization
@@ -186,24 +186,24 @@ public class F_H_Shooter_COntroller : FighterBase
 			return;
 		
 		H_Shooter_FireStartTime=Time.time; //计时
-		// Start is zero, so every bullet of a volley spawns on the same fire point; the 0.1 z
+		// The spacing is zero, so every bullet of a volley spawns on the same fire point; the 0.1 z
 		// offset only puts it in front of the shooter.
-		float Start=0;
+		float spacing=0;
 		
 		// The downward bullet is aimed at Row+1, so it is not fired from the bottom lane.
 		if(Row!=5)//下面一行
 		{
 			for(int i=0;i<WeaponCountOneTime;i++)
 			{
-				GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x+i*Start,FirePoint1.y+i*Start,FirePoint1.z-0.1f-i*Start),Quaternion.identity);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetState(2);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-				obj.GetComponent<Weapon_H_ShooterBullet>().Row=Row+1;
-				obj.GetComponent<WeaponInfo>().Row=Row+1;
-				obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-				obj.SetActive(true);
+				GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x+i*spacing,FirePoint1.y+i*spacing,FirePoint1.z-0.1f-i*spacing),Quaternion.identity);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(2);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().Row=Row+1;
+				bullet.GetComponent<WeaponInfo>().Row=Row+1;
+				bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+				bullet.SetActive(true);
 			}
 		}
 		
@@ -211,29 +211,29 @@ public class F_H_Shooter_COntroller : FighterBase
 		{
 			for(int i=0;i<WeaponCountOneTime;i++)
 			{
-				GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x+i*Start,FirePoint2.y+i*Start,FirePoint2.z-0.1f-i*Start),Quaternion.identity) ;
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetState(1);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-				obj.GetComponent<Weapon_H_ShooterBullet>().Row=Row-1;
-				obj.GetComponent<WeaponInfo>().Row=Row-1;
-				obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-				obj.SetActive(true);
+				GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x+i*spacing,FirePoint2.y+i*spacing,FirePoint2.z-0.1f-i*spacing),Quaternion.identity) ;
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(1);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().Row=Row-1;
+				bullet.GetComponent<WeaponInfo>().Row=Row-1;
+				bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+				bullet.SetActive(true);
 			}
 		}
 		
 		for(int i=0;i<WeaponCountOneTime;i++)//最中间
 		{
-			GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x+i*Start,FirePoint3.y+i*Start,FirePoint3.z-0.1f-i*Start),Quaternion.identity);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetState(0);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-			obj.GetComponent<Weapon_H_ShooterBullet>().Row=Row;
-			obj.GetComponent<WeaponInfo>().Row=Row;
-			obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-			obj.SetActive(true);
+			GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x+i*spacing,FirePoint3.y+i*spacing,FirePoint3.z-0.1f-i*spacing),Quaternion.identity);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(0);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireMaxAngle);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().Row=Row;
+			bullet.GetComponent<WeaponInfo>().Row=Row;
+			bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+			bullet.SetActive(true);
 		}
 	}
 	
@@ -249,7 +249,7 @@ public class F_H_Shooter_COntroller : FighterBase
 			gameObject.GetComponent<CrazyController>().Crazy();
 			FireCrazyAngle=5;
 			FireCrazyAngleStep=5;
-			BulletController=0;
+			CrazyVolleyCount=0;
 		}
 		
 		if(gameObject.GetComponent<SpriteInfo>().Artor_Status!=ARTOR_STATUS.CRAZY)
@@ -258,7 +258,7 @@ public class F_H_Shooter_COntroller : FighterBase
 	
 	private void H_Shooter_Crazying()
 	{
-		float Start=0;
+		float spacing=0;
 		// The sweep angle goes up by 5 per volley, for example 10, 15, up to 60, then comes back
 		// down; the exact check at 60 needs the start and step to stay multiples of 5.
 		FireCrazyAngle+=FireCrazyAngleStep;
@@ -267,50 +267,50 @@ public class F_H_Shooter_COntroller : FighterBase
 			FireCrazyAngleStep=-FireCrazyAngleStep;
 		
 		// Counts frenzy volleys so the middle shot fires only on every second one.
-		BulletController++;
+		CrazyVolleyCount++;
 		
 		//下面一行
 		for(int i=0;i<WeaponCountOneTime;i++)
 		{
 			// Frenzy bullets get no Row, unlike normal volleys, and both outer shots fire whatever
 			// lane this unit is in.
-			GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x+i*Start,FirePoint1.y+i*Start,FirePoint1.z-0.1f-i*Start),Quaternion.identity);
+			GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint1.x+i*spacing,FirePoint1.y+i*spacing,FirePoint1.z-0.1f-i*spacing),Quaternion.identity);
 			
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetState(2);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-			obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-			obj.SetActive(true);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(2);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+			bullet.SetActive(true);
 		}
 
 		//上面一行
 		for(int i=0;i<WeaponCountOneTime;i++)
 		{
-			GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x+i*Start,FirePoint2.y+i*Start,FirePoint2.z-0.1f-i*Start),Quaternion.identity) ;
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetState(1);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
-			obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-			obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-			obj.SetActive(true);
+			GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint2.x+i*spacing,FirePoint2.y+i*spacing,FirePoint2.z-0.1f-i*spacing),Quaternion.identity) ;
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(1);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+			bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+			bullet.SetActive(true);
 		}
 
 		//最中间
-		if(BulletController%2==0)
+		if(CrazyVolleyCount%2==0)
 		{
 			for(int i=0;i<WeaponCountOneTime;i++)
 			{
-				GameObject obj=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x+i*Start,FirePoint3.y+i*Start,FirePoint3.z-0.1f-i*Start),Quaternion.identity);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetState(0);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
-				obj.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
-				obj.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
-				obj.SetActive(true);
+				GameObject bullet=(GameObject)Instantiate(WeaponPrefab,new Vector3(FirePoint3.x+i*spacing,FirePoint3.y+i*spacing,FirePoint3.z-0.1f-i*spacing),Quaternion.identity);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetState(0);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetEuler(FireCrazyAngle);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireUp(FireUp);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetCrazy(true);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().SetFireDown(FireDown);
+				bullet.GetComponent<Weapon_H_ShooterBullet>().ID=WeaponID;
+				bullet.SetActive(true);
 			}
 		}
 	}

@@ -35,13 +35,13 @@ public class F_M_Shooter_Controller : FighterBase
         M_Shooter_StartTime = Time.time;
         // Fire points are captured once as world positions, so bullets spawn from where the child
         // markers stood at Start even if the unit later moves.
-        Transform[] pl = gameObject.GetComponentsInChildren<Transform>();
-        foreach (Transform p in pl)
+        Transform[] children = gameObject.GetComponentsInChildren<Transform>();
+        foreach (Transform child in children)
         {
-            if (p.gameObject.name == "AttackPoint1")
-                FirePoint1 = p.position;
-            if (p.gameObject.name == "AttackPoint2")
-                FirePoint2 = p.position;
+            if (child.gameObject.name == "AttackPoint1")
+                FirePoint1 = child.position;
+            if (child.gameObject.name == "AttackPoint2")
+                FirePoint2 = child.position;
         }
     }
 #endregion
@@ -86,13 +86,13 @@ public class F_M_Shooter_Controller : FighterBase
         {
             // Enemies are found by the lane tag "EnemyRow_" plus the row number, so only enemies
             // tagged for this row count.
-            GameObject[] ObjArr = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
+            GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
 
-            SetAttackType(ObjArr);
+            SetAttackType(enemies);
 
-            if (ObjArr.Length == 0)
+            if (enemies.Length == 0)
                 Fighter_State = FIGHTER_STATE.IDLE;
-            if (ObjArr.Length > 0)
+            if (enemies.Length > 0)
             {
                 // A new fight starts only after FireRate seconds since the last attack began,
                 // which paces the attacks.
@@ -162,21 +162,21 @@ public class F_M_Shooter_Controller : FighterBase
     /// when on both sides. Enemies at exactly the same x count for neither side. With no enemies
     /// the previous value is kept.
     /// </summary>
-    void SetAttackType(GameObject[] gs)
+    void SetAttackType(GameObject[] enemies)
     {
-        bool A = false;
-        bool B = false;
-        float X = gameObject.transform.position.x;
-        foreach (GameObject g in gs)
+        bool enemyRight = false;
+        bool enemyLeft = false;
+        float ownX = gameObject.transform.position.x;
+        foreach (GameObject enemy in enemies)
         {
-            if (g.transform.position.x > X)
-                A = true;
-            else if (g.transform.position.x < X)
-                B = true;
+            if (enemy.transform.position.x > ownX)
+                enemyRight = true;
+            else if (enemy.transform.position.x < ownX)
+                enemyLeft = true;
         }
-        if (A) AttackType = 0;
-        if (B) AttackType = 1;
-        if (A && B) AttackType = 2;
+        if (enemyRight) AttackType = 0;
+        if (enemyLeft) AttackType = 1;
+        if (enemyRight && enemyLeft) AttackType = 2;
     }
 
     int AttackType;
@@ -363,19 +363,19 @@ public class F_M_Shooter_Controller : FighterBase
         Vector3 StartPoint;
         float NextDistanceX = 0;
         // Each bullet's speed is nudged by offset × 0.06, for example 0.1 × 0.06 = 0.006.
-        float Rate = UnityEngine.Random.value * 0.12f;
-        float Rate2 = UnityEngine.Random.value * 0.12f;
-        float Rate3 = UnityEngine.Random.value;
-        if (Rate3 > 0.5)
-            Rate = -Rate;
+        float rightOffset = UnityEngine.Random.value * 0.12f;
+        float leftOffset = UnityEngine.Random.value * 0.12f;
+        float side = UnityEngine.Random.value;
+        if (side > 0.5)
+            rightOffset = -rightOffset;
         else
-            Rate2 = -Rate2;
+            leftOffset = -leftOffset;
 
         StartPoint = FirePoint2;
         for (int a = 0; a < WeaponCountOneTime; a++)
         {
-            GameObject Weapon = (GameObject)Instantiate(WeaponPrefab, new Vector3(StartPoint.x + a * NextDistanceX, StartPoint.y + a * NextDistanceX -0.13f + Rate, StartPoint.z - 0.1f - a * NextDistanceX), Quaternion.identity);
-            Weapon.GetComponent<Weapon_M_ShooterBullet>().SetRandomSpeed(Rate * 0.06f);
+            GameObject Weapon = (GameObject)Instantiate(WeaponPrefab, new Vector3(StartPoint.x + a * NextDistanceX, StartPoint.y + a * NextDistanceX -0.13f + rightOffset, StartPoint.z - 0.1f - a * NextDistanceX), Quaternion.identity);
+            Weapon.GetComponent<Weapon_M_ShooterBullet>().SetRandomSpeed(rightOffset * 0.06f);
             Weapon.GetComponent<Weapon_M_ShooterBullet>().SetState(0);
             Weapon.GetComponent<Weapon_M_ShooterBullet>().Row = Row;
             Weapon.GetComponent<WeaponInfo>().Row = Row;
@@ -385,8 +385,8 @@ public class F_M_Shooter_Controller : FighterBase
         StartPoint = FirePoint1;
         for (int a = 0; a < WeaponCountOneTime; a++)
         {
-            GameObject Weapon = (GameObject)Instantiate(WeaponPrefab, new Vector3(StartPoint.x + a * NextDistanceX, StartPoint.y + a * NextDistanceX + Rate2 - 0.13f, StartPoint.z - 0.1f - a * NextDistanceX), Quaternion.identity);
-            Weapon.GetComponent<Weapon_M_ShooterBullet>().SetRandomSpeed(Rate2 * 0.06f);
+            GameObject Weapon = (GameObject)Instantiate(WeaponPrefab, new Vector3(StartPoint.x + a * NextDistanceX, StartPoint.y + a * NextDistanceX + leftOffset - 0.13f, StartPoint.z - 0.1f - a * NextDistanceX), Quaternion.identity);
+            Weapon.GetComponent<Weapon_M_ShooterBullet>().SetRandomSpeed(leftOffset * 0.06f);
             Weapon.GetComponent<Weapon_M_ShooterBullet>().SetState(1);
             Weapon.GetComponent<Weapon_M_ShooterBullet>().Row = Row;
             Weapon.GetComponent<WeaponInfo>().Row = Row;

@@ -23,32 +23,32 @@ public class F_Melon_Controller : FighterBase
     void Start()
     {
         StartTime = Time.time;
-        Transform[] pl = gameObject.GetComponentsInChildren<Transform>();
-        foreach (Transform p in pl)
+        Transform[] children = gameObject.GetComponentsInChildren<Transform>();
+        foreach (Transform child in children)
         {
-            if (p.gameObject.name == "FirePoint1")
-                FirePoint1 = p.position;
-            if (p.gameObject.name == "FirePoint2")
-                FirePoint2 = p.position;
-            if (p.gameObject.name == "FirePoint3")
-                FirePoint3 = p.position;
-            if (p.gameObject.name == "FirePoint4")
-                FirePoint4 = p.position;
+            if (child.gameObject.name == "FirePoint1")
+                FirePoint1 = child.position;
+            if (child.gameObject.name == "FirePoint2")
+                FirePoint2 = child.position;
+            if (child.gameObject.name == "FirePoint3")
+                FirePoint3 = child.position;
+            if (child.gameObject.name == "FirePoint4")
+                FirePoint4 = child.position;
         }
         // The GroundBound object and its Up/Bottom/Left/Right children must exist, or Start fails;
         // they are the knives' far turn points.
-        GameObject GB = GameObject.Find("GroundBound");
-        Transform[] Tr = GB.GetComponentsInChildren<Transform>();
-        foreach (Transform t in Tr)
+        GameObject groundBound = GameObject.Find("GroundBound");
+        Transform[] bounds = groundBound.GetComponentsInChildren<Transform>();
+        foreach (Transform bound in bounds)
         {
-            if (t.gameObject.name == "Up")
-                EndUp = t.position;
-            if (t.gameObject.name == "Bottom")
-                EndBottom = t.position;
-            if (t.gameObject.name == "Left")
-                EndLeft = t.position;
-            if (t.gameObject.name == "Right")
-                EndRight = t.position;
+            if (bound.gameObject.name == "Up")
+                EndUp = bound.position;
+            if (bound.gameObject.name == "Bottom")
+                EndBottom = bound.position;
+            if (bound.gameObject.name == "Left")
+                EndLeft = bound.position;
+            if (bound.gameObject.name == "Right")
+                EndRight = bound.position;
         }
     }
 #endregion
@@ -86,13 +86,13 @@ public class F_Melon_Controller : FighterBase
             Action();
         }
 
-        GameObject[] ObjArr = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyRow_" + Row);
 
-        if (ObjArr.Length == 0)
+        if (enemies.Length == 0)
             Fighter_State = FIGHTER_STATE.IDLE;
         // A new throw starts only when not already fighting or powered up. Otherwise, once
         // AttackEnd is set, the unit drops to idle.
-        if (Fighter_State != FIGHTER_STATE.FIGHT && Fighter_State != FIGHTER_STATE.CRAZY && ObjArr.Length > 0)  
+        if (Fighter_State != FIGHTER_STATE.FIGHT && Fighter_State != FIGHTER_STATE.CRAZY && enemies.Length > 0)  
             Fighter_State = FIGHTER_STATE.FIGHT;
         else if (AttackEnd)
         {

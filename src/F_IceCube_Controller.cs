@@ -84,9 +84,9 @@ public class F_IceCube_Controller : FighterBase {
 			SpriteInfo _SpriteInfo = transform.gameObject.GetComponent<SpriteInfo>();
 			int col = _SpriteInfo.Col;
 			_FreezeRow = _SpriteInfo.Row;
-			GameObject[] all = GameObject.FindGameObjectsWithTag("EnemyRow_"+_FreezeRow);
-			foreach (GameObject go in all) {
-				go.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.FREEZE;
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyRow_"+_FreezeRow);
+			foreach (GameObject enemy in enemies) {
+				enemy.GetComponent<SpriteInfo>().Artor_Status = ARTOR_STATUS.FREEZE;
 				
 			}
 				ColBack = col-1;
@@ -148,31 +148,31 @@ public class F_IceCube_Controller : FighterBase {
 		if(col<1)return;
 		Vector3 pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
 		// Ice is placed at z 0, 0.45 units below the tile centre.
-		GameObject go = (GameObject)Instantiate(IceEffect, new Vector3(pos.x, pos.y, 0) + Vector3.down*0.45f, Quaternion.identity);
+		GameObject ice = (GameObject)Instantiate(IceEffect, new Vector3(pos.x, pos.y, 0) + Vector3.down*0.45f, Quaternion.identity);
 		// The Freeze tag and Row let UnFreeze and OnDestroy find this lane's ice again.
-		go.tag = "Freeze";
-		go.GetComponent<IceEffect>().Row = Row;
-		go.animation.Play();
+		ice.tag = "Freeze";
+		ice.GetComponent<IceEffect>().Row = Row;
+		ice.animation.Play();
 	}
 	
 	void FreezeFront(){
 		int col = ColFront;
 		if(col>10)return;
 		Vector3 pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
-		GameObject go = (GameObject)Instantiate(IceEffect, new Vector3(pos.x, pos.y, 0) + Vector3.down*0.45f, Quaternion.identity);
-		go.tag = "Freeze";
-		go.GetComponent<IceEffect>().Row = Row;
-		go.animation.Play();
+		GameObject ice = (GameObject)Instantiate(IceEffect, new Vector3(pos.x, pos.y, 0) + Vector3.down*0.45f, Quaternion.identity);
+		ice.tag = "Freeze";
+		ice.GetComponent<IceEffect>().Row = Row;
+		ice.animation.Play();
 	}
 	
 	/// <summary>
 	/// Removes only ice whose Row matches this piece's row.
 	/// </summary>
 	void UnFreeze(){
-		GameObject[] all = GameObject.FindGameObjectsWithTag("Freeze");
-		foreach (GameObject go in all) {
-			if(go.GetComponent<IceEffect>().Row == Row){
-				Destroy(go);
+		GameObject[] iceEffects = GameObject.FindGameObjectsWithTag("Freeze");
+		foreach (GameObject ice in iceEffects) {
+			if(ice.GetComponent<IceEffect>().Row == Row){
+				Destroy(ice);
 			}
 		}
 		Fighter_State = FIGHTER_STATE.IDLE;
@@ -184,10 +184,10 @@ public class F_IceCube_Controller : FighterBase {
 	/// runs.
 	/// </summary>
 	void OnDestroy(){
-		GameObject[] all = GameObject.FindGameObjectsWithTag("Freeze");
-		foreach (GameObject go in all) {
-			if(go.GetComponent<IceEffect>().Row == Row){
-				Destroy(go);
+		GameObject[] iceEffects = GameObject.FindGameObjectsWithTag("Freeze");
+		foreach (GameObject ice in iceEffects) {
+			if(ice.GetComponent<IceEffect>().Row == Row){
+				Destroy(ice);
 			}
 		}
 		if(GroundClipObj != null && GroundClipObj.GetComponent<GroundClipController>().PlantObj == gameObject)GroundClipObj.GetComponent<GroundClipController>().PlantObj=null;

@@ -141,9 +141,9 @@ public class F_Senf_Controller : FighterBase
 	// 발사 후 뒤 10개 터짐
 	void Senf_Fire ()
 	{	
-		SpriteInfo SI = gameObject.GetComponent<SpriteInfo>();
-		int Col = SI.Col;
-		_FreezeRow = SI.Row;
+		SpriteInfo spriteInfo = gameObject.GetComponent<SpriteInfo>();
+		int Col = spriteInfo.Col;
+		_FreezeRow = spriteInfo.Row;
 		// Unlike the other unit, the back cursor starts on its own column, so its own tile is
 		// frozen too.
 		ColBack = Col;
@@ -172,14 +172,14 @@ public class F_Senf_Controller : FighterBase
 	// 격자물 얼리기
 	void FreezeBack ()
 	{
-		int MinCol = ColBack;
-		if (MinCol < 1)
+		int col = ColBack;
+		if (col < 1)
 			return;
-		Vector3 Pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[(MinCol)-1].transform.position;
-		GameObject Obj = (GameObject)Instantiate (WeaponPrefab, new Vector3(Pos.x,Pos.y+0.3f,0.0f) + Vector3.down * 0.45f, Quaternion.identity);
-		Obj.GetComponent<Weapon_Senf>().ID = WeaponID;
-		Obj.GetComponent<Weapon_Senf>().Row = Row;
-		Obj.GetComponent<WeaponInfo>().Row = Row;
+		Vector3 tilePos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
+		GameObject senf = (GameObject)Instantiate (WeaponPrefab, new Vector3(tilePos.x,tilePos.y+0.3f,0.0f) + Vector3.down * 0.45f, Quaternion.identity);
+		senf.GetComponent<Weapon_Senf>().ID = WeaponID;
+		senf.GetComponent<Weapon_Senf>().Row = Row;
+		senf.GetComponent<WeaponInfo>().Row = Row;
 	} // FreezeBack
 	
 	
@@ -188,14 +188,14 @@ public class F_Senf_Controller : FighterBase
 	// 격자물 얼리기
 	void FreezeFront ()
 	{
-		int MaxCol = ColFront;
-		if (MaxCol > 10)
+		int col = ColFront;
+		if (col > 10)
 			return;
-		Vector3 Pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[(MaxCol)-1].transform.position;
-		GameObject Obj = (GameObject)Instantiate (WeaponPrefab, new Vector3(Pos.x,Pos.y+0.3f,0.0f) + Vector3.down * 0.45f, Quaternion.identity);
-		Obj.GetComponent<Weapon_Senf>().ID = WeaponID;
-		Obj.GetComponent<Weapon_Senf>().Row = Row;
-		Obj.GetComponent<WeaponInfo>().Row = Row;
+		Vector3 tilePos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
+		GameObject senf = (GameObject)Instantiate (WeaponPrefab, new Vector3(tilePos.x,tilePos.y+0.3f,0.0f) + Vector3.down * 0.45f, Quaternion.identity);
+		senf.GetComponent<Weapon_Senf>().ID = WeaponID;
+		senf.GetComponent<Weapon_Senf>().Row = Row;
+		senf.GetComponent<WeaponInfo>().Row = Row;
 	} // FreezeFront
 	
 	

@@ -363,9 +363,9 @@ public class F_Reibe_Controller : FighterBase
 	// 격자적 : 모든 격자에 얼림
 	void Reibe_Crazy ()
 	{	
-		SpriteInfo SI = gameObject.GetComponent<SpriteInfo>();
-		int Col = SI.Col;
-		_FreezeRow = SI.Row;
+		SpriteInfo spriteInfo = gameObject.GetComponent<SpriteInfo>();
+		int Col = spriteInfo.Col;
+		_FreezeRow = spriteInfo.Row;
 		// Example: Col 4 gives back cursor 3 and front cursor 5, so the unit's own tile is never
 		// frozen.
 		ColBack = Col - 1;
@@ -394,20 +394,20 @@ public class F_Reibe_Controller : FighterBase
 	// 격자물 얼리기
 	void FreezeBack ()
 	{
-		int MinCol = ColBack;
+		int col = ColBack;
 		// Column numbers start at 1, so the back walk stops at the row's first tile.
-		if (MinCol < 1)
+		if (col < 1)
 			return;
 		// Row and column are 1-based, hence the -1 when indexing RowManager and GroundRow.
-		Vector3 Pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[(MinCol)-1].transform.position;
-		GameObject Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(Pos.x,Pos.y,0.0f) + Vector3.down * 0.1f + Vector3.left * 0.1f, Quaternion.identity);
-		Obj.GetComponent<Weapon_Reibe>().ID = CrazyWeaponID;
-		Obj.GetComponent<Weapon_Reibe>().Row = Row;
-		Obj.GetComponent<WeaponInfo>().Row = Row;
-		tk2dSprite[] Spr = Obj.GetComponentsInChildren<tk2dSprite>();
-		foreach (tk2dSprite SP in Spr)
+		Vector3 tilePos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
+		GameObject grater = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(tilePos.x,tilePos.y,0.0f) + Vector3.down * 0.1f + Vector3.left * 0.1f, Quaternion.identity);
+		grater.GetComponent<Weapon_Reibe>().ID = CrazyWeaponID;
+		grater.GetComponent<Weapon_Reibe>().Row = Row;
+		grater.GetComponent<WeaponInfo>().Row = Row;
+		tk2dSprite[] sprites = grater.GetComponentsInChildren<tk2dSprite>();
+		foreach (tk2dSprite sprite in sprites)
 		{
-			SP.SortingOrder = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
+			sprite.SortingOrder = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
 		}
 	} // FreezeBack
 
@@ -417,20 +417,20 @@ public class F_Reibe_Controller : FighterBase
 	
 	void FreezeFront ()
 	{
-		int MaxCol = ColFront;
+		int col = ColFront;
 
 		// Tiles past column 10 are skipped.
-		if (MaxCol > 10)
+		if (col > 10)
 			return;
-		Vector3 Pos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[(MaxCol)-1].transform.position;
-		GameObject Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(Pos.x,Pos.y,0.0f) + Vector3.down * 0.1f + Vector3.left * 0.1f, Quaternion.identity);
-		Obj.GetComponent<Weapon_Reibe>().ID = CrazyWeaponID;
-		Obj.GetComponent<Weapon_Reibe>().Row = Row;
-		Obj.GetComponent<WeaponInfo>().Row = Row;
-		tk2dSprite[] Spr = Obj.GetComponentsInChildren<tk2dSprite>();
-		foreach (tk2dSprite SP in Spr)
+		Vector3 tilePos = _GroundManager.GetComponent<GroundController>().RowManager[_FreezeRow-1].GetComponent<GroundRowController>().GroundRow[col-1].transform.position;
+		GameObject grater = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(tilePos.x,tilePos.y,0.0f) + Vector3.down * 0.1f + Vector3.left * 0.1f, Quaternion.identity);
+		grater.GetComponent<Weapon_Reibe>().ID = CrazyWeaponID;
+		grater.GetComponent<Weapon_Reibe>().Row = Row;
+		grater.GetComponent<WeaponInfo>().Row = Row;
+		tk2dSprite[] sprites = grater.GetComponentsInChildren<tk2dSprite>();
+		foreach (tk2dSprite sprite in sprites)
 		{
-			SP.SortingOrder = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
+			sprite.SortingOrder = gameObject.GetComponent<SpriteInfo>().OrderInLayer;
 		}
 	} // FreezeFront
 	

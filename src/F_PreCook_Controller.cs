@@ -196,10 +196,10 @@ public class F_PreCook_Controller : FighterBase
         if (gameObject.GetComponent<SpriteInfo>().Artor_Status == ARTOR_STATUS.CRAZY)
         {
             gameObject.GetComponent<CrazyController>().FinishCrazy();
-            tk2dSprite[] sk = gameObject.GetComponentsInChildren<tk2dSprite>();
-            foreach (tk2dSprite s in sk)
+            tk2dSprite[] sprites = gameObject.GetComponentsInChildren<tk2dSprite>();
+            foreach (tk2dSprite sprite in sprites)
             {
-                s.color = new Color(0, 0, 0, 0);
+                sprite.color = new Color(0, 0, 0, 0);
             }
         }
         Invoke("DestroySelf", 0.2f);

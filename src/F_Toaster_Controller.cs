@@ -232,9 +232,9 @@ public class F_Toaster_Controller : FighterBase
 	void SendEgg ()
 	{		
 			// FirePoint is found by child name in Start; without such a child this line fails.
-			Vector3 FireFPos = F_Toaster_FirePoint.position;
+			Vector3 firePos = F_Toaster_FirePoint.position;
 			// Spawning 0.1 in front on z keeps the projectile drawn over the unit.
-			GameObject Weapon_Obj = (GameObject)Instantiate (WeaponPrefab, new Vector3(FireFPos.x,FireFPos.y,FireFPos.z-0.1f), Quaternion.identity);
+			GameObject Weapon_Obj = (GameObject)Instantiate (WeaponPrefab, new Vector3(firePos.x,firePos.y,firePos.z-0.1f), Quaternion.identity);
 			Weapon_Obj.GetComponent<WeaponBase>().Row = Row;
 			Weapon_Obj.GetComponent<WeaponInfo>().Row = Row;
 			Weapon_Obj.GetComponent<WeaponBase>().ID = WeaponID;
@@ -331,22 +331,22 @@ public class F_Toaster_Controller : FighterBase
 		if (EnemyList.Count > 3)
 		{
 			state = 0;
-			GameObject[] ObjList = new GameObject[3];
+			GameObject[] targets = new GameObject[3];
 			// Picks the three enemies with the smallest x, removing each pick so that the next
 			// pass finds the next one.
 			while (state < 3)
 			{											
 					for (int j = 0; j < 3; j++)
 					{
-						ObjList[j] = EnemyList[0];
+						targets[j] = EnemyList[0];
 						for (int i = 1; i < EnemyList.Count; i++)
 						{
-							if (ObjList[j].transform.position.x > EnemyList[i].transform.position.x)
+							if (targets[j].transform.position.x > EnemyList[i].transform.position.x)
 							{
-								ObjList[j] = EnemyList[i];
+								targets[j] = EnemyList[i];
 							}
 						}
-						EnemyList.Remove (ObjList[j]);
+						EnemyList.Remove (targets[j]);
 						EnemyList.TrimExcess();
 						state += 1;
 					}
@@ -354,9 +354,9 @@ public class F_Toaster_Controller : FighterBase
 			
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject Weapon_Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(ObjList[i].transform.position.x,5.0f+i*1.3f,ObjList[i].transform.position.z), Quaternion.identity);
+				GameObject Weapon_Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(targets[i].transform.position.x,5.0f+i*1.3f,targets[i].transform.position.z), Quaternion.identity);
 				Weapon_Obj.GetComponent<Weapon_Toast_Z>().ID = CrazyWeaponID;
-				Weapon_Obj.GetComponent<Weapon_Toast_Z>().SetTager (ObjList[i]);
+				Weapon_Obj.GetComponent<Weapon_Toast_Z>().SetTager (targets[i]);
 				Weapon_Obj.SetActive (true);
 			}
 		}
@@ -368,16 +368,14 @@ public class F_Toaster_Controller : FighterBase
 			for (int i = 0; i < 3; i++)
 			{
 					// 발사 위치
-					float RandRow = Random.Range (0, 4.5f);
-					int FRow = (int)RandRow;
-					float RandCol = Random.Range (2.0f, 7.0f);
-					int FCol = (int)RandCol;
-					Transform ObjPos = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[FRow].GetComponent<GroundRowController>().GroundRow[FCol].transform;
+					int randomRow = (int)Random.Range (0, 4.5f);
+					int randomCol = (int)Random.Range (2.0f, 7.0f);
+					Transform tile = GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[randomRow].GetComponent<GroundRowController>().GroundRow[randomCol].transform;
 
-					GameObject Weapon_Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(ObjPos.position.x,5.0f+i*1.3f,gameObject.transform.position.z), Quaternion.identity);
+					GameObject Weapon_Obj = (GameObject)Instantiate (CrazyWeaponPrefab, new Vector3(tile.position.x,5.0f+i*1.3f,gameObject.transform.position.z), Quaternion.identity);
 					Weapon_Obj.GetComponent<Weapon_Toast_Z>().Row = Row;
 					Weapon_Obj.GetComponent<Weapon_Toast_Z>().ID = CrazyWeaponID;
-					Weapon_Obj.GetComponent<Weapon_Toast_Z>().SetTager (ObjPos.position.y);
+					Weapon_Obj.GetComponent<Weapon_Toast_Z>().SetTager (tile.position.y);
 					Weapon_Obj.SetActive (true);
 			}
 			

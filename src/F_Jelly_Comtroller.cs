@@ -98,13 +98,13 @@ public class F_Jelly_Comtroller : FighterBase
 		{
 			// How far along the lunge is, capped at 1; Lerp moves from the current position each
 			// step, so the unit closes in faster and faster.
-			float time = (Time.time-AttackStartTime)*Time.fixedDeltaTime* 31.25f / 0.86f; //根据4.4/0.05(s) 来确定浮点数
-			if(time>1f)
-				time=1f;
+			float progress = (Time.time-AttackStartTime)*Time.fixedDeltaTime* 31.25f / 0.86f; //根据4.4/0.05(s) 来确定浮点数
+			if(progress>1f)
+				progress=1f;
 				
-			transform.position = new Vector3(Mathf.Lerp(transform.position.x,TargetX,time),
-												Mathf.Lerp(transform.position.y,TargetY,time),
-												Mathf.Lerp(transform.position.z,TargetZ,time));
+			transform.position = new Vector3(Mathf.Lerp(transform.position.x,TargetX,progress),
+												Mathf.Lerp(transform.position.y,TargetY,progress),
+												Mathf.Lerp(transform.position.z,TargetZ,progress));
 		}
 		
 		Action();
@@ -119,9 +119,9 @@ public class F_Jelly_Comtroller : FighterBase
 			GameObject[] EnemysInRow=GameObject.FindGameObjectsWithTag("EnemyRow_"+Row);
 			foreach(GameObject enemy in EnemysInRow)
 			{
-				float Band=Mathf.Abs(enemy.transform.position.x-gameObject.transform.position.x);
+				float distance=Mathf.Abs(enemy.transform.position.x-gameObject.transform.position.x);
 				// The first enemy in range by tag order is taken, not the nearest one.
-				if(Band<Range)
+				if(distance<Range)
 				{
 					TargetX=enemy.transform.position.x;
 					TargetY=enemy.transform.position.y;
@@ -279,13 +279,13 @@ public class F_Jelly_Comtroller : FighterBase
 		int Begin=Row;
 		for(int i=Begin;i<=5;i++)
 		{
-			GameObject[] EnemysInRowDown=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
+			GameObject[] enemiesInRow=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
 			
-			if(EnemysInRowDown.Length>0)
+			if(enemiesInRow.Length>0)
 			{
-				TargetX=EnemysInRowDown[0].transform.position.x;
-				TargetY=EnemysInRowDown[0].transform.position.y+0.3f;
-				TargetZ=EnemysInRowDown[0].transform.position.z;
+				TargetX=enemiesInRow[0].transform.position.x;
+				TargetY=enemiesInRow[0].transform.position.y+0.3f;
+				TargetZ=enemiesInRow[0].transform.position.z;
 				TargetRow = i;
 				return true;
 			}
@@ -293,13 +293,13 @@ public class F_Jelly_Comtroller : FighterBase
 		
 		for(int i=1;i<Begin;i++)
 		{
-			GameObject[] EnemysInRowDown=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
+			GameObject[] enemiesInRow=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
 			
-			if(EnemysInRowDown.Length>0)
+			if(enemiesInRow.Length>0)
 			{
-				TargetX=EnemysInRowDown[0].transform.position.x;
-				TargetY=EnemysInRowDown[0].transform.position.y+0.3f;
-				TargetZ=EnemysInRowDown[0].transform.position.z;
+				TargetX=enemiesInRow[0].transform.position.x;
+				TargetY=enemiesInRow[0].transform.position.y+0.3f;
+				TargetZ=enemiesInRow[0].transform.position.z;
 				TargetRow = i;
 				return true;
 			}
@@ -318,13 +318,13 @@ public class F_Jelly_Comtroller : FighterBase
 		//向上寻找
 		for(int i=1;i<Begin;i++)
 		{
-			GameObject[] EnemysInRowDown=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
+			GameObject[] enemiesInRow=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
 			
-			if(EnemysInRowDown.Length>0)
+			if(enemiesInRow.Length>0)
 			{
-				TargetX=EnemysInRowDown[0].transform.position.x;
-				TargetY=EnemysInRowDown[0].transform.position.y+0.3f;
-				TargetZ=EnemysInRowDown[0].transform.position.z;
+				TargetX=enemiesInRow[0].transform.position.x;
+				TargetY=enemiesInRow[0].transform.position.y+0.3f;
+				TargetZ=enemiesInRow[0].transform.position.z;
 				TargetRow = i;
 				return true;
 			}
@@ -333,13 +333,13 @@ public class F_Jelly_Comtroller : FighterBase
 		//向下寻找
 		for(int i=Begin;i<=5;i++)
 		{
-			GameObject[] EnemysInRowDown=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
+			GameObject[] enemiesInRow=GameObject.FindGameObjectsWithTag("EnemyRow_"+i);
 			
-			if(EnemysInRowDown.Length>0)
+			if(enemiesInRow.Length>0)
 			{
-				TargetX=EnemysInRowDown[0].transform.position.x;
-				TargetY=EnemysInRowDown[0].transform.position.y+0.3f;
-				TargetZ=EnemysInRowDown[0].transform.position.z;
+				TargetX=enemiesInRow[0].transform.position.x;
+				TargetY=enemiesInRow[0].transform.position.y+0.3f;
+				TargetZ=enemiesInRow[0].transform.position.z;
 				TargetRow = i;
 				return true;
 			}

@@ -98,9 +98,9 @@ public class FighterBase : MonoBehaviour {
 					PrefabName = GlobalData.gFighterData[i].PrefabName;
 
 					int orghp = GlobalData.gFighterData[i].HP;
-					float hp = (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_HP);
+					float hpRate = (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_HP);
 					// HP is the table HP times the HP strength multiplier, truncated.
-					HP = (int)(orghp*hp);
+					HP = (int)(orghp*hpRate);
 
 					Force = GlobalData.gFighterData[i].Force;
 					FireRate = GlobalData.gFighterData[i].FireRate;

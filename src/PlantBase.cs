@@ -227,10 +227,10 @@ public class PlantBase : MonoBehaviour {
 					HP = GlobalData.gProductorData[i].HP;
 					
 					int orghp = GlobalData.gProductorData[i].HP;
-					float hp = (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_HP);
+					float hpRate = (float)PlayerData.getInstance().GetStrengthValue(STRENGTH_TPYE.STRENGTH_TPYE_HP);
 					// HP is the table HP times the HP strength multiplier, truncated. Example: 300
 					// × 1.25 = 375.
-					HP = (int)(orghp*hp);
+					HP = (int)(orghp*hpRate);
 					
 					ProductTime = GlobalData.gProductorData[i].ProductTime;
 					ProductCount = GlobalData.gProductorData[i].ProductCount;

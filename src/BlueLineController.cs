@@ -33,18 +33,18 @@ public class BlueLineController : MonoBehaviour {
 				// camera so it draws in front.
 				this.gameObject.transform.position =  GameObject.Find("GroundManager").GetComponent<GroundController>().RowManager[2].GetComponent<GroundRowController>().GroundRow[BlueLineCol-1].transform.position + Vector3.back * 0.1f;//BlueLineCol - 1为数组索引，与GroundRow索引的值相对应
 				tk2dSprite[] SceneBlueLineSprite =  this.gameObject.GetComponentsInChildren<tk2dSprite>();//显示警告线
-				foreach (tk2dSprite trs in SceneBlueLineSprite)
+				foreach (tk2dSprite sprite in SceneBlueLineSprite)
 				{
-					trs.color = GameColors.White();
+					sprite.color = GameColors.White();
 				}
 			}
 			if(StatusChange && !ShowBlueLine)
 			{
 				StatusChange = false;
 				tk2dSprite[] SceneBlueLineSprite =  this.gameObject.GetComponentsInChildren<tk2dSprite>();//隐藏警告线
-				foreach (tk2dSprite trs in SceneBlueLineSprite)
+				foreach (tk2dSprite sprite in SceneBlueLineSprite)
 				{
-					trs.color = GameColors.Hide();
+					sprite.color = GameColors.Hide();
 				}
 			}
 		}
@@ -80,9 +80,9 @@ public class BlueLineController : MonoBehaviour {
 	public void HideBlueLine()
 	{
 		tk2dSprite[] SceneBlueLineSprite =  this.gameObject.GetComponentsInChildren<tk2dSprite>();//隐藏警告线
-		foreach (tk2dSprite trs in SceneBlueLineSprite)
+		foreach (tk2dSprite sprite in SceneBlueLineSprite)
 		{
-			trs.color = GameColors.Hide();
+			sprite.color = GameColors.Hide();
 		}
 	}
 }

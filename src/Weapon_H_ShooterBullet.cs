@@ -76,33 +76,31 @@ public class Weapon_H_ShooterBullet : MonoBehaviour {
 		
 		float v_MoveUpSpeed = 0;
 		
-		float ue;
-	
 		// Degrees to radians; Euler 30 gives about 0.524.
-		ue = (float)(Euler)/180f*Mathf.PI;
+		float radians = Euler/180f*Mathf.PI;
 	
 		// Vertical step is forward speed times tan(angle): speed 0.1 at 30 degrees rises about
 		// 0.058 per step. Near 90 degrees tan grows without bound.
-		v_MoveUpSpeed = MoveForwardSpeed * Mathf.Tan(ue);
+		v_MoveUpSpeed = MoveForwardSpeed * Mathf.Tan(radians);
 		
 		// In crazy mode speed is split into cos and sin parts, so the total step keeps
 		// MoveForwardSpeed, RandomSpeed is ignored on slopes and the height limits never end the
 		// climb.
 		if(IsCrazy){
-			float xR = Mathf.Abs(MoveForwardSpeed * Mathf.Cos(ue));
-			float yR = Mathf.Abs(MoveForwardSpeed * Mathf.Sin(ue));
+			float stepX = Mathf.Abs(MoveForwardSpeed * Mathf.Cos(radians));
+			float stepY = Mathf.Abs(MoveForwardSpeed * Mathf.Sin(radians));
 			
 			switch(state){
 			case 0:
 				transform.position += Vector3.right * (MoveForwardSpeed+RandomSpeed);
 				break;
 			case 1:
-				transform.position += Vector3.up * yR;
-				transform.position += Vector3.right * xR;
+				transform.position += Vector3.up * stepY;
+				transform.position += Vector3.right * stepX;
 				break;
 			case 2:
-				transform.position += Vector3.down * yR;
-				transform.position += Vector3.right * xR;
+				transform.position += Vector3.down * stepY;
+				transform.position += Vector3.right * stepX;
 				break;
 			}
 

@@ -145,7 +145,7 @@ public class Weapon_Gas_Z : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	public void SetPostion(int x,int y){
+	public void SetPostion(int row,int col){
 		
 	}
 	

@@ -59,7 +59,7 @@ public class GameData : MonoBehaviour {
 	public static float StartTime = 0;
 	public bool RunOnce01 = false;
 	public bool RunOnce02 = false;
-	public bool flag;
+	public bool FreezeFlag;
 	private static bool RunOnce = false;
 
 	public static int _Stars = 0;
@@ -128,7 +128,7 @@ public class GameData : MonoBehaviour {
 			_Stars = CalculateStar();
 		}
 
-		flag = AllFreezeFlag;
+		FreezeFlag = AllFreezeFlag;
 	
 
 		// The all-screen effects are cleared two seconds after the Make call that set StartTime;

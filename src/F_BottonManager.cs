@@ -26,13 +26,13 @@ public class F_BottonManager
     /// <summary>
     /// Does nothing when no board is registered, so calling before the board exists is a no-op.
     /// </summary>
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
             return;
         }
-        if (b)
+        if (show)
         {
             m_board.gameObject.SetActive(true);
         }

@@ -26,13 +26,13 @@ public class F_GroudManger
     /// <summary>
     /// Returns quietly while no board has registered.
     /// </summary>
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
             return;
         }
-        if (b)
+        if (show)
         {
             m_board.gameObject.SetActive(true);
         }

@@ -30,13 +30,13 @@ public class F_LeftManager
     /// <summary>
     /// Showing also rebuilds the slots, so every Show(true) makes a new set.
     /// </summary>
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
             return;
         }
-        if (b)
+        if (show)
         {
             m_board.gameObject.SetActive(true);
             m_board.Init();

@@ -24,13 +24,13 @@ public class F_UpManager
 
 
 
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
             return;
         }
-        if (b)
+        if (show)
         {
             m_board.gameObject.SetActive(true);
         }

@@ -20,13 +20,13 @@ public class PauseManager
         return m_Manager;
     }
 
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if(m_board == null)
         {
             return;
         }
-        if(b)
+        if(show)
         {  
             // Init runs before activation so the board never shows stale button states or hints.
             m_board.Init();

@@ -31,13 +31,13 @@ public class ReadyIntoLevelManager {
     /// =================
     /// 外部接口
     /// =================
-    public void Show(bool b)
+    public void Show(bool show)
     {
         // Closing ignores the map id, so 0 is passed.
-        Show(b, 0);
+        Show(show, 0);
     }
 
-    public void Show(bool b, int MapID)
+    public void Show(bool show, int MapID)
     {
         // The board registers itself in Awake; before that, calls are logged and ignored.
         if (m_board == null)
@@ -46,8 +46,8 @@ public class ReadyIntoLevelManager {
             return;
         }
 
-        m_board.gameObject.SetActive(b);
-        if(b)
+        m_board.gameObject.SetActive(show);
+        if(show)
         {
             m_CurrentID = MapID;
 
@@ -56,7 +56,7 @@ public class ReadyIntoLevelManager {
         }
 
         // Locks map input while the board is open and unlocks it on close.
-        UIManager.getInstance().m_LockMap = b;
+        UIManager.getInstance().m_LockMap = show;
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class ReminderManager
     /// Opening builds the lists if needed and hides all three pages, leaving the menu; map input
     /// stays locked while open.
     /// </summary>
-    public void Show(bool b)
+    public void Show(bool show)
     {
         if (m_board == null)
         {
@@ -38,8 +38,8 @@ public class ReminderManager
             return;
         }
 
-        m_board.gameObject.SetActive(b);
-        if(b)
+        m_board.gameObject.SetActive(show);
+        if(show)
         {
             m_board.Init();
 
@@ -49,7 +49,7 @@ public class ReminderManager
         }
 
 
-        UIManager.getInstance().m_LockMap = b;
+        UIManager.getInstance().m_LockMap = show;
     }
 
     /// <summary>

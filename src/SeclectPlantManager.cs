@@ -30,9 +30,9 @@ public class SeclectPlantManager {
 		return m_SeclectPlantManager;
 	}
 
-	public void Show(bool b)
+	public void Show(bool show)
 	{
-		if(b)
+		if(show)
 		{
 			m_board.gameObject.SetActive(true);
 			m_selectNum = 0;

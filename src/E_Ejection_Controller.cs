@@ -79,7 +79,7 @@ public class E_Ejection_Controller : EnemyBase
             }
             // 驱动预制体
             ChildEnemyPrefab = Resources.Load("Prefabs/Enemys/" + ChildEnemyName, typeof(GameObject)) as GameObject;
-            // »ñÈ¡Ôªµ
+            // 获取元
             FirePoint = gameObject.transform.FindChild("FirePoint").transform;
             // 失去阴影
             Destroy(shadow);
